@@ -79,7 +79,7 @@ public class AdsManager : MonoBehaviour
     public void Init()
     {
         // add admob
-        if (GameDefineConstant.Instance.admobUsed == UsageState.Enable)
+        if (GameDefineConstant.Instance.admobUsed == GameDefineConstant.enumFeatureType.FEATURE_TYPE_ENABLE)
         {
             AdsProvider admobProvider = AdmobProvider.Create();
             admobProvider.Init();

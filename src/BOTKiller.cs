@@ -4,7 +4,6 @@ using MEC;
 using Firebase.Database;
 using Firebase.Storage;
 using Firebase.Auth;
-using DG.Tweening;
 using UnityEngine.UI;
 
 /// <summary>

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using DG.Tweening;
 
 /**
 * #đây là bot áp dụng cho chế độ 1vs1 bot

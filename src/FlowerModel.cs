@@ -18,7 +18,7 @@ public class FlowerModel
 
 	public float FTimeCount { get; set; }
 
-	public FlowerModel(int id, int frare, int fstay, int skinid)
+	public FlowerModel(int id, int frare = -1, int fstay = 0, int skinid = 0)
 	{
 		Id = id;
 		FRare = frare;

@@ -63,7 +63,7 @@ public class FoodModel : MonoBehaviour
 			{
 				AutoRandomPlace();
 			});
-			if (GameDefineConstant.Instance.foodDestroyEff == FoodDestroyEff.Shrink)
+			if (GameDefineConstant.Instance.foodDestroyEff == GameDefineConstant.enumFeatureType.FEATURE_TYPE_ENABLE)
 			{
 				Timing.RunCoroutine(GameObjectHelper.Instance.ScaleSizeDownCoro(foodObj, 0f, 0.8f, delegate
 				{
@@ -104,7 +104,7 @@ public class FoodModel : MonoBehaviour
 					DestroyYouSeft();
 				}));
 			});
-			if (GameDefineConstant.Instance.foodDestroyEff == FoodDestroyEff.Shrink)
+			if (GameDefineConstant.Instance.foodDestroyEff == GameDefineConstant.enumFeatureType.FEATURE_TYPE_ENABLE)
 			{
 				Timing.RunCoroutine(GameObjectHelper.Instance.ScaleSizeDownCoro(foodObj, 0f, 0.8f, delegate
 				{

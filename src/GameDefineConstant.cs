@@ -33,7 +33,10 @@ public class GameDefineConstant : MonoBehaviour
     public enum enumAdsRewardType
     {
         ADS_REWARD_TYPE_FREEGIFT = 0,
-        ADS_REWARD_TYPE_UNLOCK_CHEST = 1
+        ADS_REWARD_TYPE_UNLOCK_CHEST = 1,
+        // The free gift box on the menu (StartGameManager.FreeGiftActive), under the name
+        // AdsController uses; the same index as ADS_REWARD_TYPE_FREEGIFT.
+        ADS_FREE_TIME_REWARD_BOX = ADS_REWARD_TYPE_FREEGIFT
 
     };
 

@@ -182,6 +182,14 @@ public class GameObjectHelper : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// The same shrink with nothing to call when it ends.
+    /// </summary>
+    public IEnumerator<float> ScaleSizeDownCoro(GameObject objScale, float scaleTaget, float timeDone)
+    {
+        return ScaleSizeDownCoro(objScale, scaleTaget, timeDone, () => { });
+    }
+
     public IEnumerator<float> ScaleSizeDownCoro(GameObject objScale, float scaleTaget, float timeDone, Action callBackFunction)
     {
         float timeTick = 0f;

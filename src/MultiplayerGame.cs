@@ -549,7 +549,7 @@ public class MultiplayerGame : MonoBehaviour {
 				Debug.Log("<====###### Main UserId : " + MainCharacterController.Instance.BugUserID);
 			}));
         }
-		if((int)GameDefineConstant.Instance.blockDebug == (int) DebugMode.ON)
+		if((int)GameDefineConstant.Instance.blockDebug == (int) GameDefineConstant.enumFeatureType.FEATURE_TYPE_ENABLE)
 			txtBoom.text = mCurrentRoom.GetRoomId().ToString();
 	}
 

@@ -5,7 +5,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using Spine.Unity;
-using Utils;
 
 public class PanelButton : MonoBehaviour
 {
@@ -186,15 +185,15 @@ public class PanelButton : MonoBehaviour
 
         RectTransform rectTransform = PanelBugCount.GetComponent<RectTransform>();
         // Screen types not listed keep the size set in the editor.
-        switch (GameObjectHelper.DetectScreen())
+        switch ((GameDefineConstant.enumDeviceScenceType)GameObjectHelper.DetectScreen())
         {
-            case GameObjectHelper.enumScreenType.SCREEN_TYPE_SMALL_MOBILE:
+            case GameDefineConstant.enumDeviceScenceType.DEVICE_TYPE_NORMAL:
                 rectTransform.sizeDelta = new Vector2(20, 20);
                 break;
-            case GameObjectHelper.enumScreenType.SCREEN_TYPE_BIG_MOBILE:
+            case GameDefineConstant.enumDeviceScenceType.DEVICE_TYPE_NOTE8:
                 rectTransform.sizeDelta = new Vector2(150, 150);
                 break;
-            case GameObjectHelper.enumScreenType.SCREEN_TYPE_TABLET:
+            case GameDefineConstant.enumDeviceScenceType.DEVICE_TYPE_IPHONEX:
                 rectTransform.sizeDelta = new Vector2(150, 150);
                 break;
         }
@@ -568,7 +567,7 @@ public class PanelButton : MonoBehaviour
 
         // Which balance is changed follows the same sun/bit choice as GetCurrentC, so the two must
         // stay in step.
-        if (GameDefineConstant.Instance.currentCostIsSun == GameDefineConstant.enumCoinType.COIN_TYPE_SUN)
+        if (GameDefineConstant.Instance.currentCostIsSun == GameDefineConstant.enumFeatureType.FEATURE_TYPE_ENABLE)
         {
             if (value < 0)
             {
@@ -600,7 +599,7 @@ public class PanelButton : MonoBehaviour
 
     public int GetCurrentC()
     {
-        if (GameDefineConstant.Instance.currentCostIsSun == GameDefineConstant.enumCoinType.COIN_TYPE_SUN)
+        if (GameDefineConstant.Instance.currentCostIsSun == GameDefineConstant.enumFeatureType.FEATURE_TYPE_ENABLE)
         {
             return SaveGameManager.SaveDataGame.SunCoin;
         }
@@ -636,7 +635,7 @@ public class PanelButton : MonoBehaviour
         SaveGameManager.SaveGame();
     }
 
-    public void AddSkin(int skinID, int bugrare, int number)
+    public void AddSkin(int skinID, int bugrare, int number = 1)
     {
         BugSkinModel bugModel = SaveGameManager.SaveDataGame.FindSkin(skinID, bugrare);
         Debug.Log("Added Skin : " + skinID);
@@ -655,7 +654,7 @@ public class PanelButton : MonoBehaviour
         SaveGameManager.SaveGame();
     }
 
-    public void UpdateSkin(int skinID, int bugrare, int number)
+    public void UpdateSkin(int skinID, int bugrare, int number = -1)
     {
         // FindSkin returning null throws here; callers must pass a skin already owned.
         BugSkinModel bugModel = SaveGameManager.SaveDataGame.FindSkin(skinID, bugrare);

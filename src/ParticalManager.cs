@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.U2D;
-using boardGameColor;
 using System.Collections.Generic;
 
 public class ParticalManager : MonoBehaviour

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using MoreMountains.NiceVibrations;
 using System.Linq;
 using MEC;
 

@@ -561,7 +561,7 @@ public class PlayerController : MonoBehaviour
         Timing.CallDelayed(1.5f, () =>
         {
             PanelInGame.Instance.UIInGameMoveIn();
-            if (GameDefineConstant.Instance.particalBg == ParticleType.None)
+            if (GameDefineConstant.Instance.particalBg == GameDefineConstant.enumFeatureType.FEATURE_TYPE_ENABLE)
             {
                 PanelButton.Instance.Panel_Main_menu_effect.gameObject.SetActive(false);
             }

@@ -71,7 +71,7 @@ public class SaveGameManager : MonoBehaviour
     /// </summary>
     public static int GetCurrentC()
     {
-        if (GameDefineConstant.Instance.currentCostIsSun == GameDefineConstant.eCostType.SunCost)
+        if (GameDefineConstant.Instance.currentCostIsSun == GameDefineConstant.enumFeatureType.FEATURE_TYPE_ENABLE)
         {
             return SaveDataGame.SunCoin;
         }
@@ -84,7 +84,7 @@ public class SaveGameManager : MonoBehaviour
     /// </summary>
     public static void AddcurrentC(int value)
     {
-        if (GameDefineConstant.Instance.currentCostIsSun == GameDefineConstant.eCostType.SunCost)
+        if (GameDefineConstant.Instance.currentCostIsSun == GameDefineConstant.enumFeatureType.FEATURE_TYPE_ENABLE)
         {
             if (value < 0)
             {

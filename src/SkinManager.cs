@@ -1,5 +1,4 @@
 using UnityEngine;
-using boardGameColor;
 using UnityEngine.UI;
 using UnityEngine.U2D;
 

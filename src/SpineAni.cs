@@ -86,7 +86,7 @@ public class SpineAni : MonoBehaviour {
         callback();
     }
 
-    public void DisAppearAnim(float timeDone, float delayTime) {
+    public void DisAppearAnim(float timeDone, float delayTime = 0f) {
         LeanTween.value(1, 0, timeDone).setEaseOutExpo().setDelay(delayTime).setOnUpdate((float value) =>
         {
             SkeletonGraphicSpine.color = new Color(1f, 1f, 1f, value);

@@ -479,6 +479,9 @@ public class StartGameManager : MonoBehaviour
                                 // from a game, never on the first launch of the session.
                                 if (DataMenuToPlay.Instance.CountPlayGame > 0)
                                 {
+                                    // The menu was loaded on the way back from a match (game over,
+                                    // home from pause or an exception), so BGBack finishes that return.
+                                    BGBack();
 
                                     if (DataMenuToPlay.Instance.NeedRating)
                                     {
@@ -648,7 +651,7 @@ public class StartGameManager : MonoBehaviour
     public void LoadingActiveOnline()
     {
         Debug.Log("<===### _isResetGameOnline : " + _isResetGameOnline);
-        if (SaveGameManager.SaveDataGame._isLogState == LOG_STATE.Login)
+        if (SaveGameManager.SaveDataGame._isLogState == 6)
         {
             FirebaseModuleManagerController.Instance.Analytic_GC.LogEvent_Play_Button();
         }
@@ -674,7 +677,7 @@ public class StartGameManager : MonoBehaviour
         }
         else 
         {
-            if (FirebaseRemoteController.Instance.Get_OnlineMode_Active() == GameDefineConstant.SwitchCaseFromRemoteConfig.ON)
+            if (FirebaseRemoteController.Instance.Get_OnlineMode_Active() != 0)
             {
                 LoadGamePlay(true);
             }
@@ -732,7 +735,7 @@ public class StartGameManager : MonoBehaviour
         MusicGameController.Instance.MusicBackGroudPlay();
         MusicGameController.Instance.PlaySoundOneShort("sfx_menu_slide_out", 1f);
         float totalSeconds = (float)(DateTime.Now - timeJoinGame).TotalSeconds;
-        if (SaveGameManager.SaveDataGame._isLogState == LOG_STATE.Playing)
+        if (SaveGameManager.SaveDataGame._isLogState == 5)
         {
             FirebaseModuleManagerController.Instance.Analytic_GC.LogEvent_Main_Menu();
         }
@@ -1785,7 +1788,8 @@ public class StartGameManager : MonoBehaviour
 
     public bool _isInGame;
     public bool _isDoneOnline;
-    private DateTime timeJoinGame;
+    // Static so that it outlives the reload of the menu scene and BGBack can time the match.
+    private static DateTime timeJoinGame;
     private DateTime timeOutGame;
     public PushLocalNotification notifyManager;
     public GameObject panelPopUP;

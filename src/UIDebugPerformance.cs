@@ -1,7 +1,5 @@
-using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
-using DG.Tweening.Core;
 
 /// <summary>
 /// Debug overlay showing a smoothed frame rate and the current averageScore.

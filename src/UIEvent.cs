@@ -1,7 +1,5 @@
-using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
-using DG.Tweening.Core;
 using Spine.Unity;
 using Spine;
 

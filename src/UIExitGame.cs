@@ -1,5 +1,4 @@
 using DoozyUI;
-using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
 using MEC;

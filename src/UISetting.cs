@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using MoreMountains.NiceVibrations;
-using MyBox;
 
 /// <summary>
 /// Settings screen: sound and notification toggles, social links, restore, ad removal and a looping

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using DoozyUI;
-using DoozyUI.Internal.ElementTweens;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.Purchasing;
@@ -462,7 +461,7 @@ public class UIShopCoin : MonoBehaviour
 			for (int i = 0; i < this.APItemList.itemList.Count; i++) {
 				if (this.APItemList.itemList [i].storeID.Equals (id)) {
 					if (this.APItemList.itemList [i].type.Equals ("0")) {
-						if (GameDefineConstant.Instance.currentCostIsSun == GameDefineConstant.CostIsSun.BitCoin) {
+						if (GameDefineConstant.Instance.currentCostIsSun == GameDefineConstant.enumFeatureType.FEATURE_TYPE_ENABLE) {
 							PanelButton.Instance.AddcurrentC (DesignHelper.ExcelToInt (this.APItemList.itemList [i].value));
 							float b = float.Parse (this.txtSunCoin.text);
 							LeanTween.value (b, PanelButton.Instance.GetCurrentC (), time).setEaseLinear ().setOnUpdate (delegate(float value) {

@@ -1,4 +1,3 @@
-using DG.Tweening;
 using MEC;
 using UnityEngine;
 using UnityEngine.Events;

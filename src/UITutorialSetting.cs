@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using DG.Tweening;
 
 /// <summary>
 /// Replay of the tutorial from the settings menu. Paging works the same as in UITutorial, but there

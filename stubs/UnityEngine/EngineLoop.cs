@@ -46,15 +46,8 @@ namespace UnityEngine
         public sealed class LoopScheduler : TaskScheduler
         {
             protected override void QueueTask(Task task) { Post(() => TryExecuteTask(task)); }
-            protected override bool TryExecuteTaskInline(Task task, bool taskWasPreviouslyQueued) => false;
+            protected override bool TryExecuteTaskInline(Task task, bool taskWasPreviouslyQueued) => TryExecuteTask(task);
             protected override IEnumerable<Task> GetScheduledTasks() => Array.Empty<Task>();
-            public void RunInline(Action work)
-            {
-                var t = new Task(work);
-                t.Start(this);
-                // The task was queued; run it now, so that TaskScheduler.Current is the loop's scheduler inside.
-                RunPosted();
-            }
         }
     }
 }

@@ -1,0 +1,63 @@
+// The start: it says what each scene holds (Scenes.cs), loads the first, runs the frame loop at a fixed step of game
+// time, and turns standard input into the player's touches, keys and button presses, one line an action:
+//   Type.Method [arg ...]   calls that public method of the scene's object of that type, as a button's onClick does
+//   touch x y | drag x y | release   a finger on the screen (pointer handlers such as the joystick, and Input)
+//   key Name                 presses a key for one frame
+//   pause | resume           sends the game to the background and back
+//   wait S                   runs S seconds of game time
+// At the end of input it quits.
+using System;
+using System.Globalization;
+using UnityEngine;
+using UnityEngine.EventSystems;
+
+static class Program
+{
+    static void Main()
+    {
+        Scenes.Register();
+        Engine.LoadScene(Engine.BuildScenes[0]);
+        string line;
+        while (!EngineLoop.QuitRequested && (line = Console.In.ReadLine()) != null)
+        {
+            var p = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
+            if (p.Length == 0 || p[0].StartsWith("#")) continue;
+            Console.Out.WriteLine("> " + line.Trim());
+            Act(p);
+        }
+        Console.Out.WriteLine("> end of input");
+    }
+
+    static float F(string s) => float.Parse(s, CultureInfo.InvariantCulture);
+
+    static void Act(string[] p)
+    {
+        switch (p[0])
+        {
+            case "wait":
+                for (float t = 0; t < F(p[1]) - 1e-4f && !EngineLoop.QuitRequested; t += Time.Step) Engine.Frame();
+                return;
+            case "touch":
+            case "drag":
+            case "release":
+                var phase = p[0] == "touch" ? TouchPhase.Began : p[0] == "drag" ? TouchPhase.Moved : TouchPhase.Ended;
+                var at = p.Length > 2 ? new Vector2(F(p[1]), F(p[2])) : (Vector2)Input.mousePosition;
+                Input.Touch(at, phase);
+                EventSystem.Pointer(at, phase);
+                break;
+            case "key":
+                Input.PressKey(Enum.Parse<KeyCode>(p[1]));
+                break;
+            case "pause":
+            case "resume":
+                Engine.ApplicationPause(p[0] == "pause");
+                break;
+            default:
+                var dot = p[0].LastIndexOf('.');
+                if (dot < 0) { Console.Out.WriteLine("? " + p[0]); return; }
+                Engine.Press(p[0].Substring(0, dot), p[0].Substring(dot + 1), p[1..]);
+                break;
+        }
+        Engine.Frame();
+    }
+}
