@@ -3,7 +3,7 @@
 // the scripts themselves, children reached by GetChild, components asked of the scene's own objects, prefabs/templates
 // that get instantiated, and the few scene values the code can't run without.
 using System;
-using System.Collections.Generic;
+using System.Runtime.CompilerServices;
 using CnControls;
 using Spine.Unity;
 using UnityEngine;
@@ -74,9 +74,12 @@ static class Scenes
         Add<FirebaseRemoteController>("FirebaseRemoteController");
         FirebaseModules();
         // Skin animations for epic (10) and legendary (5) bugs: a bug instantiates child id-1 and reads its MeshRenderers.
+        // Hidden children of the manager rather than prefabs: the engine unloads prefab roots with the scene.
         var skins = Add<SkinManager>("SkinManager");
-        skins.EpicTemplate = Engine.Prefab(Obj("EpicTemplate"));
-        skins.LegendTemplate = Engine.Prefab(Obj("LegendTemplate"));
+        skins.EpicTemplate = Obj("EpicTemplate", skins.transform);
+        skins.LegendTemplate = Obj("LegendTemplate", skins.transform);
+        skins.EpicTemplate.SetActive(false);
+        skins.LegendTemplate.SetActive(false);
         for (int i = 0; i < 10; i++) At(skins.EpicTemplate, i.ToString(), typeof(MeshRenderer));
         for (int i = 0; i < 5; i++)
         {
@@ -111,7 +114,7 @@ static class Scenes
         var sgm = Add<StartGameManager>("StartGameManager", c);
         sgm.btnFreeGift = Obj("btnFreeGift", c);
         At(sgm.btnFreeGift, "0", typeof(CanvasGroup));
-        At(sgm.btnFreeGift, "1");
+        At(sgm.btnFreeGift, "1", typeof(Button));
         sgm.btnOffLine = At(Obj("btnOffLine", c), "0", Img).transform.parent.gameObject;
         sgm.btnOnLine = At(Obj("btnOnLine", c), "0", Img).transform.parent.gameObject;
         sgm.btnAds = At(Obj("btnAds", c), "0", Img).transform.parent.gameObject;
@@ -248,9 +251,12 @@ static class Scenes
     {
         // Match logic.
         Add<PlayerController>("PlayerController");
-        Add<MultiplayerGame>("MultiplayerGame");
-        Add<FirebaseManager>("FirebaseManager");
-        Add<SearchFoodManager>("SearchFoodManager");
+        // A GameRoom's constructor reads BoomManager/PlayerController.Instance, unset while the scene loads: the
+        // blank room the scene would hold is made without it (both fields are replaced when a room is found).
+        Add<MultiplayerGame>("MultiplayerGame").mCurrentRoom = (GameRoom)RuntimeHelpers.GetUninitializedObject(typeof(GameRoom));
+        Add<FirebaseManager>("FirebaseManager").roomActive = (GameRoom)RuntimeHelpers.GetUninitializedObject(typeof(GameRoom));
+        // Unity doesn't serialize a 2-D array; the engine's blank for it would be 1-D, so the scene sets an empty one.
+        Add<SearchFoodManager>("SearchFoodManager").MatrixSearchFood = new SearchFoodModel[0, 0];
         Add<ShadowManager>("ShadowManager");
         Add<BOTManager>("BOTManager");
         Add<MapManager>("MapManager");

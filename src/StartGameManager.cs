@@ -640,6 +640,7 @@ public class StartGameManager : MonoBehaviour
         DataMenuToPlay.Instance.BugName = txtName.text;
         DataMenuToPlay.Instance.BugSkinId = PanelShopBee.Instance.mainSkinChoosed.skinId;
         DataMenuToPlay.Instance.BugSkinType = PanelShopBee.Instance.mainSkinChoosed.bugRare;
+        DataMenuToPlay.Instance.TimeEndRoom = FirebaseRemoteController.Instance.Get_Match_Seconds();
         // Each launch of gameplay counts one game. Start and MoveInFirstTime use this count to
         // tell a first entry apart from a return.
         DataMenuToPlay.Instance.CountPlayGame += 1;

@@ -247,8 +247,12 @@ namespace UnityEngine
                     foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                     {
                         if (!Serialized(f) || !IsNull(f.GetValue(c))) continue;
-                        var v = Blank(f.FieldType, f.Name, c, work);
-                        if (v != null) f.SetValue(c, v);
+                        try
+                        {
+                            var v = Blank(f.FieldType, f.Name, c, work);
+                            if (v != null) f.SetValue(c, v);
+                        }
+                        catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
                     }
             }
         }
@@ -258,7 +262,7 @@ namespace UnityEngine
         static object Blank(Type type, string name, Component owner, Queue<Component> work)
         {
             if (type == typeof(string)) return "";
-            if (type.IsArray) return Array.CreateInstance(type.GetElementType(), 0);
+            if (type.IsArray) return type.GetArrayRank() == 1 ? Array.CreateInstance(type.GetElementType(), 0) : null;
             if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)) return Activator.CreateInstance(type);
             if (!typeof(Object).IsAssignableFrom(type))
             {
@@ -320,7 +324,7 @@ namespace UnityEngine
         public static void LoadScene(string name)
         {
             foreach (var go in objects.ToArray())
-                if (!go.destroyed && go.transform.parent == null && !go.persistent) DestroyNow(go);
+                if (!go.destroyed && go.transform.parent == null && !go.persistent && !go.isAsset) DestroyNow(go);
             SceneManagement.SceneManager.activeName = name;
             Time.timeSinceLevelLoadValue = 0;
             loading = true;
