@@ -117,6 +117,7 @@ public class FirebaseRemoteController : MonoBehaviour
         defaults.Add(FirebaseRemoteConstant.DESIGN_FREEGIFT_COUNT_VIEW, SaveGameManager.SaveDataGame.designViewAdsAGift);
         defaults.Add(FirebaseRemoteConstant.DESIGN_FREEGIFT_NUM_COIN, SaveGameManager.SaveDataGame.designNumCoinAGift);
         defaults.Add(FirebaseRemoteConstant.DESIGN_FREEGIFT_TIME_RESPAW, SaveGameManager.SaveDataGame.designtimingInteruptForAGift);
+        defaults.Add(FirebaseRemoteConstant.DESIGN_FREEGIFT_MAX_ONDAY, SaveGameManager.SaveDataGame.designMaxGiftADay);
         FirebaseRemoteConfig.SetDefaults(defaults);
         Debug.Log("RemoteConfig configured and ready!");
 

@@ -46,15 +46,17 @@ namespace UnityEngine
             if (m != null) Call(mb, m, m.GetParameters().Length == 0 ? null : args);
         }
 
-        internal static void Call(MonoBehaviour mb, MethodInfo m, object[] args)
+        internal static object Call(MonoBehaviour mb, MethodInfo m, object[] args)
         {
             try
             {
                 var r = m.Invoke(mb, args);
                 if (r is IEnumerator e) StartCoroutine(mb, e, m.Name);
+                return r;
             }
             catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
             catch (Exception e) { Debug.LogException(e); }
+            return null;
         }
 
         static void Awake(MonoBehaviour mb)
@@ -430,10 +432,29 @@ namespace UnityEngine
             if (target == null) { Debug.LogWarning("No " + typeName + " in the scene"); return false; }
             var m = target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public)
                 .FirstOrDefault(x => x.Name == method && x.GetParameters().Length == args.Length);
+            if (m == null && args.Length == 0 && Show(target, method)) return true;
             if (m == null) { Debug.LogWarning("No " + typeName + "." + method + " taking " + args.Length + " argument(s)"); return false; }
             var values = m.GetParameters().Select((p, i) => Convert(args[i], p.ParameterType)).ToArray();
-            var task = new Task(() => Call(target, m, values));
+            var task = new Task(() =>
+            {
+                var r = Call(target, m, values);
+                if (m.ReturnType != typeof(void) && !(r is IEnumerator)) Debug.Log(typeName + "." + method + " = " + r);
+            });
             task.RunSynchronously(EngineLoop.Scheduler);
+            return true;
+        }
+
+        // Says what a field or property of the object holds, as the inspector shows it.
+        static bool Show(MonoBehaviour target, string member)
+        {
+            const BindingFlags all = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.FlattenHierarchy;
+            var f = target.GetType().GetField(member, all);
+            var p = f == null ? target.GetType().GetProperty(member, all) : null;
+            if (f == null && p == null) return false;
+            var v = f != null ? f.GetValue(target) : p.GetValue(target);
+            if (v is Transform t) v = t.position;
+            else if (v is IEnumerable e && !(v is string)) v = "[" + string.Join(", ", e.Cast<object>()) + "]";
+            Debug.Log(target.GetType().Name + "." + member + " = " + v);
             return true;
         }
 
