@@ -250,7 +250,7 @@ static class Scenes
     static void GamePlay()
     {
         // Match logic.
-        Add<PlayerController>("PlayerController");
+        Add<PlayerController>("PlayerController").numShowTopPlayer = 5; // the top-five board's slots (ScoreManager)
         // A GameRoom's constructor reads BoomManager/PlayerController.Instance, unset while the scene loads: the
         // blank room the scene would hold is made without it (both fields are replaced when a room is found).
         Add<MultiplayerGame>("MultiplayerGame").mCurrentRoom = (GameRoom)RuntimeHelpers.GetUninitializedObject(typeof(GameRoom));

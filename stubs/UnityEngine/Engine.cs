@@ -452,11 +452,14 @@ namespace UnityEngine
             var p = f == null ? target.GetType().GetProperty(member, all) : null;
             if (f == null && p == null) return false;
             var v = f != null ? f.GetValue(target) : p.GetValue(target);
-            if (v is Transform t) v = t.position;
-            else if (v is IEnumerable e && !(v is string)) v = "[" + string.Join(", ", e.Cast<object>()) + "]";
-            Debug.Log(target.GetType().Name + "." + member + " = " + v);
+            if (v is IEnumerable e && !(v is string) && !(v is Transform)) v = "[" + string.Join(", ", e.Cast<object>().Select(Describe)) + "]";
+            Debug.Log(target.GetType().Name + "." + member + " = " + Describe(v));
             return true;
         }
+
+        static object Describe(object v) =>
+            v is UI.Text text ? "\"" + text.text + "\"" : v is TextMesh mesh ? "\"" + mesh.text + "\"" :
+            v is Component c && c ? c.name + "@" + c.transform.position : v;
 
         static object Convert(string s, Type t)
         {

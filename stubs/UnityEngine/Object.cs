@@ -13,7 +13,13 @@ namespace UnityEngine
         static int nextId;
         readonly int id = ++nextId;
         internal bool destroyed;
-        public string name { get; set; } = "";
+        string nameValue = "";
+        // A component's name is its object's name, as in Unity.
+        public string name
+        {
+            get => this is Component c && (object)c.gameObjectValue != null ? c.gameObjectValue.name : nameValue;
+            set { if (this is Component c && (object)c.gameObjectValue != null) c.gameObjectValue.name = value; else nameValue = value; }
+        }
         public HideFlags hideFlags { get; set; }
 
         public int GetInstanceID() => id;
@@ -84,7 +90,6 @@ namespace UnityEngine
         internal void Attach(Component c)
         {
             c.gameObjectValue = this;
-            c.name = name;
             components.Add(c);
         }
 
