@@ -108,13 +108,18 @@ static class Scenes
         Add<UnityIAPController>("UnityIAPController");
         Add<FacebookManagerController>("FacebookManagerController");
         Add<SyncingDataController>("SyncingDataController");
-        Add<PanelChooseDataManagerController>("PanelChooseData", c).gameObject.AddComponent<CanvasGroup>();
+        var choose = Add<PanelChooseDataManagerController>("PanelChooseData", c);
+        choose.gameObject.AddComponent<CanvasGroup>();
+        // The save choice: the confirm button tints its image; the selection frame moves with its parent.
+        choose.ConfirmBtn = Add<Button>("ConfirmBtn", choose.transform);
+        choose.ConfirmBtn.image = choose.ConfirmBtn.gameObject.AddComponent<Image>();
+        choose.SelectedImg = Add<Image>("SelectedImg", Obj("Selection", choose.transform).transform);
 
         // StartGameManager: the free-gift button (0 base image, 1 ad button), mode buttons (child 0 image), the coin prefab.
         var sgm = Add<StartGameManager>("StartGameManager", c);
         sgm.btnFreeGift = Obj("btnFreeGift", c);
         At(sgm.btnFreeGift, "0", typeof(CanvasGroup));
-        At(sgm.btnFreeGift, "1", typeof(Button));
+        At(sgm.btnFreeGift, "1", typeof(Button)).GetComponent<Button>().interactable = false; // hidden until a gift is due
         sgm.btnOffLine = At(Obj("btnOffLine", c), "0", Img).transform.parent.gameObject;
         sgm.btnOnLine = At(Obj("btnOnLine", c), "0", Img).transform.parent.gameObject;
         sgm.btnAds = At(Obj("btnAds", c), "0", Img).transform.parent.gameObject;
@@ -149,7 +154,8 @@ static class Scenes
         var taps = new Transform[4];
         for (int f = 0; f < 4; f++)
         {
-            taps[f] = Obj("TapHaveTime" + f, tree.transform).transform;
+            // A slot's tap panel is its child 6 (ResetTapPanel puts it back there); 2/3/0..4 are its rarity labels.
+            taps[f] = flowers[f].transform.GetChild(6);
             At(taps[f].gameObject, "2/3/4");
         }
         (tree.TapHaveTime, tree.TapHaveTime1, tree.TapHaveTime2, tree.TapHaveTime3) = (taps[0], taps[1], taps[2], taps[3]);
@@ -183,6 +189,8 @@ static class Scenes
         foreach (var i in new[] { 0, 1, 2, 3, 5 }) At(shift.BugShiftTemplate, i.ToString(), Img);
         At(shift.BugShiftTemplate, "4", Txt);
         shift.TempEmpty = Engine.Prefab(Obj("TempEmpty"));
+        // The price label holds a number before the first pair is checked (PanelShiftMoveIn parses it).
+        (shift.txtPrice = Add<Text>("txtPrice", shift.transform)).text = "0";
         var shiftFlower = Add<PanelShiftFlower>("PanelShiftFlower", c);
         shiftFlower.FlowerAni = Obj("FlowerAni", shiftFlower.transform, typeof(CanvasGroup));
         for (int i = 0; i < 5; i++) At(shiftFlower.FlowerAni, i + "/2", typeof(SkeletonGraphic));
@@ -220,6 +228,7 @@ static class Scenes
         rating.PanelStar = WithKids<Transform>("PanelStar", rating.transform, 10).gameObject;
         var tut = Add<UITutorial>("UITutorial", c);
         (tut.btnNext, tut.btnBack) = (WithKids<Button>("btnNext", tut.transform, 2, Img), WithKids<Button>("btnBack", tut.transform, 1, Img));
+        tut.tutorialMaxStep = 6; // six slides (item..item5), as UITutorialSetting sets in code
         var tutSet = Add<UITutorialSetting>("UITutorialSetting", c);
         (tutSet.btnNext, tutSet.btnBack) = (WithKids<Button>("btnNext", tutSet.transform, 2, Img), WithKids<Button>("btnBack", tutSet.transform, 1, Img));
         var halloween = Add<UIHalloween>("UIHalloween", c);

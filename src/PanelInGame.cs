@@ -123,10 +123,12 @@ public class PanelInGame : MonoBehaviour
         }
 
         // Back to the menu the same way as PanelPause.MoveToHome: the waiting indicator shows for
-        // 2 seconds before the menu scene loads.
+        // 2 seconds before the menu scene loads. As on the way in (NorreraGameManager.LoadGamePlayScene),
+        // the match's MEC coroutines are stopped so that none runs on into the menu.
         LoadingWaiting.Instance.StartWaiting();
         Timing.CallDelayed(2f, () =>
         {
+            Timing.KillCoroutines();
             NorreraGameManager.Instance.LoadMenuScene();
         });
     }

@@ -1,6 +1,7 @@
 using System;
 using Xunit;
 
+[Collection("InProcessGame")]
 public class SaveGameTests
 {
     // The save-game job: the start loads the save (a new SaveGameData where none exists) and writes it under
@@ -8,8 +9,10 @@ public class SaveGameTests
     [Fact]
     public void A_changed_value_is_saved_and_read_back_at_the_next_start()
     {
-        var dir = HostRun.NewDataPath();
-        Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dir);
+        if (Environment.GetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH") == null)
+            Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", HostRun.NewDataPath());
+        var dir = UnityEngine.Application.persistentDataPath;
+        System.IO.File.Delete(System.IO.Path.Combine(dir, "SaveGameData"));
         var first = HostRun.Run("wait 3\n", dir);
         Assert.True(first.Has("No game saved!"), first.Log);
 

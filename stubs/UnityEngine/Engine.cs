@@ -339,6 +339,9 @@ namespace UnityEngine
             loaded.Clear();
             foreach (var mb in created.OfType<MonoBehaviour>())
                 if (!mb.destroyed && mb.gameObject.activeInHierarchy) Awake(mb);
+            // What destroyed itself in Awake (a duplicate of a kept manager) is gone before any Start.
+            foreach (var o in destroyQueue.ToList()) DestroyNow(o);
+            destroyQueue.Clear();
         }
 
         // ---- Coroutines, timers, Invoke ----
