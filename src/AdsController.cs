@@ -231,9 +231,9 @@ public class AdsController : MonoBehaviour
     {
         if (onAdsPopUpValidated != null)
         {
+            // ShowAdsPopup hands ShowAdsPopupComplete here: it runs once per shown popup.
             onAdsPopUpValidated.Invoke(arg1, arg2);
         }
-        ShowAdsPopupComplete(arg1, arg2);
     }
 
     private void Instance_OnInterstitialLoadComplete(INTERSTITIAL_TYPE arg1, bool arg2)

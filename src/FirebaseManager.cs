@@ -83,6 +83,7 @@ public class FirebaseManager : MonoBehaviour
     void Awake()
     {
         Instance = this;
+        Init(); SetServerTime(); GetServerTime();
     }
 
     public static FirebaseManager GetInstance()
@@ -568,6 +569,7 @@ public class FirebaseManager : MonoBehaviour
             FirebaseDatabase.DefaultInstance
            .GetReference(mRoomPath)
            .Child(mWeekPath)
+           .LimitToFirst(MultiplayerGame.Instance.MaxRoom)
            .ValueChanged -= OnFindMatchRoomsChanged;
 
             mState = FirebaseState.RUNNING;

@@ -30,6 +30,7 @@ public class FirebaseModuleManagerController : MonoBehaviour
 			// Only the first instance does setup; duplicates destroy themselves and never clear
 			// Instance on their destruction.
 			_IsPrimary = true;
+			Initialize ();
 		} else if ( Instance != this ) {
 			Destroy ( gameObject );
 		}

@@ -177,6 +177,7 @@ public class PanelButton : MonoBehaviour
         PanelTree.Instance.Init();
         PanelShopBee.Instance.Init();
         PanelShopBee.Instance.AddContent();
+        PanelShiftBug.Instance.Init();
         UISetting.Instance.Init();
         UIShopCoin.Instance.Init();
 

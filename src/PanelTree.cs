@@ -302,7 +302,8 @@ public class PanelTree : MonoBehaviour
         _listWaitOpen = new List<int>();
         _listFlowerModel = new List<FlowerModel>();
         _listFlowerModel = SaveGameManager.SaveDataGame.ListFlower;
-        foreach (var i in _listFlowerModel)
+        // A copy is walked: InitFlower (through UpdateTime) writes the slots back into this same list.
+        foreach (var i in _listFlowerModel.ToArray())
         {
             InitFlower(i.Id, i.FRare, i.FStay, i.FTime, i.FTimeCount);
         }

@@ -359,6 +359,7 @@ public class PlayerController : MonoBehaviour
     /// </summary>
     public void CreateOnlineMatch()
     {
+        _totalBot = PlayerManager.Instance.GetTotalBot();
         MultiplayerGame.Instance.Init();
         FirebaseManager.Instance.StartFindMatchUpdate();
         Timing.CallDelayed(12f, () =>

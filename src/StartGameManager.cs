@@ -327,15 +327,14 @@ public class StartGameManager : MonoBehaviour
                         SaveGameManager.SaveDataGame.designtimingInteruptForAGift = int.Parse(_giftDesign.itemList[0].RespawnSeconds);
                         SaveGameManager.SaveDataGame.designMaxGiftADay = int.Parse(_giftDesign.itemList[0].MaxonDay);
 
-                        // A stored day value at or below 864000000000 is treated as uninitialised.
-                        // In that case the gift counters are reset and the day is set to exactly
-                        // that value, so this branch runs only once per save until dayCurrent is
-                        // raised elsewhere.
-                        if (SaveGameManager.SaveDataGame.dayCurrent <= 864000000000L)
+                        // dayCurrent holds the tick time of the last daily reset: once a day
+                        // (864000000000 ticks) has passed, the gift counters are reset and the
+                        // time is stamped again.
+                        if (DateTime.Now.Ticks - SaveGameManager.SaveDataGame.dayCurrent >= 864000000000L)
                         {
                             ResetInfoFreeGift();
                             SaveGameManager.SaveDataGame.numFreeGiftCollectADay = 0;
-                            SaveGameManager.SaveDataGame.dayCurrent = 864000000000L;
+                            SaveGameManager.SaveDataGame.dayCurrent = DateTime.Now.Ticks;
                         }
 
                         notifyManager = new PushLocalNotification();
@@ -644,6 +643,11 @@ public class StartGameManager : MonoBehaviour
         // Each launch of gameplay counts one game. Start and MoveInFirstTime use this count to
         // tell a first entry apart from a return.
         DataMenuToPlay.Instance.CountPlayGame += 1;
+        PanelButton.Instance.AddPlayCount();
+        // Each game also counts towards the rating prompt, which the return to the menu offers
+        // (MoveInFirstTime → CallRating) once the designed count (Rating_Top_Count) is reached.
+        SaveGameManager.SaveDataGame.RatingTopCount += 1;
+        DataMenuToPlay.Instance.NeedRating = true;
 
         SaveGameManager.SaveDataGame.Name = DataMenuToPlay.Instance.BugName;
         SaveGameManager.SaveGame();
@@ -1485,6 +1489,7 @@ public class StartGameManager : MonoBehaviour
     {
         // Uses up one of the ad views granted for this gift before the coins are spawned.
         DataMenuToPlay.Instance.NumGetFreeGift--;
+        SaveGameManager.SaveDataGame.numFreeGiftCollectADay++;
 
         listCoinCollected = new List<GameObject>();
         numCoinEffCollected = 0;

@@ -104,9 +104,9 @@ public class SyncingDataController : MonoBehaviour
 
 				int resultCode = -1;
 
-				// Higher remote play count gives 1, equal gives 0, lower local count gives -1; the
+				// Higher local play count gives 1, equal gives 0, higher remote count gives -1; the
 				// names in the result handler read these as upload, none and download.
-				if ( remoteCountPlay > saveGameData.CountPlay ) {
+				if ( remoteCountPlay < saveGameData.CountPlay ) {
 					resultCode = 1;
 				} else if ( remoteCountPlay == saveGameData.CountPlay ) {
 					resultCode = 0; // Equal

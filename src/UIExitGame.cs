@@ -42,7 +42,7 @@ public class UIExitGame : MonoBehaviour {
     {
         if (Input.GetKeyDown(KeyCode.Escape))
         {
-
+            CheckEscapeKey();
         }
     }
 

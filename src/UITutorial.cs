@@ -64,14 +64,14 @@ public class UITutorial : PineGameObject
     }
 
     /// <summary>
-    /// The arrow bob loop runs only while the panel is active; swipes are read only when something
-    /// calls CheckTouch.
+    /// The arrow bob loop and the swipe check run only while the panel is active.
     /// </summary>
     private void Update()
     {
         if (_isActive)
         {
             MoveLeftRight();
+            CheckTouch();
         }
     }
 
@@ -183,8 +183,9 @@ public class UITutorial : PineGameObject
             }
 
             // Checks again 60 seconds later so that Play_Game is logged once the state reaches 3,
-            // even though the panel has closed by then.
-            Timing.RunCoroutine(GameObjectHelper.Instance.DelayMethodCoro_Float(60f, () =>
+            // even though the panel has closed by then. It runs on the persistent GameObjectHelper,
+            // as the loading into the match stops every MEC coroutine (Timing.KillCoroutines).
+            GameObjectHelper.Instance.StartCoroutine(GameObjectHelper.Instance.DelayMethodCore(60f, () =>
             {
                 if (SaveGameManager.SaveDataGame._isLogState == 3)
                 {

@@ -15,8 +15,9 @@ public class UnityIAPController : MonoBehaviour, IStoreListener
     private bool isInit;
     private bool isInitialize;
 
-    private Action<string> delegateSuccess;
-    private Action<string, string> delegateFail;
+    // Static like the store controller: the store keeps calling the listener that initialised it.
+    private static Action<string> delegateSuccess;
+    private static Action<string, string> delegateFail;
 
     private void Awake()
     {

@@ -232,6 +232,7 @@ namespace Weldenex {
 					File.Copy(Path.Combine(tempFolderPath, DATA_PLAYER_SAVE_GAME), Path.Combine(directorySavePath, DATA_PLAYER_SAVE_GAME), true);
 
                     if (PanelButton.Instance != null) {
+                        SaveGameManager.LoadSaveGame();
                     }
 					else {
 						Debug.Log("<>==### Update to real file FAILED!!");

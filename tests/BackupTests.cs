@@ -1,0 +1,147 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class BackupTests
+{
+    const string Boot = "wait 4\n";
+    const string Backup = "PanelButton.OnBackupBtnTouch\nwait 2\n";
+
+    // A save written by an earlier run of the game, put in the data dir before the host starts.
+    static string WithSave(Action<SaveGameData> set, string dir = null)
+    {
+        dir ??= HostRun.NewDataPath();
+        var data = new SaveGameData();
+        set(data);
+        Weldenex.SaveGameHelper.SaveGame(data, Path.Combine(dir, "SaveGameData"));
+        return dir;
+    }
+
+    // The copy the backup keeps in the storage folder (USERS/<user>/SaveGameData), or null when none was uploaded.
+    static SaveGameData Cloud(string storage)
+    {
+        var users = Path.Combine(storage, "USERS");
+        var file = Directory.Exists(users) ? Directory.GetFiles(users, "SaveGameData", SearchOption.AllDirectories).SingleOrDefault() : null;
+        return file == null ? null : (SaveGameData)Weldenex.SaveGameHelper.LoadGame(file);
+    }
+
+    static string Account() => "player-" + Guid.NewGuid().ToString("N");
+
+    // Save game: a save from version code 1 (before the ad settings and the not-owned skin list) is brought to the current
+    // one at start and written back.
+    [Fact]
+    public void A_save_from_an_older_version_code_is_migrated_at_start()
+    {
+        var dir = WithSave(d => { d._versionCode = 1; d.adsFlatform = null; d.ListBugNotHave = null; d.RatingTopCount = 3; d.BitCoin = 1234; });
+        var run = HostRun.Run(Boot, dir);
+        Assert.True(run.Has("<Q>==## version code: 1"), run.Log);
+        var save = run.Save();
+        Assert.Equal(Weldenex.GameDataHelper.CURRENT_VERSION_CODE, save._versionCode);
+        Assert.NotNull(save.adsFlatform);     // step 7
+        Assert.NotEmpty(save.ListBugNotHave); // steps 3, 18
+        Assert.Equal(0, save.RatingTopCount);  // step 19
+        Assert.Equal(1234, save.BitCoin);      // progress kept
+    }
+
+    // Backup: a player who has played signs in (Facebook, then Firebase) and, with no copy in storage yet, uploads this save.
+    [Fact]
+    public void A_first_backup_uploads_the_save()
+    {
+        var dir = WithSave(d => { d.CountPlay = 3; d.BitCoin = 900; });
+        var run = HostRun.Run(Boot + Backup, dir, ("FACEBOOK_ACCOUNT", Account()));
+        Assert.True(run.Has("upload result: 1"), run.Log);
+        Assert.True(run.Has("Upload completed: True"), run.Log);
+        var cloud = Cloud(Path.Combine(dir, "storage"));
+        Assert.Equal((3, 900), (cloud.CountPlay, cloud.BitCoin));
+    }
+
+    // Sync after a match: with the backup set up, a device that has just played more than the cloud copy keeps its save
+    // and uploads it on the return to the menu (not the older cloud copy downloaded over it).
+    [Fact]
+    public void A_newer_local_save_is_kept_and_uploaded_after_a_match()
+    {
+        var account = ("FACEBOOK_ACCOUNT", Account());
+        // IsSetupSyncData: the backup was set up in an earlier session (the choice sets it); the sign-in lasts one run.
+        var dir = WithSave(d => { d.CountPlay = 5; d.IsSetupSyncData = true; d._isDoneTutorial = true; });
+        var storage = Path.Combine(dir, "storage");
+        HostRun.Run(Boot + Backup, dir, account);
+        Assert.Equal(5, Cloud(storage).CountPlay);
+
+        var run = HostRun.Run(Boot + Backup + "StartGameManager.ButtonOffLine\nwait 115\n", dir, account);
+        var afterMatch = run.Log.Substring(run.Log.IndexOf("> StartGameManager.ButtonOffLine"));
+        Assert.Contains("upload result: 1", afterMatch);
+        Assert.Equal(6, run.Save().CountPlay);
+        Assert.Equal(6, Cloud(storage).CountPlay);
+    }
+
+    // Backup on a second device: the cloud copy has more play, so the choice between the two opens; choosing the cloud's
+    // downloads it in place of this save and sets the backup up.
+    [Fact]
+    public void A_newer_cloud_save_is_offered_and_downloaded_by_choice()
+    {
+        var account = ("FACEBOOK_ACCOUNT", Account());
+        var first = WithSave(d => { d.CountPlay = 7; d.SunCoin = 777; });
+        var storage = ("FIREBASE_STORAGE_DIR", Path.Combine(first, "storage"));
+        HostRun.Run(Boot + Backup, first, account, storage);
+
+        var run = HostRun.Run(Boot + Backup + "PanelChooseDataManagerController.OnTouchPanelData 0\nwait 1\n" +
+                              "PanelChooseDataManagerController.OnBtnConfirmTouch\nwait 2\n", null, account, storage);
+        Assert.True(run.Has("upload result: -1"), run.Log);
+        Assert.DoesNotContain("at PanelChooseDataManagerController", run.Log); // the choice shown and touched
+        Assert.True(run.Has("Download save file is success: True"), run.Log);
+        var save = run.Save();
+        Assert.Equal((7, 777, true), (save.CountPlay, save.SunCoin, save.IsSetupSyncData));
+    }
+
+    // The rules the backup rests on: with no account the log-in fails, nothing is uploaded and the dialog says so; with
+    // the cloud copy as far on as this save (equal play counts) a second backup neither uploads nor downloads.
+    [Fact]
+    public void The_backup_fails_without_an_account_and_does_nothing_on_equal_play()
+    {
+        var none = HostRun.Run(Boot + Backup + "UIException.IsActive\nUIException.txtMessage\n", null, ("FACEBOOK_ACCOUNT", ""));
+        Assert.True(none.Has("OnAuthenticationFailed"), none.Log);
+        Assert.True(none.Has("UIException.IsActive = True"), none.Log);
+        Assert.True(none.Has("UIException.txtMessage = \"No server connection detected.\""), none.Log);
+        Assert.Null(Cloud(Path.Combine(none.DataPath, "storage")));
+
+        var dir = WithSave(d => d.CountPlay = 2);
+        var twice = HostRun.Run(Boot + Backup + Backup, dir, ("FACEBOOK_ACCOUNT", Account()));
+        var second = twice.Log.Substring(twice.Log.LastIndexOf("> PanelButton.OnBackupBtnTouch"));
+        Assert.Contains("upload result: 0", second);
+        Assert.DoesNotContain("upload from filepath", second);
+        Assert.DoesNotContain("Download save file success END", second);
+    }
+
+    // The test scene (loaded in-process: nothing in the game loads it): its buttons log in to Facebook, sign in to
+    // Firebase, upload the save, raise the level and sync it (the higher local level uploads), load the game scene.
+    [Fact]
+    public void The_test_scene_signs_in_and_uploads()
+    {
+        var dir = Environment.GetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH") ?? HostRun.NewDataPath();
+        Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dir);
+        var storage = HostRun.NewDataPath();
+        Environment.SetEnvironmentVariable("FIREBASE_STORAGE_DIR", storage);
+        Environment.SetEnvironmentVariable("FACEBOOK_ACCOUNT", Account()); // read at log-in; cleared below for host runs
+        Scenes.Register();
+        Engine.LoadScene("TestScene");
+        Engine.Frame();
+        string Press(string method)
+        {
+            Engine.Press("TestController", method, new string[0]);
+            for (int i = 0; i < 10; i++) Engine.Frame();
+            return UnityEngine.Object.FindObjectOfType<TestController>().InfoText.text;
+        }
+
+        Assert.Equal("Login FB: True", Press("OnBtnLoginFB"));
+        Environment.SetEnvironmentVariable("FACEBOOK_ACCOUNT", null);
+        Assert.StartsWith("Authentication: True", Press("OnBtnAuthentication"));
+        Assert.Equal("IsSuccess: True", Press("OnBtnUploadSave"));
+        int level = int.Parse(Press("OnIncreaseLevel").Split(": ")[1]);
+        Assert.EndsWith("Upload Successfull: True", Press("OnBtnSyncSave"));
+        Assert.Equal(level, Cloud(storage).CurrentLevel);
+        Press("onGoGameTouch");
+        Assert.Equal("MainGame", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+    }
+}

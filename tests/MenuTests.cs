@@ -1,0 +1,94 @@
+using System;
+using System.IO;
+using Xunit;
+
+public class MenuTests
+{
+    // A player's save as the game writes it on the first start, then changed the way earlier play would have left it.
+    static string Seeded(Action<SaveGameData> change)
+    {
+        var first = HostRun.Run("wait 3\n");
+        var save = first.Save();
+        change(save);
+        Weldenex.SaveGameHelper.SaveGame(save, Path.Combine(first.DataPath, "SaveGameData"));
+        return first.DataPath;
+    }
+
+    // Owns common 2 (three times) and uncommon 5 (twice), and has 50 suns (the menu's currency).
+    static void Breeder(SaveGameData s) { s.ListBug[0].number = 3; s.ListBug.Add(new BugSkinModel(5, 1, 2)); s.SunCoin = 50; }
+
+    // Skin collection: an owned skin chosen in the skins tab becomes the saved skin and the next match's bug.
+    [Fact]
+    public void A_selected_owned_skin_is_saved_and_played_in_the_next_match()
+    {
+        var dir = Seeded(s => s.ListBug.Add(new BugSkinModel(5, 1, 1)));
+        var r = HostRun.Run("wait 4\nPanelButton.onClickButton 1\nwait 1\nPanelShopBee.MoveToTaGetBug 1 5\nwait 1\n" +
+                            "PanelShopBee.ButtonSelect\nPanelShopBee.txtSelect\nStartGameManager.ButtonOffLine\nwait 5\n" +
+                            "DataMenuToPlay.BugSkinType\nMainCharacterController.BugSkinId\n", dir);
+        Assert.True(r.Has("PanelShopBee.txtSelect = \"Selected!\""), r.Log);
+        Assert.True(r.Has("DataMenuToPlay.BugSkinType = 1") && r.Has("MainCharacterController.BugSkinId = 5"), r.Log);
+        var saved = r.Save().SkinSelected;
+        Assert.Equal((5, 1), (saved.skinId, saved.bugRare));
+    }
+
+    // Tree: a bud planted before the game was closed, with 10 s left, ripens on the timer; tapped and opened, its skin
+    // joins the collection and the slot is empty again.
+    [Fact]
+    public void A_planted_bud_ripens_and_opens_into_an_owned_skin()
+    {
+        var dir = Seeded(s => { s.ListFlower[0] = new FlowerModel(0, 0, 1, 14); s.ListFlower[0].SetTime(DateTime.Now.AddSeconds(10)); });
+        var r = HostRun.Run("wait 4\nPanelButton.onClickButton 2\nwait 12\nPanelTree.clickFlower 0\nwait 2\n" +
+                            "PanelTree.PanelDoneDown\nPanelTree.PanelDoneUp\nwait 3\nPanelTree.PanelDoneDown\nwait 2\n", dir);
+        Assert.DoesNotContain("Exception", r.Log);
+        var save = r.Save();
+        Assert.Equal(1, save.FindSkin(14, 0)?.number);
+        Assert.Equal(0, save.ListFlower[0].FStay);
+    }
+
+    // Breeding: from an empty tree slot, main and sacrifice common 2 give a common flower (75 %, price 1); Breed charges
+    // the price, uses up one sacrifice and plants the flower in that slot.
+    [Fact]
+    public void A_bred_pair_is_charged_and_its_flower_planted()
+    {
+        var dir = Seeded(Breeder);
+        var r = HostRun.Run("wait 4\nPanelButton.onClickButton 2\nwait 1\nPanelTree.clickFlower 0\nwait 2\n" +
+                            "PanelShiftBug.onClickShiftBug False 1\nPanelShiftBug.onClickShiftBug True 1\nwait 1\n" +
+                            "PanelShiftBug.txtPersent\nPanelShiftBug.successShift\nPanelShiftBug.ButtonBread\nwait 8\nPanelShiftFlower.txtCong\n", dir);
+        Assert.True(r.Has("PanelShiftBug.txtPersent = \"75 %\"") && r.Has("PanelShiftBug.successShift = True"), r.Log);
+        Assert.True(r.Has("PanelShiftFlower.txtCong = \"Congratulations!\""), r.Log);
+        var save = r.Save();
+        Assert.Equal(49, save.SunCoin);
+        Assert.True(save.FindSkin(2, 0).number < 3);
+        Assert.Equal((1, 0), (save.ListFlower[0].FStay, save.ListFlower[0].FRare));
+    }
+
+    // The table the pair is looked up in: one row and one column per skin of the design tables, every pair allowed by
+    // the stand-in rule, the cell naming the rarer parent's rarity; the breed price follows the result's rarity.
+    [Fact]
+    public void The_breed_table_gives_the_rarer_parents_rarity_and_price()
+    {
+        var table = new BreedItemList();
+        Assert.Equal(127, table.itemList.Count);
+        Assert.Equal("U", table.itemList[0].U001);   // common 1 x uncommon 1
+        Assert.Equal("U", table.itemList[60].C001);  // and the other way round
+        Assert.Equal("C", table.itemList[1].C002);
+        Assert.Equal("L", table.itemList[126].L005);
+        Assert.True(string.IsNullOrEmpty(table.itemList[0].C000)); // the unread column: no pair there
+        var price = new Breed_PriceItemList().itemList[0];
+        Assert.Equal((1, 2, 5), (DesignHelper.ExcelToInt(price.common), DesignHelper.ExcelToInt(price.uncommon), DesignHelper.ExcelToInt(price.legendary)));
+    }
+
+    // Too few suns: Breed opens UINoCoins with the price, charges nothing and plants nothing.
+    [Fact]
+    public void Breeding_without_enough_suns_opens_no_coins_and_charges_nothing()
+    {
+        var dir = Seeded(s => { Breeder(s); s.SunCoin = 1; });
+        var r = HostRun.Run("wait 4\nPanelButton.onClickButton 2\nwait 1\nPanelTree.clickFlower 0\nwait 2\n" +
+                            "PanelShiftBug.onClickShiftBug False 1\nwait 1\nPanelShiftBug.txtPrice\nPanelShiftBug.ButtonBread\nwait 1\nUINoCoins._isActive\n", dir);
+        Assert.True(r.Has("PanelShiftBug.txtPrice = \"2\""), r.Log);
+        Assert.True(r.Has("UINoCoins._isActive = True"), r.Log);
+        var save = r.Save();
+        Assert.Equal(1, save.SunCoin);
+        Assert.Equal((0, 2), (save.ListFlower[0].FStay, save.FindSkin(5, 1).number));
+    }
+}
