@@ -289,7 +289,8 @@ static class Scenes
         Obj("PanelInGame", hud, typeof(PanelInGame), typeof(CanvasGroup));
         Add<UIManager>("UIManager", hud);
         Add<PanelTimeScore>("PanelTimeScore", hud);
-        Add<ScoreManager>("ScoreManager", hud);
+        // The flag atlas holds a flag for each country id that rooms deal out (0 to 194, DtoGameRoom).
+        Add<ScoreManager>("ScoreManager", hud).AtlasFlag = new UnityEngine.U2D.SpriteAtlas { name = "AtlasFlag", spriteCount = 195 };
         Add<TextKillManager>("TextKillManager", hud);
         Add<UIDie>("UIDie", hud);
         Obj("PanelPause", hud, typeof(PanelPause), typeof(CanvasGroup));
