@@ -88,7 +88,7 @@ namespace UnityEngine
                 else
                 {
                     if (mb.awoken && mb.enabled) Message(mb, "OnDisable");
-                    foreach (var co in mb.coroutines) co.stopped = true;
+                    mb.StopAllCoroutines();
                 }
             }
             foreach (var child in go.transform.children.ToArray())
@@ -103,16 +103,7 @@ namespace UnityEngine
             {
                 foreach (var child in go.transform.children.ToArray()) DestroyNow(child.gameObject);
                 bool active = go.activeInHierarchy;
-                foreach (var c in go.components.ToArray())
-                {
-                    if (c is MonoBehaviour mb && mb.awoken)
-                    {
-                        if (active && mb.enabled) Message(mb, "OnDisable");
-                        Message(mb, "OnDestroy");
-                    }
-                    c.destroyed = true;
-                    if (c is MonoBehaviour m2) foreach (var co in m2.coroutines) co.stopped = true;
-                }
+                foreach (var c in go.components.ToArray()) Teardown(c, active);
                 go.transform.parentValue?.children.Remove(go.transform);
                 go.destroyed = true;
                 objects.Remove(go);
@@ -120,16 +111,39 @@ namespace UnityEngine
             else if (obj is Transform t) DestroyNow(t.gameObject);
             else if (obj is Component c)
             {
-                if (c is MonoBehaviour mb && mb.awoken)
-                {
-                    if (mb.enabled && mb.gameObject.activeInHierarchy) Message(mb, "OnDisable");
-                    Message(mb, "OnDestroy");
-                    foreach (var co in mb.coroutines) co.stopped = true;
-                }
-                c.destroyed = true;
+                Teardown(c, c.gameObject.activeInHierarchy);
                 c.gameObject.components.Remove(c);
             }
             else obj.destroyed = true;
+        }
+
+        // A script's last messages (OnDisable where it was live, OnDestroy), its coroutines stopped, and it is gone.
+        static void Teardown(Component c, bool active)
+        {
+            if (c is MonoBehaviour mb)
+            {
+                if (mb.awoken)
+                {
+                    if (active && mb.enabled) Message(mb, "OnDisable");
+                    Message(mb, "OnDestroy");
+                }
+                mb.StopAllCoroutines();
+            }
+            c.destroyed = true;
+        }
+
+        static void DestroyQueued()
+        {
+            foreach (var o in destroyQueue.ToList()) DestroyNow(o);
+            destroyQueue.Clear();
+        }
+
+        // Runs work as script code on the loop's thread: task continuations that it hangs on a task run on the loop.
+        static void OnLoop(Action work)
+        {
+            var task = new Task(work);
+            task.RunSynchronously(EngineLoop.Scheduler);
+            if (task.Exception != null) Debug.LogException(task.Exception.InnerException);
         }
 
         // ---- Find ----
@@ -201,7 +215,6 @@ namespace UnityEngine
                 {
                     if (f.IsInitOnly && !engineType) continue;
                     if (!engineType && !Serialized(f)) continue;
-                    if (f.FieldType == typeof(List<Transform>) && t == typeof(Transform)) continue;
                     if (t == typeof(Transform) && f.Name == "parentValue") continue;
                     var v = f.GetValue(from);
                     if (v is Events.UnityEventBase ev) v = Activator.CreateInstance(ev.GetType());
@@ -275,7 +288,7 @@ namespace UnityEngine
             }
             if (typeof(MonoBehaviour).IsAssignableFrom(type) && type.Assembly != engineAssembly)
             {
-                var found = FindObjects(type, true).FirstOrDefault() ?? Scene(type);
+                var found = FindObjects(type, true).FirstOrDefault();
                 if (found != null) return found;
                 // Not held by the scene: a prefab asset that carries the script.
                 var prefab = Placeholder(name, null);
@@ -297,8 +310,6 @@ namespace UnityEngine
             asset.name = name;
             return asset;
         }
-
-        static Object Scene(Type type) => loaded.FirstOrDefault(c => type.IsInstanceOfType(c) && !c.gameObject.isAsset);
 
         static GameObject Placeholder(string name, Transform parent)
         {
@@ -340,8 +351,7 @@ namespace UnityEngine
             foreach (var mb in created.OfType<MonoBehaviour>())
                 if (!mb.destroyed && mb.gameObject.activeInHierarchy) Awake(mb);
             // What destroyed itself in Awake (a duplicate of a kept manager) is gone before any Start.
-            foreach (var o in destroyQueue.ToList()) DestroyNow(o);
-            destroyQueue.Clear();
+            DestroyQueued();
         }
 
         // ---- Coroutines, timers, Invoke ----
@@ -378,12 +388,7 @@ namespace UnityEngine
 
         // Runs one frame of game time: posted work, FixedUpdate and 2D contacts, Start, Update, coroutines, Invoke,
         // LateUpdate, the stand-ins' frame work, destruction at the end of the frame, and a pending scene load.
-        public static void Frame()
-        {
-            var task = new Task(FrameBody);
-            task.RunSynchronously(EngineLoop.Scheduler);
-            if (task.Exception != null) Debug.LogException(task.Exception.InnerException);
-        }
+        public static void Frame() => OnLoop(FrameBody);
 
         static void FrameBody()
         {
@@ -394,7 +399,7 @@ namespace UnityEngine
             Physics2D.Step();
             foreach (var mb in Live().ToList()) if (mb.started && Has(mb, "Update")) Message(mb, "Update");
             foreach (var co in coroutines.ToArray()) if (!co.stopped && !co.done) co.Step();
-            coroutines.RemoveAll(c => c.stopped || c.done);
+            foreach (var co in coroutines.Where(c => c.stopped || c.done).ToList()) { coroutines.Remove(co); co.owner.coroutines.Remove(co); }
             foreach (var t in timers.Where(t => t.due <= Time.time).ToList()) { timers.Remove(t); EngineLoop.Guard(t.action); }
             foreach (var inv in invokes.Where(i => i.due <= Time.time).ToList())
             {
@@ -405,8 +410,7 @@ namespace UnityEngine
             foreach (var mb in Live().ToList()) if (mb.started && Has(mb, "LateUpdate")) Message(mb, "LateUpdate");
             EngineLoop.RaiseFrame();
             Input.EndFrame();
-            foreach (var o in destroyQueue.ToList()) DestroyNow(o);
-            destroyQueue.Clear();
+            DestroyQueued();
             if (pendingScene != null && (pendingOperation == null || pendingOperation.allowSceneActivation))
             {
                 var name = pendingScene;
@@ -419,11 +423,8 @@ namespace UnityEngine
         }
 
         // The phone sends the game to the background (true) and back (false).
-        public static void ApplicationPause(bool paused)
-        {
-            var task = new Task(() => { foreach (var mb in Live().ToList()) Message(mb, "OnApplicationPause", paused); });
-            task.RunSynchronously(EngineLoop.Scheduler);
-        }
+        public static void ApplicationPause(bool paused) =>
+            OnLoop(() => { foreach (var mb in Live().ToList()) Message(mb, "OnApplicationPause", paused); });
 
         // Calls a public method of the scene's object of that type, as a button's onClick does.
         public static bool Press(string typeName, string method, string[] args)
@@ -438,12 +439,11 @@ namespace UnityEngine
             if (m == null && args.Length == 0 && Show(target, method)) return true;
             if (m == null) { Debug.LogWarning("No " + typeName + "." + method + " taking " + args.Length + " argument(s)"); return false; }
             var values = m.GetParameters().Select((p, i) => Convert(args[i], p.ParameterType)).ToArray();
-            var task = new Task(() =>
+            OnLoop(() =>
             {
                 var r = Call(target, m, values);
                 if (m.ReturnType != typeof(void) && !(r is IEnumerator)) Debug.Log(typeName + "." + method + " = " + r);
             });
-            task.RunSynchronously(EngineLoop.Scheduler);
             return true;
         }
 
