@@ -1,5 +1,5 @@
 // The start: it says what each scene holds (Scenes.cs), loads the first, runs the frame loop at a fixed step of game
-// time, and turns standard input into the player's touches, keys and button presses, one line an action:
+// time (or the scene named as its argument), and turns standard input into the player's touches, keys and button presses, one line an action:
 //   Type.Method [arg ...]   calls that public method of the scene's object of that type, as a button's onClick does
 //   touch x y | drag x y | release   a finger on the screen (pointer handlers such as the joystick, and Input)
 //   key Name                 presses a key for one frame
@@ -13,10 +13,10 @@ using UnityEngine.EventSystems;
 
 static class Program
 {
-    static void Main()
+    static void Main(string[] args)
     {
         Scenes.Register();
-        Engine.LoadScene(Engine.BuildScenes[0]);
+        Engine.LoadScene(args.Length > 0 ? args[0] : Engine.BuildScenes[0]);
         string line;
         while (!EngineLoop.QuitRequested && (line = Console.In.ReadLine()) != null)
         {

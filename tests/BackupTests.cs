@@ -1,23 +1,13 @@
 using System;
 using System.IO;
 using System.Linq;
-using UnityEngine;
+using System.Text.RegularExpressions;
 using Xunit;
 
 public class BackupTests
 {
     const string Boot = "wait 4\n";
     const string Backup = "PanelButton.OnBackupBtnTouch\nwait 2\n";
-
-    // A save written by an earlier run of the game, put in the data dir before the host starts.
-    static string WithSave(Action<SaveGameData> set, string dir = null)
-    {
-        dir ??= HostRun.NewDataPath();
-        var data = new SaveGameData();
-        set(data);
-        Weldenex.SaveGameHelper.SaveGame(data, Path.Combine(dir, "SaveGameData"));
-        return dir;
-    }
 
     // The copy the backup keeps in the storage folder (USERS/<user>/SaveGameData), or null when none was uploaded.
     static SaveGameData Cloud(string storage)
@@ -34,7 +24,7 @@ public class BackupTests
     [Fact]
     public void A_save_from_an_older_version_code_is_migrated_at_start()
     {
-        var dir = WithSave(d => { d._versionCode = 1; d.adsFlatform = null; d.ListBugNotHave = null; d.RatingTopCount = 3; d.BitCoin = 1234; });
+        var dir = HostRun.WithSave(d => { d._versionCode = 1; d.adsFlatform = null; d.ListBugNotHave = null; d.RatingTopCount = 3; d.BitCoin = 1234; });
         var run = HostRun.Run(Boot, dir);
         Assert.True(run.Has("<Q>==## version code: 1"), run.Log);
         var save = run.Save();
@@ -49,7 +39,7 @@ public class BackupTests
     [Fact]
     public void A_first_backup_uploads_the_save()
     {
-        var dir = WithSave(d => { d.CountPlay = 3; d.BitCoin = 900; });
+        var dir = HostRun.WithSave(d => { d.CountPlay = 3; d.BitCoin = 900; });
         var run = HostRun.Run(Boot + Backup, dir, ("FACEBOOK_ACCOUNT", Account()));
         Assert.True(run.Has("upload result: 1"), run.Log);
         Assert.True(run.Has("Upload completed: True"), run.Log);
@@ -64,7 +54,7 @@ public class BackupTests
     {
         var account = ("FACEBOOK_ACCOUNT", Account());
         // IsSetupSyncData: the backup was set up in an earlier session (the choice sets it); the sign-in lasts one run.
-        var dir = WithSave(d => { d.CountPlay = 5; d.IsSetupSyncData = true; d._isDoneTutorial = true; });
+        var dir = HostRun.WithSave(d => { d.CountPlay = 5; d.IsSetupSyncData = true; d._isDoneTutorial = true; });
         var storage = Path.Combine(dir, "storage");
         HostRun.Run(Boot + Backup, dir, account);
         Assert.Equal(5, Cloud(storage).CountPlay);
@@ -82,7 +72,7 @@ public class BackupTests
     public void A_newer_cloud_save_is_offered_and_downloaded_by_choice()
     {
         var account = ("FACEBOOK_ACCOUNT", Account());
-        var first = WithSave(d => { d.CountPlay = 7; d.SunCoin = 777; });
+        var first = HostRun.WithSave(d => { d.CountPlay = 7; d.SunCoin = 777; });
         var storage = ("FIREBASE_STORAGE_DIR", Path.Combine(first, "storage"));
         HostRun.Run(Boot + Backup, first, account, storage);
 
@@ -106,7 +96,7 @@ public class BackupTests
         Assert.True(none.Has("UIException.txtMessage = \"No server connection detected.\""), none.Log);
         Assert.Null(Cloud(Path.Combine(none.DataPath, "storage")));
 
-        var dir = WithSave(d => d.CountPlay = 2);
+        var dir = HostRun.WithSave(d => d.CountPlay = 2);
         var twice = HostRun.Run(Boot + Backup + Backup, dir, ("FACEBOOK_ACCOUNT", Account()));
         var second = twice.Log.Substring(twice.Log.LastIndexOf("> PanelButton.OnBackupBtnTouch"));
         Assert.Contains("upload result: 0", second);
@@ -114,34 +104,23 @@ public class BackupTests
         Assert.DoesNotContain("Download save file success END", second);
     }
 
-    // The test scene (loaded in-process: nothing in the game loads it): its buttons log in to Facebook, sign in to
+    // The test scene (nothing in the game loads it; the host starts in it): its buttons log in to Facebook, sign in to
     // Firebase, upload the save, raise the level and sync it (the higher local level uploads), load the game scene.
     [Fact]
     public void The_test_scene_signs_in_and_uploads()
     {
-        var dir = Environment.GetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH") ?? HostRun.NewDataPath();
-        Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dir);
-        var storage = HostRun.NewDataPath();
-        Environment.SetEnvironmentVariable("FIREBASE_STORAGE_DIR", storage);
-        Environment.SetEnvironmentVariable("FACEBOOK_ACCOUNT", Account()); // read at log-in; cleared below for host runs
-        Scenes.Register();
-        Engine.LoadScene("TestScene");
-        Engine.Frame();
-        string Press(string method)
-        {
-            Engine.Press("TestController", method, new string[0]);
-            for (int i = 0; i < 10; i++) Engine.Frame();
-            return UnityEngine.Object.FindObjectOfType<TestController>().InfoText.text;
-        }
+        const string Show = "wait 0.4\nTestController.InfoText\n";
+        var run = HostRun.Run("wait 0.1\n" + string.Concat(new[] { "OnBtnLoginFB", "OnBtnAuthentication", "OnBtnUploadSave", "OnIncreaseLevel",
+                              "OnBtnSyncSave", "onGoGameTouch" }.Select(m => "TestController." + m + "\n" + Show)),
+                              null, "TestScene", ("FACEBOOK_ACCOUNT", Account()));
+        var info = Regex.Matches(run.Log, "TestController.InfoText = \"(.*)\"").Select(m => m.Groups[1].Value).ToArray();
 
-        Assert.Equal("Login FB: True", Press("OnBtnLoginFB"));
-        Environment.SetEnvironmentVariable("FACEBOOK_ACCOUNT", null);
-        Assert.StartsWith("Authentication: True", Press("OnBtnAuthentication"));
-        Assert.Equal("IsSuccess: True", Press("OnBtnUploadSave"));
-        int level = int.Parse(Press("OnIncreaseLevel").Split(": ")[1]);
-        Assert.EndsWith("Upload Successfull: True", Press("OnBtnSyncSave"));
-        Assert.Equal(level, Cloud(storage).CurrentLevel);
-        Press("onGoGameTouch");
-        Assert.Equal("MainGame", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+        Assert.Equal("Login FB: True", info[0]);
+        Assert.StartsWith("Authentication: True", info[1]);
+        Assert.Equal("IsSuccess: True", info[2]);
+        int level = int.Parse(info[3].Split(": ")[1]);
+        Assert.EndsWith("Upload Successfull: True", info[4]);
+        Assert.Equal(level, Cloud(Path.Combine(run.DataPath, "storage")).CurrentLevel);
+        Assert.StartsWith("Created new Save file", info[5]);        // MainGame loaded: a new TestController starts over
     }
 }

@@ -17,11 +17,24 @@ static class HostRun
 
     public static string NewDataPath() => Directory.CreateTempSubdirectory("bugs-test-").FullName;
 
-    public static Result Run(string input, string dataPath = null, params (string, string)[] env)
+    // A save written by an earlier run of the game, put in the data dir before the host starts.
+    public static string WithSave(Action<SaveGameData> set, string dir = null)
+    {
+        dir ??= NewDataPath();
+        var data = new SaveGameData();
+        set(data);
+        Weldenex.SaveGameHelper.SaveGame(data, Path.Combine(dir, "SaveGameData"));
+        return dir;
+    }
+
+    public static Result Run(string input, string dataPath = null, params (string, string)[] env) => Run(input, dataPath, null, env);
+
+    // As Run, the host starting in the scene named (the first of the build where null).
+    public static Result Run(string input, string dataPath, string scene, params (string, string)[] env)
     {
         dataPath ??= NewDataPath();
         var host = Path.Combine(AppContext.BaseDirectory, "Host.dll");
-        var psi = new ProcessStartInfo("dotnet", "\"" + host + "\"")
+        var psi = new ProcessStartInfo("dotnet", "\"" + host + "\"" + (scene == null ? "" : " " + scene))
         {
             RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true, UseShellExecute = false,
             WorkingDirectory = dataPath

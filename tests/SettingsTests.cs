@@ -5,14 +5,8 @@ using Xunit;
 public class SettingsTests
 {
     // A returning player's save (tutorial done), changed as earlier play would have left it.
-    static string Returning(Action<SaveGameData> change = null)
-    {
-        var dir = HostRun.NewDataPath();
-        var data = new SaveGameData { _isDoneTutorial = true };
-        change?.Invoke(data);
-        Weldenex.SaveGameHelper.SaveGame(data, Path.Combine(dir, "SaveGameData"));
-        return dir;
-    }
+    static string Returning(Action<SaveGameData> change = null) =>
+        HostRun.WithSave(data => { data._isDoneTutorial = true; change?.Invoke(data); });
 
     // Settings: sound off is saved for the next start; the social links open; the tutorial replays its slides.
     [Fact]
