@@ -83,7 +83,9 @@ public class FirebaseManager : MonoBehaviour
     void Awake()
     {
         Instance = this;
-        Init(); SetServerTime(); GetServerTime();
+        Init();
+        SetServerTime();
+        GetServerTime();
     }
 
     public static FirebaseManager GetInstance()
