@@ -1,6 +1,7 @@
 // The start: it says what each scene holds (Scenes.cs), loads the first, runs the frame loop at a fixed step of game
 // time (or the scene named as its argument), and turns standard input into the player's touches, keys and button presses, one line an action:
 //   Type.Method [arg ...]   calls that public method of the scene's object of that type, as a button's onClick does
+//   Type.member [= value]   logs (or first sets) that field, as the inspector shows (and edits) it
 //   touch x y | drag x y | release   a finger on the screen (pointer handlers such as the joystick, and Input)
 //   key Name                 presses a key for one frame
 //   pause | resume           sends the game to the background and back

@@ -238,7 +238,8 @@ static class Scenes
         Add<UILoading>("UILoading", c);
         Add<UINoCoins>("UINoCoins", c);
         Add<UIRestore>("UIRestore", c);
-        Add<UIDiscovered>("UIDiscovered", c);
+        var discovered = Add<UIDiscovered>("UIDiscovered", c);
+        discovered.PanelDiscovered = Obj("PanelDiscovered", discovered.transform, typeof(CanvasGroup));
     }
 
     // A bug: sprite, body and solid collider; children 0 shadow, 1 and 2 beards. A tentacle skin is added as child 3,

@@ -178,6 +178,8 @@ public class PanelButton : MonoBehaviour
         PanelShopBee.Instance.Init();
         PanelShopBee.Instance.AddContent();
         PanelShiftBug.Instance.Init();
+        PanelSpeedUp.Instance.Init();
+        UIDiscovered.Instance.Init();
         UISetting.Instance.Init();
         UIShopCoin.Instance.Init();
 
@@ -369,6 +371,11 @@ public class PanelButton : MonoBehaviour
 						}
 
 						PanelShopBee.Instance._isActive = false;
+						// Bugs found since the last visit home are shown once the home animation ends.
+						if (UIDiscovered.Instance._haveNewBug)
+						{
+							UIDiscovered.Instance.MoveIn();
+						}
 						break;
 					case 1:
 						if (currentBtn == 0)

@@ -717,17 +717,19 @@ public class PanelTree : MonoBehaviour
     public void clickFlower(int tagetNumber)
     {
         Debug.Log("PanelShiftMoveIn : " + _isOpenDone + string.Empty + tagetNumber);
-        // A nonzero bugBreed means the breed feature is on. Tapping a bud that is still ripening
-        // then only selects it.
-        if ((int) GameDefineConstant.Instance.bugBreed != 0)
+        // Tapping a bud that is still ripening selects it and never opens it. With the breed feature
+        // on (bugBreed 0) it offers the coin speed-up; with it off, holding the bud speeds it up.
+        for (var i = 0; i < _listWaitOpen.Count; i++)
         {
-            for (var i = 0; i < _listWaitOpen.Count; i++)
+            if (_listWaitOpen[i] == tagetNumber)
             {
-                if (_listWaitOpen[i] == tagetNumber)
+                flowerIndex = tagetNumber;
+                if ((int) GameDefineConstant.Instance.bugBreed == 0)
                 {
-                    flowerIndex = tagetNumber;
-                    return;
+                    PanelSpeedUp.Instance.MoveIn(_listFlowerModel[tagetNumber].FRare, _listFlowerModel[tagetNumber].FTimeCount);
                 }
+
+                return;
             }
         }
 
@@ -1281,6 +1283,7 @@ public class PanelTree : MonoBehaviour
         if (SaveGameManager.SaveDataGame.FindSkin(indexSkin, bugRare).number == 1)
         {
             imgGiftTemplate.transform.GetChild(6).gameObject.SetActive(true);
+            UIDiscovered.Instance.AddNewSkin(indexSkin, bugRare);
             PanelButton.Instance.newSkinType = bugRare;
             PanelButton.Instance.newSkinId = indexSkin;
             PanelButton.Instance.ActiveNewIcon();

@@ -32,17 +32,61 @@ public class MenuTests
     }
 
     // Tree: a bud planted before the game was closed, with 10 s left, ripens on the timer; tapped and opened, its skin
-    // joins the collection and the slot is empty again.
+    // joins the collection and the slot is empty again; back home, the new bug is shown as discovered.
     [Fact]
     public void A_planted_bud_ripens_and_opens_into_an_owned_skin()
     {
         var dir = Seeded(s => { s.ListFlower[0] = new FlowerModel(0, 0, 1, 14); s.ListFlower[0].SetTime(DateTime.Now.AddSeconds(10)); });
         var r = HostRun.Run("wait 4\nPanelButton.onClickButton 2\nwait 12\nPanelTree.clickFlower 0\nwait 2\n" +
-                            "PanelTree.PanelDoneDown\nPanelTree.PanelDoneUp\nwait 3\nPanelTree.PanelDoneDown\nwait 2\n", dir);
-        Assert.DoesNotContain("Exception", r.Log);
+                            "PanelTree.PanelDoneDown\nPanelTree.PanelDoneUp\nwait 3\nPanelTree.PanelDoneDown\nwait 2\n" +
+                            "PanelButton.onClickButton 0\nwait 3\nUIDiscovered.txtBugHave\n", dir);
+        Assert.DoesNotContain("] Exception:", r.Log);
+        Assert.True(r.Has("UIDiscovered.txtBugHave = \"1\""), r.Log);
         var save = r.Save();
         Assert.Equal(1, save.FindSkin(14, 0)?.number);
         Assert.Equal(0, save.ListFlower[0].FStay);
+    }
+
+    // A bud with 1000 s left: tapped, it offers the speed-up at one sun a started 10 minutes (remote config
+    // Sun_to_minutes) plus one, 2; bought, the suns are paid and the bud is ripe. Short of suns, UINoCoins opens instead.
+    static Action<SaveGameData> Ripening(int suns) => s =>
+    {
+        s.ListFlower[0] = new FlowerModel(0, 0, 1, 14);
+        s.ListFlower[0].SetTime(DateTime.Now.AddSeconds(1000));
+        s.SunCoin = suns;
+    };
+
+    [Fact]
+    public void Speeding_up_a_ripening_bud_charges_its_price_and_ripens_it()
+    {
+        var r = HostRun.Run("wait 4\nPanelButton.onClickButton 2\nwait 1\nPanelTree.clickFlower 0\nwait 1\n" +
+                            "PanelSpeedUp.txtSun\nPanelSpeedUp.ButtonBuy\nwait 1\n", Seeded(Ripening(50)));
+        Assert.True(r.Has("PanelSpeedUp.txtSun = \"2\""), r.Log);
+        var save = r.Save();
+        Assert.Equal((48, 2), (save.SunCoin, save.ListFlower[0].FStay));
+    }
+
+    [Fact]
+    public void Speed_up_without_enough_suns_opens_no_coins_and_the_bud_keeps_ripening()
+    {
+        var r = HostRun.Run("wait 4\nPanelButton.onClickButton 2\nwait 1\nPanelTree.clickFlower 0\nwait 1\n" +
+                            "PanelSpeedUp.ButtonBuy\nwait 1\nUINoCoins._isActive\n", Seeded(Ripening(1)));
+        Assert.True(r.Has("UINoCoins._isActive = True"), r.Log);
+        var save = r.Save();
+        Assert.Equal((1, 1), (save.SunCoin, save.ListFlower[0].FStay));
+    }
+
+    // With breeding off in the scene, an empty slot plants a bud of a skin not owned yet, ripening on the design's timer.
+    [Fact]
+    public void Without_breeding_an_empty_slot_plants_a_new_bud()
+    {
+        var r = HostRun.Run("GameDefineConstant.bugBreed = FEATURE_TYPE_DISABLE\nwait 4\nPanelButton.onClickButton 2\nwait 1\n" +
+                            "PanelTree.clickFlower 0\nwait 1\n");
+        var save = r.Save();
+        var bud = save.ListFlower[0];
+        Assert.Equal(1, bud.FStay);
+        Assert.Null(save.FindSkin(bud.SkinId, bud.FRare));
+        Assert.Equal(-1, save.FindSkinIndex(bud.SkinId, bud.FRare));
     }
 
     // Breeding: from an empty tree slot, main and sacrifice common 2 give a common flower (75 %, price 1); Breed charges

@@ -437,6 +437,7 @@ namespace UnityEngine
             var m = target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public)
                 .FirstOrDefault(x => x.Name == method && x.GetParameters().Length == args.Length);
             if (m == null && args.Length == 0 && Show(target, method)) return true;
+            if (m == null && args.Length == 2 && args[0] == "=" && Set(target, method, args[1])) return true;
             if (m == null) { Debug.LogWarning("No " + typeName + "." + method + " taking " + args.Length + " argument(s)"); return false; }
             var values = m.GetParameters().Select((p, i) => Convert(args[i], p.ParameterType)).ToArray();
             OnLoop(() =>
@@ -458,6 +459,15 @@ namespace UnityEngine
             if (v is IEnumerable e && !(v is string) && !(v is Transform)) v = "[" + string.Join(", ", e.Cast<object>().Select(Describe)) + "]";
             Debug.Log(target.GetType().Name + "." + member + " = " + Describe(v));
             return true;
+        }
+
+        // Sets a field of the object, as the inspector edits a scene value.
+        static bool Set(MonoBehaviour target, string member, string value)
+        {
+            var f = target.GetType().GetField(member, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.FlattenHierarchy);
+            if (f == null) return false;
+            f.SetValue(target, Convert(value, f.FieldType));
+            return Show(target, member);
         }
 
         static object Describe(object v) =>
