@@ -204,6 +204,7 @@ public class PanelButton : MonoBehaviour
 
         levelItemList = new LevelItemList();
         expItemList = new ExpItemList();
+        AddLevel();
 
         // If no-ads was already bought, restore is skipped; otherwise every startup asks the store
         // to restore, and each restored id goes to UIShopCoin.AutoRestore.

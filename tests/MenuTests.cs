@@ -17,6 +17,22 @@ public class MenuTests
     // Owns common 2 (three times) and uncommon 5 (twice), and has 50 suns (the menu's currency).
     static void Breeder(SaveGameData s) { s.ListBug[0].number = 3; s.ListBug.Add(new BugSkinModel(5, 1, 2)); s.SunCoin = 50; }
 
+    // Tabs: skins, tree, shop and settings slide in in turn and home brings the home screen back; the top bar shows the
+    // suns and the level.
+    [Fact]
+    public void The_tabs_open_their_panels_and_the_top_bar_shows_suns_and_level()
+    {
+        var r = HostRun.Run("wait 4\nPanelButton.txtSunCoin\nPanelButton.txtLevel\nPanelButton.onClickButton 1\nwait 1\nPanelShopBee._isActive\n" +
+                            "PanelButton.onClickButton 2\nwait 1\nPanelTree._isActive\nPanelButton.onClickButton 3\nwait 1\nUIShopCoin._isActive\n" +
+                            "PanelButton.onClickButton 4\nwait 1\nUISetting._isActive\nPanelButton.onClickButton 0\nwait 1\nPanelButton.currentBtn\n",
+                            Seeded(s => s.SunCoin = 7));
+        Assert.True(r.Has("PanelButton.txtSunCoin = \"7\"") && r.Has("PanelButton.txtLevel = \"1\""), r.Log);
+        foreach (var panel in new[] { "PanelShopBee", "PanelTree", "UIShopCoin", "UISetting" })
+            Assert.True(r.Has(panel + "._isActive = True"), r.Log);
+        Assert.True(r.Has("PanelButton.currentBtn = 0"), r.Log);
+        Assert.DoesNotContain("] Exception:", r.Log);
+    }
+
     // Skin collection: an owned skin chosen in the skins tab becomes the saved skin and the next match's bug.
     [Fact]
     public void A_selected_owned_skin_is_saved_and_played_in_the_next_match()
