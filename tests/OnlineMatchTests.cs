@@ -1,9 +1,26 @@
 using System.IO;
+using System.Linq;
+using System.Text.Json;
 using System.Text.RegularExpressions;
+using System.Threading;
 using Xunit;
 
 public class OnlineMatchTests
 {
+    // A player (tutorial done) presses Play online; runs given the same database file meet on one server.
+    static HostRun.Result Online(string db, string config, string then) =>
+        HostRun.Run("wait 4\nStartGameManager.ButtonOnLine\n" + then, HostRun.WithSave(d => d._isDoneTutorial = true),
+                    ("FIREBASE_REMOTE_CONFIG", config), ("FIREBASE_DATABASE", db));
+
+    static (string db, string config) Server(string remote)
+    {
+        var dir = HostRun.NewDataPath();
+        File.WriteAllText(Path.Combine(dir, "remote.json"), remote);
+        return (Path.Combine(dir, "database.json"), Path.Combine(dir, "remote.json"));
+    }
+
+    static JsonElement Rooms(string db) => JsonDocument.Parse(File.ReadAllText(db)).RootElement.GetProperty("Release").GetProperty("IOS_Global");
+
     // The online jobs from a new player's start: the online button shows the tutorial; after it the first online round
     // is simulated (tutorial not done yet), the second is a real one through the database stand-in: a room is created,
     // the player hosts it, the match ends and marks the room finished (roomstatus 2); the third online round reads the
@@ -34,5 +51,43 @@ public class OnlineMatchTests
         Assert.True(run.Has("Refesh Room Success : " + created.Groups[1].Value), run.Log);
         Assert.Equal(1, run.Count("Create Room Success"));
         Assert.Equal(1, run.Count("Refesh Room Success"));
+    }
+
+    // Joining and the host handing over: a first player opens a room and leaves mid-match; nine seconds on (past the
+    // 8 s after which a silent user is dropped) a second player finds the room open and joins it, drops the first
+    // player's stale entry, takes the host role over, runs the room clock on and finishes the room (roomstatus 2).
+    [Fact]
+    public void A_player_joins_an_open_room_and_takes_the_host_over_when_the_host_leaves()
+    {
+        var (db, config) = Server("{\"OnlineMode_Active\": 1, \"Match_Seconds\": 20, \"Match_Join_Seconds\": 40}");
+        var first = Online(db, config, "wait 8\n");
+        var room = Regex.Match(first.Log, @"Create Room Success : (\d+)").Groups[1].Value;
+        Thread.Sleep(9000);
+        var second = Online(db, config, "wait 30\n");
+
+        Assert.True(second.Has("Join Room : " + room), second.Log);
+        Assert.False(second.Has("Create Room Success"), second.Log);
+        Assert.True(second.Has("Pass check"), second.Log);
+        var me = Regex.Match(second.Log, @"Main UserId : (\d+)").Groups[1].Value;
+        var saved = Rooms(db).GetProperty(room);
+        Assert.Equal(2, saved.GetProperty("roomstatus").GetInt32());
+        Assert.Equal(new[] { me }, saved.GetProperty("Users").EnumerateObject().Select(u => u.Name));
+        Assert.True(saved.GetProperty("Users").GetProperty(me).GetProperty("imhost").GetBoolean());
+    }
+
+    // A room whose match is under way is closed to joiners (roomstatus 1 once its host's clock passes the join time);
+    // the next player, finding no open room, creates one of its own.
+    [Fact]
+    public void A_player_finding_no_open_room_creates_one()
+    {
+        var (db, config) = Server("{\"OnlineMode_Active\": 1}");
+        var first = Online(db, config, "wait 25\n");
+        var second = Online(db, config, "wait 6\n");
+
+        Assert.True(first.Has("Block Join Room"), first.Log);
+        Assert.True(second.Has("roomstatus : 1"), second.Log);
+        Assert.False(second.Has("Join Room :"), second.Log);
+        Assert.True(second.Has("Create Room Success"), second.Log);
+        Assert.Equal(2, Rooms(db).EnumerateObject().Count());
     }
 }

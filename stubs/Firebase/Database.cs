@@ -2,11 +2,15 @@
 // values kept in memory for the run (nested Dictionary<string, object>; numbers as long or double).
 // Writes complete at once. ValueChanged listeners hear of each change under their path on the frame loop
 // (EngineLoop.Post), and once with the current value when they are added.
+// With the environment variable FIREBASE_DATABASE naming a JSON file, the tree starts as that file holds it (when
+// it exists) and is written back to it when the process ends, so runs one after another meet on one server.
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
+using System.IO;
 using System.Linq;
+using System.Text.Json;
 using System.Threading.Tasks;
 using UnityEngine;
 
@@ -149,8 +153,36 @@ namespace Firebase.Database
         }
 
         static readonly object gate = new object();
-        static object root;
+        static readonly string file = Environment.GetEnvironmentVariable("FIREBASE_DATABASE");
+        static object root = Load();
         static readonly List<Listener> listeners = new List<Listener>();
+
+        // The tree kept in the file, written back there when the process ends.
+        static object Load()
+        {
+            if (string.IsNullOrEmpty(file)) return null;
+            AppDomain.CurrentDomain.ProcessExit += (s, e) => { lock (gate) File.WriteAllText(file, JsonSerializer.Serialize(root)); };
+            if (!File.Exists(file)) return null;
+            using (JsonDocument json = JsonDocument.Parse(File.ReadAllText(file))) return Normalize(FromJson(json.RootElement));
+        }
+
+        static object FromJson(JsonElement e)
+        {
+            switch (e.ValueKind)
+            {
+                case JsonValueKind.Object:
+                    return e.EnumerateObject().ToDictionary(p => p.Name, p => FromJson(p.Value));
+                case JsonValueKind.String:
+                    return e.GetString();
+                case JsonValueKind.Number:
+                    return e.TryGetInt64(out long n) ? n : (object)e.GetDouble();
+                case JsonValueKind.True:
+                case JsonValueKind.False:
+                    return e.GetBoolean();
+                default:
+                    return null;
+            }
+        }
 
         internal static string[] Split(string path) => (path ?? "").Split('/', StringSplitOptions.RemoveEmptyEntries);
 
