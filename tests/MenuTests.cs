@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using Xunit;
 
 public class MenuTests
@@ -150,5 +151,39 @@ public class MenuTests
         var save = r.Save();
         Assert.Equal(1, save.SunCoin);
         Assert.Equal((0, 2), (save.ListFlower[0].FStay, save.FindSkin(5, 1).number));
+    }
+}
+
+[Collection("InProcessGame")]
+public class BreedTableInProcessTests
+{
+    // A pair whose cells are empty both ways can't breed: choosing it clears the result and takes the Breed button away.
+    // (Every pair of the stand-in table breeds, so the two cells of common 2 x uncommon 5 are emptied here, as the
+    // design's table leaves the pairs it doesn't allow.)
+    [Fact]
+    public void A_pair_the_table_does_not_allow_cannot_be_bred()
+    {
+        var save = SaveGameManager.SaveDataGame;
+        save.ListBug.Clear();
+        save.ListBug.Add(new BugSkinModel(2, 0, 3));
+        save.ListBug.Add(new BugSkinModel(5, 1, 2));
+        save.SunCoin = 50;
+        save.ListFlower[0] = new FlowerModel(0);
+        UnityEngine.SceneManagement.SceneManager.LoadScene("MainMenu");
+        ShopGame.Wait(4);
+        var table = (BreedItemList)typeof(PanelShiftBug).GetField("breedItemList", BindingFlags.NonPublic | BindingFlags.Instance)
+            .GetValue(PanelShiftBug.Instance);
+        table.itemList[1].U005 = "";  // common 2's row at uncommon 5
+        table.itemList[64].C002 = ""; // uncommon 5's row at common 2
+        ShopGame.Press("PanelButton", "onClickButton", "2");
+        ShopGame.Wait(1);
+        ShopGame.Press("PanelTree", "clickFlower", "0");
+        ShopGame.Wait(2);
+        Assert.Equal("U", PanelShiftBug.Instance.shiftResult); // both uncommon 5: allowed
+
+        ShopGame.Press("PanelShiftBug", "onClickShiftBug", "False", "1"); // main: common 2
+        ShopGame.Wait(1);
+        Assert.Equal("", PanelShiftBug.Instance.shiftResult);
+        Assert.False(PanelShiftBug.Instance.btnBreedActive.activeSelf);
     }
 }
