@@ -168,35 +168,14 @@ public static class LeanTween
         });
     }
 
-    public static LTDescr moveLocalX(GameObject gameObject, float to, float time)
-    {
-        Transform tr = gameObject.transform;
-        return Add(gameObject, time, () =>
-        {
-            float from = tr.localPosition.x;
-            return t => { Vector3 p = tr.localPosition; p.x = Lerp(from, to, t); tr.localPosition = p; return p.x; };
-        });
-    }
+    public static LTDescr moveLocalX(GameObject gameObject, float to, float time) =>
+        Axis(gameObject, to, time, 0, tr => tr.localPosition, (tr, v) => tr.localPosition = v);
 
-    public static LTDescr moveLocalY(GameObject gameObject, float to, float time)
-    {
-        Transform tr = gameObject.transform;
-        return Add(gameObject, time, () =>
-        {
-            float from = tr.localPosition.y;
-            return t => { Vector3 p = tr.localPosition; p.y = Lerp(from, to, t); tr.localPosition = p; return p.y; };
-        });
-    }
+    public static LTDescr moveLocalY(GameObject gameObject, float to, float time) =>
+        Axis(gameObject, to, time, 1, tr => tr.localPosition, (tr, v) => tr.localPosition = v);
 
-    public static LTDescr moveLocalZ(GameObject gameObject, float to, float time)
-    {
-        Transform tr = gameObject.transform;
-        return Add(gameObject, time, () =>
-        {
-            float from = tr.localPosition.z;
-            return t => { Vector3 p = tr.localPosition; p.z = Lerp(from, to, t); tr.localPosition = p; return p.z; };
-        });
-    }
+    public static LTDescr moveLocalZ(GameObject gameObject, float to, float time) =>
+        Axis(gameObject, to, time, 2, tr => tr.localPosition, (tr, v) => tr.localPosition = v);
 
     public static LTDescr scale(GameObject gameObject, Vector3 to, float time)
     {
@@ -208,25 +187,11 @@ public static class LeanTween
         });
     }
 
-    public static LTDescr scaleX(GameObject gameObject, float to, float time)
-    {
-        Transform tr = gameObject.transform;
-        return Add(gameObject, time, () =>
-        {
-            float from = tr.localScale.x;
-            return t => { Vector3 s = tr.localScale; s.x = Lerp(from, to, t); tr.localScale = s; return s.x; };
-        });
-    }
+    public static LTDescr scaleX(GameObject gameObject, float to, float time) =>
+        Axis(gameObject, to, time, 0, tr => tr.localScale, (tr, v) => tr.localScale = v);
 
-    public static LTDescr scaleY(GameObject gameObject, float to, float time)
-    {
-        Transform tr = gameObject.transform;
-        return Add(gameObject, time, () =>
-        {
-            float from = tr.localScale.y;
-            return t => { Vector3 s = tr.localScale; s.y = Lerp(from, to, t); tr.localScale = s; return s.y; };
-        });
-    }
+    public static LTDescr scaleY(GameObject gameObject, float to, float time) =>
+        Axis(gameObject, to, time, 1, tr => tr.localScale, (tr, v) => tr.localScale = v);
 
     public static LTDescr alphaCanvas(CanvasGroup canvasGroup, float to, float time)
     {
@@ -292,6 +257,17 @@ public static class LeanTween
     }
 
     // Exact at both ends, so a tween ends on its target value.
+    // Tweens one axis (0 x, 1 y, 2 z) of a transform's vector: its local position or its scale.
+    static LTDescr Axis(GameObject gameObject, float to, float time, int axis, Func<Transform, Vector3> get, Action<Transform, Vector3> set)
+    {
+        Transform tr = gameObject.transform;
+        return Add(gameObject, time, () =>
+        {
+            float from = get(tr)[axis];
+            return t => { Vector3 v = get(tr); v[axis] = Lerp(from, to, t); set(tr, v); return v[axis]; };
+        });
+    }
+
     static float Lerp(float from, float to, float t) { return from * (1f - t) + to * t; }
     static Vector3 Lerp(Vector3 from, Vector3 to, float t) { return from * (1f - t) + to * t; }
 

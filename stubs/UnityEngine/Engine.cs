@@ -449,11 +449,12 @@ namespace UnityEngine
         }
 
         // Says what a field or property of the object holds, as the inspector shows it.
+        const BindingFlags AnyMember = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.FlattenHierarchy;
+
         static bool Show(MonoBehaviour target, string member)
         {
-            const BindingFlags all = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.FlattenHierarchy;
-            var f = target.GetType().GetField(member, all);
-            var p = f == null ? target.GetType().GetProperty(member, all) : null;
+            var f = target.GetType().GetField(member, AnyMember);
+            var p = f == null ? target.GetType().GetProperty(member, AnyMember) : null;
             if (f == null && p == null) return false;
             var v = f != null ? f.GetValue(target) : p.GetValue(target);
             if (v is IEnumerable e && !(v is string) && !(v is Transform)) v = "[" + string.Join(", ", e.Cast<object>().Select(Describe)) + "]";
@@ -464,7 +465,7 @@ namespace UnityEngine
         // Sets a field of the object, as the inspector edits a scene value.
         static bool Set(MonoBehaviour target, string member, string value)
         {
-            var f = target.GetType().GetField(member, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.FlattenHierarchy);
+            var f = target.GetType().GetField(member, AnyMember);
             if (f == null) return false;
             f.SetValue(target, Convert(value, f.FieldType));
             return Show(target, member);
