@@ -1,6 +1,7 @@
 // The start: it says what each scene holds (Scenes.cs), loads the first, runs the frame loop at a fixed step of game
 // time (or the scene named as its argument), and turns standard input into the player's touches, keys and button presses, one line an action:
 //   Type.Method [arg ...]   calls that public method of the scene's object of that type, as a button's onClick does
+//                           (not the store's answers, StoreAnswers: only the store's success reaches them)
 //   Type.member [= value]   logs (or first sets) that field, as the inspector shows (and edits) it
 //   touch x y | drag x y | release   a finger on the screen (pointer handlers such as the joystick, and Input)
 //   key Name                 presses a key for one frame
@@ -29,6 +30,9 @@ static class Program
         Console.Out.WriteLine("> end of input");
     }
 
+    // What the store's success and restore hand a product on to (UnityIAPController's ProcessPurchase, RestorePurchases): not buttons.
+    static readonly string[] StoreAnswers = { "UIShopCoin.BuyIAPProduct", "UIShopCoin.AutoRestore", "PanelButton.RemoveBtnNoAds" };
+
     static float F(string s) => float.Parse(s, CultureInfo.InvariantCulture);
 
     static void Act(string[] p)
@@ -56,6 +60,7 @@ static class Program
             default:
                 var dot = p[0].LastIndexOf('.');
                 if (dot < 0) { Console.Out.WriteLine("? " + p[0]); return; }
+                if (Array.IndexOf(StoreAnswers, p[0]) >= 0) { Debug.LogWarning(p[0] + " is the store's answer, not a button"); return; }
                 Engine.Press(p[0].Substring(0, dot), p[0].Substring(dot + 1), p[1..]);
                 break;
         }

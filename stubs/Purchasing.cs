@@ -1,8 +1,8 @@
 // Stand-in for Unity IAP (UnityEngine.Purchasing), a billing service that takes no payment. It acts
 // as the Google Play store: UnityPurchasing.Initialize calls back OnInitialized next frame with the
-// products the ConfigurationBuilder was given (price "$0.99" USD, description from the id); every
-// purchase ends next frame in OnPurchaseFailed(product, PaymentDeclined); an Apple restore restores
-// nothing and reports true. Only a test's call to UnityPurchasing.ApproveNextPurchaseForTest() makes
+// products the ConfigurationBuilder was given (no price: the store keeps its prices, and there is none
+// here; description from the id); every purchase ends next frame in OnPurchaseFailed(product,
+// PaymentDeclined); an Apple restore restores nothing and reports true. Only a test's call to UnityPurchasing.ApproveNextPurchaseForTest() makes
 // the next purchase succeed (ProcessPurchase), as a store would.
 using System;
 using System.Collections;
@@ -122,7 +122,7 @@ namespace UnityEngine.Purchasing
         internal Product(ProductDefinition definition)
         {
             this.definition = definition;
-            metadata = new ProductMetadata("$0.99", definition.id, "USD", 0.99m);
+            metadata = new ProductMetadata(null, definition.id, null, 0m);
         }
     }
 

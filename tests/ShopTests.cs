@@ -9,17 +9,21 @@ public class ShopTests
 {
     const string Menu = "wait 6\n";
 
-    // The coin shop lists the packs the start registered with the store; buying a pack goes to the store, which
-    // answers unpaid: the purchase fails and no suns are added.
+    // The coin shop lists the packs the start registered with the store, at the game's own prices (the store gives
+    // none); buying a pack goes to the store, which answers unpaid: the purchase fails and no suns are added. The
+    // store's answers can't be called from input.
     [Fact]
     public void A_pack_bought_from_the_shop_is_answered_unpaid_and_adds_nothing()
     {
-        var run = HostRun.Run(Menu + "PanelButton.onClickButton 3\nwait 1\nUIShopCoin.ButtonBuy 4\nwait 2\n");
+        var run = HostRun.Run(Menu + "PanelButton.onClickButton 3\nwait 1\nUIShopCoin._NoAdsValue\n" +
+                              "UIShopCoin.BuyIAPProduct wee_sun_2\nUIShopCoin.AutoRestore wee_noads\nPanelButton.RemoveBtnNoAds\n" +
+                              "UIShopCoin.ButtonBuy 4\nwait 2\n");
         Assert.True(run.Has("OnInitialized: PASS"), run.Log);
-        Assert.True(run.Has("GetLocalizedPrice product : 0.99, wee_sun_4"), run.Log);
+        Assert.True(run.Has("UIShopCoin._NoAdsValue = 2.99$"), run.Log);
+        Assert.Equal(3, run.Count("is the store's answer, not a button"));
         Assert.True(run.Has("OnPurchaseFailed: FAIL. Product: 'wee_sun_1', PurchaseFailureReason: PaymentDeclined"), run.Log);
         Assert.False(run.Has("ProcessPurchase"), run.Log);
-        Assert.Equal(0, run.Save().SunCoin);
+        Assert.Equal((0, false), (run.Save().SunCoin, run.Save()._IsNoAds));
     }
 
     // Short of coins for the event pack (100), the offer names the smallest coin pack that covers it (500, the
