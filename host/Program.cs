@@ -3,6 +3,7 @@
 //   Type.Method [arg ...]   calls that public method of the scene's object of that type, as a button's onClick does
 //                           (not the store's answers, StoreAnswers: only the store's success reaches them)
 //   Type.member [= value]   logs (or first sets) that field, as the inspector shows (and edits) it
+//   type Type.field TEXT     types TEXT (the rest of the line) into the input field held in that field, as the keyboard does
 //   touch x y | drag x y | release   a finger on the screen (pointer handlers such as the joystick, and Input)
 //   key Name                 presses a key for one frame
 //   pause | resume           sends the game to the background and back
@@ -25,7 +26,7 @@ static class Program
             var p = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
             if (p.Length == 0 || p[0].StartsWith("#")) continue;
             Console.Out.WriteLine("> " + line.Trim());
-            Act(p);
+            Act(p, line.Trim());
         }
         Console.Out.WriteLine("> end of input");
     }
@@ -35,13 +36,17 @@ static class Program
 
     static float F(string s) => float.Parse(s, CultureInfo.InvariantCulture);
 
-    static void Act(string[] p)
+    static void Act(string[] p, string line)
     {
         switch (p[0])
         {
             case "wait":
                 for (float t = 0; t < F(p[1]) - 1e-4f && !EngineLoop.QuitRequested; t += Time.Step) Engine.Frame();
                 return;
+            case "type":
+                var field = p[1].Split('.');
+                Engine.TypeText(field[0], field[1], line.Substring(line.IndexOf(p[1]) + p[1].Length).TrimStart());
+                break;
             case "touch":
             case "drag":
             case "release":

@@ -126,10 +126,12 @@ static class Scenes
         sgm.btnPlay = At(Obj("btnPlay", c), "0", Img).transform.parent.gameObject;
         sgm.btnNo = At(Obj("btnNo", c), "0", Img).transform.parent.gameObject;
         sgm.btnYes = At(Obj("btnYes", c), "0", Img).transform.parent.gameObject;
+        sgm.inputName = Add<InputField>("inputName", c);
+        sgm.inputName.textComponent = sgm.txtName = Add<Text>("txtName", sgm.inputName.transform); // the name field's label
         sgm.coinInChestObject = Engine.Prefab(Obj("CoinInChest"));
         At(sgm.coinInChestObject, "0", typeof(SpineAni), typeof(SkeletonGraphic));
 
-        Add<PanelButton>("PanelButton", c);
+        Add<PanelButton>("PanelButton", c).txtName = sgm.txtName; // RefreshGUI shows the save's name in the name field's label
         // The in-game panel also in the menu: StartGameManager (DoneOnlineEffect, BGBack) and UIShopCoin call it there.
         Obj("PanelInGame", c, typeof(PanelInGame), typeof(CanvasGroup));
 
@@ -242,12 +244,13 @@ static class Scenes
         discovered.PanelDiscovered = Obj("PanelDiscovered", discovered.transform, typeof(CanvasGroup));
     }
 
-    // A bug: sprite, body and solid collider; children 0 shadow, 1 and 2 beards. A tentacle skin is added as child 3,
+    // A bug: sprite, body and solid collider (radius GetR()/100 at scale 1); children 0 shadow, 1 and 2 beards. A tentacle skin is added as child 3,
     // so every other object field is set here (a blank one would be put under the bug and take that index).
     static T Bug<T>(string name, Text killCount) where T : Character
     {
         var go = Obj(name, null, typeof(T), typeof(SpriteRenderer), typeof(Rigidbody2D), typeof(CircleCollider2D));
         var bug = go.GetComponent<T>();
+        go.GetComponent<CircleCollider2D>().radius = 1.28f;
         bug.BugRenderer = go.GetComponent<SpriteRenderer>();
         bug.BugShadow = At(go, "0", typeof(SpriteRenderer));
         bug.ShadowRenderer = bug.BugShadow.GetComponent<SpriteRenderer>();

@@ -68,6 +68,10 @@ public class NorreraGameManager : MonoBehaviour
 
 	public void LoadMenuScene()
 	{
+		// Every way back from a match passes here (game over, home from pause, the error dialog): as on the way in,
+		// the match's MEC coroutines stop, and so does its music.
+		Timing.KillCoroutines();
+		MusicGameController.Instance.MusicInGameStop();
 		StartCoroutine(ActiveLoadSceneAsync(SCENE_MAINMENU));
 	}
 

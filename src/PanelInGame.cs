@@ -107,7 +107,14 @@ public class PanelInGame : MonoBehaviour
         }
 
         MoveOut();
-        MusicGameController.Instance.MusicInGameStop();
+
+        // A match ended within the top Limmit_Top (MainRank is zero-based) counts toward the rating prompt, which the
+        // menu offers on the way back (MoveInFirstTime → CallRating); any other match brings the ad popup there.
+        DataMenuToPlay.Instance.NeedRating = MainCharacterController.Instance.MainRank < FirebaseRemoteController.Instance.Get_Limmit_Top();
+        if (DataMenuToPlay.Instance.NeedRating)
+        {
+            SaveGameManager.SaveDataGame.RatingTopCount += 1;
+        }
 
         // The coins picked up are saved now, before the scene changes.
         if (coinCollected > 0)
@@ -123,12 +130,10 @@ public class PanelInGame : MonoBehaviour
         }
 
         // Back to the menu the same way as PanelPause.MoveToHome: the waiting indicator shows for
-        // 2 seconds before the menu scene loads. As on the way in (NorreraGameManager.LoadGamePlayScene),
-        // the match's MEC coroutines are stopped so that none runs on into the menu.
+        // 2 seconds before the menu scene loads.
         LoadingWaiting.Instance.StartWaiting();
         Timing.CallDelayed(2f, () =>
         {
-            Timing.KillCoroutines();
             NorreraGameManager.Instance.LoadMenuScene();
         });
     }

@@ -644,10 +644,6 @@ public class StartGameManager : MonoBehaviour
         // tell a first entry apart from a return.
         DataMenuToPlay.Instance.CountPlayGame += 1;
         PanelButton.Instance.AddPlayCount();
-        // Each game also counts towards the rating prompt, which the return to the menu offers
-        // (MoveInFirstTime → CallRating) once the designed count (Rating_Top_Count) is reached.
-        SaveGameManager.SaveDataGame.RatingTopCount += 1;
-        DataMenuToPlay.Instance.NeedRating = true;
 
         SaveGameManager.SaveDataGame.Name = DataMenuToPlay.Instance.BugName;
         SaveGameManager.SaveGame();
@@ -914,6 +910,7 @@ public class StartGameManager : MonoBehaviour
         {
             return;
         }
+        _isStartGame = true;
 
         #region Support
         timeJoinGame = System.DateTime.Now;

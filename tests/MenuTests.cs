@@ -38,7 +38,7 @@ public class MenuTests
     [Fact]
     public void A_selected_owned_skin_is_saved_and_played_in_the_next_match()
     {
-        var dir = Seeded(s => s.ListBug.Add(new BugSkinModel(5, 1, 1)));
+        var dir = Seeded(s => { s._isDoneTutorial = true; s.ListBug.Add(new BugSkinModel(5, 1, 1)); });
         var r = HostRun.Run("wait 4\nPanelButton.onClickButton 1\nwait 1\nPanelShopBee.MoveToTaGetBug 1 5\nwait 1\n" +
                             "PanelShopBee.ButtonSelect\nPanelShopBee.txtSelect\nStartGameManager.ButtonOffLine\nwait 5\n" +
                             "DataMenuToPlay.BugSkinType\nMainCharacterController.BugSkinId\n", dir);

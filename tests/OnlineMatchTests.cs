@@ -33,13 +33,14 @@ public class OnlineMatchTests
         File.WriteAllText(config, "{\"OnlineMode_Active\": 1, \"Match_Seconds\": 20}");
         var next = string.Concat(System.Linq.Enumerable.Repeat("wait 1\nUITutorial.ButtonNext\n", 6));
         var run = HostRun.Run("wait 4\nStartGameManager.ButtonOnLine\n" + next + "wait 30\n" +
-                              "StartGameManager.ButtonOnLine\nwait 40\nStartGameManager.ButtonOnLine\nwait 6\n",
+                              "StartGameManager.ButtonOnLine\nwait 40\nStartGameManager.ButtonOnLine\nStartGameManager.ButtonOnLine\nwait 6\n",
                               dir, ("FIREBASE_REMOTE_CONFIG", config));
 
         // Simulated first (the tutorial was not done), then the real online match.
         int fake = run.Log.IndexOf("value: Event_Fake_Online"), online = run.Log.IndexOf("value: Event_Online");
         Assert.True(fake >= 0 && online > fake, run.Log);
         Assert.True(run.Save()._isDoneTutorial);
+        Assert.Equal(3, run.Save().CountPlay);  // the last round tapped twice counts once
         Assert.False(run.Has("OnFindMatchResult Error"), run.Log);
         Assert.False(run.Has("ExceptionInit ExceptionInit"), run.Log);
 

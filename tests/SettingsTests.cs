@@ -19,6 +19,7 @@ public class SettingsTests
         Assert.True(r.Has("OpenURL: " + UISetting.WeldenexFb) && r.Has("OpenURL: " + UISetting.WeldenexWeb), r.Log);
         Assert.True(r.Has("UITutorialSetting.index = 1"), r.Log);
         Assert.True(r.Save()._IsMusicMute);
+        Assert.DoesNotContain("Sound Play", r.Log.Substring(r.Log.IndexOf("> UISetting.ButtonSound")));   // sound off: none plays
     }
 
     // First run: the tutorial comes in before the first play, its slides turn by button and by swipe, its funnel events
@@ -38,14 +39,17 @@ public class SettingsTests
         Assert.True(next.Has("UITutorial._isActive = False"), next.Log);
     }
 
-    // Rating: the designed number of plays (Rating_Top_Count 2) brings the popup on the return to the menu; two stars
-    // open the feedback form (its post goes nowhere: no network), the thanks show, and Escape closes it for two days.
+    // Rating: the designed number of matches ended within the top Limmit_Top (Rating_Top_Count 2) brings the popup on
+    // the return to the menu; two stars open the feedback form (its post goes nowhere: no network), the thanks show, and
+    // Escape closes it for two days.
     [Fact]
     public void A_low_rating_takes_the_feedback_path_and_puts_the_prompt_off()
     {
-        var r = HostRun.Run("wait 4\nStartGameManager.ButtonOffLine\nwait 6\nPanelPause.MoveIn\nPanelPause.MoveToHome\nwait 6\n" +
+        var dir = Returning(s => s.RatingTopCount = 1);
+        File.WriteAllText(Path.Combine(dir, "remote.json"), "{\"Match_Seconds\": 20, \"Limmit_Top\": 100}");
+        var r = HostRun.Run("wait 4\nStartGameManager.ButtonOffLine\nwait 40\n" +
                             "UIRating.IsActive\nUIRating.onClickStar 1\nwait 1.5\nUIRating.MoveInThank\nUIRating.txtBody\nwait 1\n" +
-                            "key Escape\nwait 1\nUIRating.IsActive\n", Returning(s => s.RatingTopCount = 1));
+                            "key Escape\nwait 1\nUIRating.IsActive\n", dir, ("FIREBASE_REMOTE_CONFIG", Path.Combine(dir, "remote.json")));
         Assert.True(r.Has("UIRating.IsActive = True") && r.Has("Thank for your feedback!") && r.Has("UIRating.IsActive = False"), r.Log);
         Assert.False(r.Has("OpenURL"), r.Log);
         var save = r.Save();
@@ -54,17 +58,22 @@ public class SettingsTests
         Assert.Equal(2, save.RatingTopCount);
     }
 
-    // Back key: in a match Escape pauses (the match stops) and Escape again resumes; home from the pause panel goes back
+    // Back key: in a match (the saved name playing) Escape pauses (the match stops) and Escape again resumes; home from
+    // the pause panel ends the match (its music stops, the menu's plays, none of its coroutines runs on) and goes back
     // to the menu, where Escape on the tree asks to quit and yes quits.
     [Fact]
     public void Escape_pauses_a_match_and_on_the_tree_asks_to_quit()
     {
-        var r = HostRun.Run("wait 4\nStartGameManager.ButtonOffLine\nwait 6\nkey Escape\nwait 0.5\nPanelPause._isActive\n" +
+        var r = HostRun.Run("wait 4\nStartGameManager.ButtonOffLine\nwait 6\nMainCharacterController.BugName\nkey Escape\nwait 0.5\nPanelPause._isActive\n" +
                             "PlayerController._isStopGame\nkey Escape\nwait 0.5\nPlayerController._isStopGame\nkey Escape\n" +
                             "PanelPause.MoveToHome\nwait 6\nkey Escape\nwait 0.5\nUIExitGame.IsActive\nUIExitGame.ExitGame\nwait 1\n", Returning());
         Assert.True(r.Has("PanelPause._isActive = True") && r.Has("PlayerController._isStopGame = True"), r.Log);
         Assert.True(r.Has("PlayerController._isStopGame = False"), r.Log);
         Assert.True(r.Has("UIExitGame.IsActive = True") && r.Has("Application.Quit"), r.Log);
+        Assert.True(r.Has("MainCharacterController.BugName = Player One") && r.Save().Name == "Player One", r.Log);
+        var home = r.Log.Substring(r.Log.IndexOf("> PanelPause.MoveToHome"));
+        Assert.True(home.IndexOf("Sound Stop: MusicGamePlay") < home.IndexOf("Sound Play: MusicMenu") && home.Contains("Sound Stop: MusicGamePlay"), r.Log);
+        Assert.DoesNotContain("] Exception:", r.Log);
     }
 
     // No network: the online button shows the no-internet dialog; its OK goes back to the menu, where play can go on.
@@ -114,7 +123,7 @@ public class SettingsTests
     [Fact]
     public void The_rating_waits_for_the_designed_plays_and_a_high_rating_goes_to_the_store_once()
     {
-        var early = HostRun.Run("wait 4\nStartGameManager.ButtonOffLine\nwait 6\nPanelPause.MoveIn\nPanelPause.MoveToHome\nwait 6\nUIRating.IsActive\n", Returning());
+        var early = HostRun.Run("wait 4\nStartGameManager.CallRating\nwait 1\nUIRating.IsActive\n", Returning(s => s.RatingTopCount = 1));
         Assert.True(early.Has("UIRating.IsActive = False"), early.Log);
 
         var high = HostRun.Run("wait 4\nStartGameManager.CallRating\nwait 1\nUIRating.onClickStar 4\nwait 1\nStartGameManager.CallRating\n",

@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine's renderer, sound, camera and device parts: plain data holders, as for a renderer or
 // a device (SpriteRenderer, ParticleSystem, Animator, AudioSource, Camera, CanvasGroup, TextMesh, QualitySettings,
-// SystemInfo, Handheld), and the art that the project doesn't hold (Sprite, Texture, AudioClip, Material, Font,
+// SystemInfo, Handheld; the speaker prints one line for each sound it is asked to play or stop), and the art that the project doesn't hold (Sprite, Texture, AudioClip, Material, Font,
 // Resources.Load, SpriteAtlas.GetSprite), each a blank placeholder with the name asked for.
 using System;
 using System.Collections.Generic;
@@ -151,12 +151,13 @@ namespace UnityEngine
         public bool playOnAwake { get; set; } = true;
         public float spatialBlend { get; set; }
         public bool isPlaying { get; private set; }
-        public void Play() => isPlaying = clip != null;
-        public void Stop() => isPlaying = false;
+        public void Play() { isPlaying = clip != null; Say("Play", clip); }
+        public void Stop() { isPlaying = false; Say("Stop", clip); }
         public void Pause() => isPlaying = false;
         public void UnPause() => isPlaying = clip != null;
-        public void PlayOneShot(AudioClip c) { }
-        public void PlayOneShot(AudioClip c, float volumeScale) { }
+        public void PlayOneShot(AudioClip c) => Say("PlayOneShot", c);
+        public void PlayOneShot(AudioClip c, float volumeScale) => Say("PlayOneShot", c);
+        void Say(string what, AudioClip c) => Debug.Log("Sound " + what + ": " + name + " " + (c != null ? c.name : "(no clip)"));
     }
 
     public class AudioListener : Behaviour

@@ -249,8 +249,9 @@ namespace UnityEngine
 
         // ---- Scene content: serialized fields that the scene leaves empty ----
         // A field of one of the game's script types gets the scene's object of that type; any other UnityEngine.Object
-        // field gets a blank placeholder of its type on an object of its own; a list or array gets an empty one,
-        // a string an empty string and a serializable class a new instance, as Unity never leaves them null.
+        // field gets a blank placeholder of its type on an object of its own (a sound source with a blank clip); a list or
+        // array gets an empty one, a string an empty string and a serializable class a new instance, as Unity never leaves
+        // them null.
         internal static void Fill(List<Component> components)
         {
             var work = new Queue<Component>(components);
@@ -302,8 +303,9 @@ namespace UnityEngine
             {
                 if (type.IsAbstract) type = type == typeof(Collider2D) ? typeof(BoxCollider2D) : type == typeof(Renderer) ? typeof(SpriteRenderer) : type;
                 if (type.IsAbstract) return null;
-                var go = Placeholder(name, owner.transform);
-                return go.GetComponent(type);
+                var comp = Placeholder(name, owner.transform).GetComponent(type);
+                if (comp is AudioSource source) source.clip = new AudioClip { name = name };
+                return comp;
             }
             if (type.IsAbstract || type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) == null) return null;
             var asset = (Object)Activator.CreateInstance(type, true);
@@ -429,11 +431,8 @@ namespace UnityEngine
         // Calls a public method of the scene's object of that type, as a button's onClick does.
         public static bool Press(string typeName, string method, string[] args)
         {
-            var target = objects.ToArray().Where(go => !go.destroyed && !go.isAsset)
-                .SelectMany(go => go.components).OfType<MonoBehaviour>()
-                .Where(c => c.GetType().Name == typeName && !c.destroyed)
-                .OrderByDescending(c => c.gameObject.activeInHierarchy).FirstOrDefault();
-            if (target == null) { Debug.LogWarning("No " + typeName + " in the scene"); return false; }
+            var target = Target(typeName);
+            if (target == null) return false;
             var m = target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public)
                 .FirstOrDefault(x => x.Name == method && x.GetParameters().Length == args.Length);
             if (m == null && args.Length == 0 && Show(target, method)) return true;
@@ -445,6 +444,31 @@ namespace UnityEngine
                 var r = Call(target, m, values);
                 if (m.ReturnType != typeof(void) && !(r is IEnumerator)) Debug.Log(typeName + "." + method + " = " + r);
             });
+            return true;
+        }
+
+        static MonoBehaviour Target(string typeName)
+        {
+            var target = objects.ToArray().Where(go => !go.destroyed && !go.isAsset)
+                .SelectMany(go => go.components).OfType<MonoBehaviour>()
+                .Where(c => c.GetType().Name == typeName && !c.destroyed)
+                .OrderByDescending(c => c.gameObject.activeInHierarchy).FirstOrDefault();
+            if (target == null) Debug.LogWarning("No " + typeName + " in the scene");
+            return target;
+        }
+
+        // Types text into the input field held in a field of the scene's object of that type, replacing what it holds,
+        // as the phone's keyboard does.
+        public static bool TypeText(string typeName, string member, string text)
+        {
+            var target = Target(typeName);
+            if (target == null) return false;
+            if (!(target.GetType().GetField(member, AnyMember)?.GetValue(target) is UI.InputField field))
+            {
+                Debug.LogWarning("No input field " + typeName + "." + member);
+                return false;
+            }
+            OnLoop(() => field.text = text);
             return true;
         }
 

@@ -195,7 +195,8 @@ namespace UnityEngine.UI
         public class SubmitEvent : UnityEvent<string> { }
         public class OnChangeEvent : UnityEvent<string> { }
         string current = "";
-        public string text { get => current; set { current = value ?? ""; onValueChanged.Invoke(current); } }
+        // The field shows what it holds in its text component.
+        public string text { get => current; set { current = value ?? ""; if (textComponent != null) textComponent.text = current; onValueChanged.Invoke(current); } }
         public int characterLimit { get; set; }
         public bool isFocused { get; private set; }
         public Text textComponent { get; set; }
