@@ -5,7 +5,7 @@
 //   touch x y | drag x y | release   a finger on the screen (pointer handlers such as the joystick, and Input)
 //   key Name                 presses a key for one frame
 //   pause | resume           sends the game to the background and back
-//   wait S                   runs S seconds of game time
+//   wait S                   runs S seconds of game time; in the background, lets S seconds of real time pass, no frame
 // At the end of input it quits.
 using System;
 using System.Globalization;
@@ -31,11 +31,14 @@ static class Program
 
     static float F(string s) => float.Parse(s, CultureInfo.InvariantCulture);
 
+    static bool paused; // in the background: no frame runs, the clock goes on
+
     static void Act(string[] p)
     {
         switch (p[0])
         {
             case "wait":
+                if (paused) { System.Threading.Thread.Sleep(TimeSpan.FromSeconds(F(p[1]))); return; }
                 for (float t = 0; t < F(p[1]) - 1e-4f && !EngineLoop.QuitRequested; t += Time.Step) Engine.Frame();
                 return;
             case "touch":
@@ -51,7 +54,7 @@ static class Program
                 break;
             case "pause":
             case "resume":
-                Engine.ApplicationPause(p[0] == "pause");
+                Engine.ApplicationPause(paused = p[0] == "pause");
                 break;
             default:
                 var dot = p[0].LastIndexOf('.');

@@ -68,7 +68,10 @@ static class Scenes
         Add<MusicGameController>("MusicGameController");
         Add<LoadingWaiting>("LoadingWaiting");
         Add<UIException>("UIException");
-        Add<UIExitGame>("UIExitGame");
+        // The quit dialog's element: its hide-finished event clears the dialog (DisActiveUI), as the scene wires it.
+        var exit = Add<UIExitGame>("UIExitGame");
+        exit.ThisUIElement = Add<DoozyUI.UIElement>("ThisUIElement", exit.transform);
+        exit.ThisUIElement.OnOutAnimationsFinish.AddListener(exit.DisActiveUI);
         Add<AdsManager>("AdsManager");
         Add<AdsController>("AdsController");
         Add<FirebaseRemoteController>("FirebaseRemoteController");
@@ -237,7 +240,10 @@ static class Scenes
         Obj("UIEvent", c, typeof(UIEvent), Img);
         Add<UILoading>("UILoading", c);
         Add<UINoCoins>("UINoCoins", c);
-        Add<UIRestore>("UIRestore", c);
+        // The restore popup's element, wired as the quit dialog's.
+        var restore = Add<UIRestore>("UIRestore", c);
+        restore.ThisElement = Add<DoozyUI.UIElement>("ThisElement", restore.transform);
+        restore.ThisElement.OnOutAnimationsFinish.AddListener(restore.DisActiveUI);
         var discovered = Add<UIDiscovered>("UIDiscovered", c);
         discovered.PanelDiscovered = Obj("PanelDiscovered", discovered.transform, typeof(CanvasGroup));
     }

@@ -112,6 +112,13 @@ public class UISetting : MonoBehaviour {
             _listButton[0].gameObject.transform.GetChild(1).gameObject.GetComponent<Text>().text = "On";
         }
 
+        if (SaveGameManager.SaveDataGame.isNotifyEnable) {
+            _listButton[1].gameObject.transform.GetChild(1).gameObject.GetComponent<Text>().text = "On";
+        }
+        else {
+            _listButton[1].gameObject.transform.GetChild(1).gameObject.GetComponent<Text>().text = "Off";
+        }
+
         _isBtnUpDone = true;
         _isBtnDownDone = true;
 
@@ -338,7 +345,8 @@ public class UISetting : MonoBehaviour {
     }
 
     /// <summary>
-    /// Changes only the label; nothing is saved.
+    /// State is read from the label text, as for sound, and saved at once into isNotifyEnable,
+    /// which decides whether a reminder is scheduled on pause.
     /// </summary>
     public void ButtonNoti() {
         string textGet = _listButton[1].gameObject.transform.GetChild(1).gameObject.GetComponent<Text>().text;
@@ -349,6 +357,9 @@ public class UISetting : MonoBehaviour {
             textGet = "Off";
         }
         _listButton[1].gameObject.transform.GetChild(1).gameObject.GetComponent<Text>().text = textGet;
+
+        SaveGameManager.SaveDataGame.isNotifyEnable = textGet == "On";
+        SaveGameManager.SaveGame();// Save
     }
 
     public void AniButtonDown(int btnNumber) {

@@ -1,6 +1,9 @@
 using System;
+using System.Globalization;
 using System.IO;
+using System.Linq;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using Xunit;
 
 public class MenuTests
@@ -91,6 +94,20 @@ public class MenuTests
         Assert.True(r.Has("UINoCoins._isActive = True"), r.Log);
         var save = r.Save();
         Assert.Equal((1, 1), (save.SunCoin, save.ListFlower[0].FStay));
+    }
+
+    // In the background no frame runs while the clock goes on: back on the tree after 3 s away, the game measures the
+    // time away and the bud's countdown has counted it.
+    [Fact]
+    public void A_ripening_bud_counts_the_time_spent_in_the_background()
+    {
+        var r = HostRun.Run("wait 4\nPanelButton.onClickButton 2\nwait 1\nPanelTree.txtCountTime\npause\nwait 3\nresume\nPanelTree.txtCountTime\n",
+                            Seeded(Ripening(0)));
+        var away = Regex.Match(r.Log, @"Update Flower : ([\d.]+)");
+        Assert.True(away.Success && double.Parse(away.Groups[1].Value, CultureInfo.InvariantCulture) >= 3, r.Log);
+        var left = Regex.Matches(r.Log, @"PanelTree.txtCountTime = ""0h: (\d+)m: (\d+)s""")
+            .Select(m => int.Parse(m.Groups[1].Value) * 60 + int.Parse(m.Groups[2].Value)).ToArray();
+        Assert.True(left.Length == 2 && left[0] - left[1] >= 3, r.Log);
     }
 
     // With breeding off in the scene, an empty slot plants a bud of a skin not owned yet, ripening on the design's timer.

@@ -90,4 +90,18 @@ public class OnlineMatchTests
         Assert.True(second.Has("Create Room Success"), second.Log);
         Assert.Equal(2, Rooms(db).EnumerateObject().Count());
     }
+
+    // In the background no frame runs while the clock goes on: back after 2 s the match goes on (the pause panel
+    // shown); back after 6 s (over 5) the player is disconnected and the match stopped.
+    [Fact]
+    public void Time_away_from_an_online_match_over_five_seconds_disconnects()
+    {
+        var (db, config) = Server("{\"OnlineMode_Active\": 1}");
+        var r = Online(db, config, "wait 8\npause\nwait 2\nresume\nwait 1\nUIException.IsActive\nPanelPause._isActive\n" +
+                                   "pause\nwait 6\nresume\nwait 1\nUIException.txtMessage\nPlayerController._isStopGame\n");
+        Assert.True(r.Has("UIException.IsActive = False") && r.Has("PanelPause._isActive = True"), r.Log);
+        Assert.True(r.Has("UIException.txtMessage = \"You’re disconnected from the game !\""), r.Log);
+        Assert.True(r.Has("PlayerController._isStopGame = True"), r.Log);
+        Assert.DoesNotContain("] Exception:", r.Log);
+    }
 }

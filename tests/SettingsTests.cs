@@ -55,16 +55,19 @@ public class SettingsTests
     }
 
     // Back key: in a match Escape pauses (the match stops) and Escape again resumes; home from the pause panel goes back
-    // to the menu, where Escape on the tree asks to quit and yes quits.
+    // to the menu, where Escape on the tree asks to quit, Escape again closes the dialog, a later Escape closes the
+    // popup then on top (the rating), the next asks to quit again and yes quits.
     [Fact]
     public void Escape_pauses_a_match_and_on_the_tree_asks_to_quit()
     {
         var r = HostRun.Run("wait 4\nStartGameManager.ButtonOffLine\nwait 6\nkey Escape\nwait 0.5\nPanelPause._isActive\n" +
                             "PlayerController._isStopGame\nkey Escape\nwait 0.5\nPlayerController._isStopGame\nkey Escape\n" +
-                            "PanelPause.MoveToHome\nwait 6\nkey Escape\nwait 0.5\nUIExitGame.IsActive\nUIExitGame.ExitGame\nwait 1\n", Returning());
+                            "PanelPause.MoveToHome\nwait 6\nkey Escape\nwait 0.5\nUIExitGame.IsActive\nkey Escape\nwait 0.5\nUIExitGame.IsActive\n" +
+                            "UIRating.ActiveUI\nwait 2.5\nkey Escape\nwait 1\nUIRating.IsActive\nkey Escape\nwait 0.5\nUIExitGame.ExitGame\nwait 1\n", Returning());
         Assert.True(r.Has("PanelPause._isActive = True") && r.Has("PlayerController._isStopGame = True"), r.Log);
         Assert.True(r.Has("PlayerController._isStopGame = False"), r.Log);
-        Assert.True(r.Has("UIExitGame.IsActive = True") && r.Has("Application.Quit"), r.Log);
+        Assert.True(r.Has("UIExitGame.IsActive = True") && r.Has("UIExitGame.IsActive = False"), r.Log);
+        Assert.True(r.Has("UIRating.IsActive = False") && r.Has("Application.Quit"), r.Log);
     }
 
     // No network: the online button shows the no-internet dialog; its OK goes back to the menu, where play can go on.
@@ -134,20 +137,28 @@ public class SettingsTests
         Assert.True(r.Has("UITutorial.index = 1"), r.Log);
     }
 
-    // With reminders switched off in the save nothing is scheduled on pause, though coming back still cancels.
+    // With reminders switched off in the settings (and saved) nothing is scheduled on pause, though coming back still
+    // cancels; after a restart the switch reads the saved Off, so pressed again it is on and pause schedules the reminder.
     [Fact]
     public void No_reminder_is_scheduled_when_notifications_are_off()
     {
-        var r = HostRun.Run("wait 4\npause\nresume\n", Returning(s => s.isNotifyEnable = false));
+        var r = HostRun.Run("wait 4\nPanelButton.onClickButton 4\nwait 1\nUISetting.ButtonNoti\npause\nresume\n", Returning());
         Assert.False(r.Has("Notification scheduled"), r.Log);
         Assert.True(r.Has("Notifications cancelled: all"), r.Log);
+        Assert.False(r.Save().isNotifyEnable);
+
+        var on = HostRun.Run("wait 4\nPanelButton.onClickButton 4\nwait 1\nUISetting.ButtonNoti\npause\n", r.DataPath);
+        Assert.True(on.Has("Notification scheduled in 2.00:00:00"), on.Log);
     }
 
-    // Escape in the menu closes the top popup (the no-coins offer) before anything else, not the quit dialog.
+    // Escape in the menu closes the top popup (the restore result, then the no-coins offer) before anything else, not
+    // the quit dialog.
     [Fact]
     public void Escape_in_the_menu_closes_the_top_popup_first()
     {
-        var r = HostRun.Run("wait 4\nUIEvent.EventMoveIn\nwait 1\nUIHalloween.ButtonBuy\nwait 1\nkey Escape\nwait 1\nUINoCoins._isActive\nUIExitGame.IsActive\n", Returning());
+        var r = HostRun.Run("wait 4\nUISetting.ButtonRestore\nwait 2\nUIRestore.IsActive\nkey Escape\nwait 0.5\nUIRestore.IsActive\n" +
+                            "UIEvent.EventMoveIn\nwait 1\nUIHalloween.ButtonBuy\nwait 1\nkey Escape\nwait 1\nUINoCoins._isActive\nUIExitGame.IsActive\n", Returning());
+        Assert.True(r.Has("UIRestore.IsActive = True") && r.Has("UIRestore.IsActive = False"), r.Log);
         Assert.True(r.Has("UINoCoins._isActive = False") && r.Has("UIExitGame.IsActive = False"), r.Log);
     }
 }
