@@ -16,7 +16,7 @@ static class Scenes
         Engine.Scenes["MainMenu"] = MainMenu;
         Engine.Scenes["GamePlay"] = GamePlay;
         Engine.Scenes["TestScene"] = TestScene;
-        Engine.Scenes["MainGame"] = TestScene; // only TestController loads it; no script says more of it
+        Engine.Scenes["MainGame"] = MainMenu; // only TestController loads it ("go game"): the game, from its first scene
         Engine.BuildScenes.AddRange(new[] { "MainMenu", "GamePlay", "TestScene", "MainGame" });
     }
 
@@ -344,11 +344,11 @@ static class Scenes
         return go;
     }
 
-    // Test scene: TestController with the controllers it calls.
+    // Test scene: the persistent managers (NorreraGameManager loads the save), TestController with the controllers it calls.
     static void TestScene()
     {
+        Persistent();
         Add<TestController>("TestController").tapdaqAds = Add<TapdaqAdsController>("TapdaqAdsController");
         Add<FacebookManagerController>("FacebookManagerController");
-        FirebaseModules();
     }
 }

@@ -156,12 +156,20 @@ public class SyncingDataController : MonoBehaviour
 		} else if ( resultCode == 1 ) // Upload
 		  {
 			UploadData ( ( isSuccessful ) => {
+				if ( isSuccessful && !SaveGameManager.SaveDataGame.IsSetupSyncData ) {
+					SaveGameManager.SaveDataGame.IsSetupSyncData = true;
+					SaveGameManager.SaveGame ();
+				}
 				PanelChooseDataManagerController.Instance.HidePausePanel ( true );
 				PanelButton.Instance.ShowAvatarWithoutBackUpData();
 				Debug.Log ( $"<>===#### Upload completed: {isSuccessful}" );
 			} );
 		} else if ( resultCode == 0 ) // No action
 		  {
+			if ( !SaveGameManager.SaveDataGame.IsSetupSyncData ) {
+				SaveGameManager.SaveDataGame.IsSetupSyncData = true;
+				SaveGameManager.SaveGame ();
+			}
 			PanelChooseDataManagerController.Instance.HidePausePanel ( true );
 			PanelButton.Instance.ShowAvatarWithoutBackUpData();
 			Debug.Log ( $"<>===#### No Action for syncing (Equality data)" );

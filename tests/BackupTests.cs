@@ -47,23 +47,24 @@ public class BackupTests
         Assert.Equal((3, 900), (cloud.CountPlay, cloud.BitCoin));
     }
 
-    // Sync after a match: with the backup set up, a device that has just played more than the cloud copy keeps its save
-    // and uploads it on the return to the menu (not the older cloud copy downloaded over it).
+    // Sync after a match: a first backup with no copy in storage uploads the save and sets the sync up; in a later run
+    // (the device keeps the sign-in) the return to the menu from a match uploads the save that has just played more.
     [Fact]
     public void A_newer_local_save_is_kept_and_uploaded_after_a_match()
     {
         var account = ("FACEBOOK_ACCOUNT", Account());
-        // IsSetupSyncData: the backup was set up in an earlier session (the choice sets it); the sign-in lasts one run.
-        var dir = HostRun.WithSave(d => { d.CountPlay = 5; d.IsSetupSyncData = true; d._isDoneTutorial = true; });
+        var dir = HostRun.WithSave(d => { d.CountPlay = 5; d._isDoneTutorial = true; });
         var storage = Path.Combine(dir, "storage");
-        HostRun.Run(Boot + Backup, dir, account);
+        Assert.True(HostRun.Run(Boot + Backup, dir, account).Save().IsSetupSyncData);
         Assert.Equal(5, Cloud(storage).CountPlay);
 
-        var run = HostRun.Run(Boot + Backup + "StartGameManager.ButtonOffLine\nwait 115\n", dir, account);
+        var run = HostRun.Run(Boot + "StartGameManager.ButtonOffLine\nwait 115\n", dir, account);
         var afterMatch = run.Log.Substring(run.Log.IndexOf("> StartGameManager.ButtonOffLine"));
         Assert.Contains("upload result: 1", afterMatch);
+        Assert.Contains("Upload completed: True", afterMatch);
         Assert.Equal(6, run.Save().CountPlay);
         Assert.Equal(6, Cloud(storage).CountPlay);
+        Assert.DoesNotContain("] Exception:", run.Log);
     }
 
     // Backup on a second device: the cloud copy has more play, so the choice between the two opens; choosing the cloud's
@@ -86,7 +87,8 @@ public class BackupTests
     }
 
     // The rules the backup rests on: with no account the log-in fails, nothing is uploaded and the dialog says so; with
-    // the cloud copy as far on as this save (equal play counts) a second backup neither uploads nor downloads.
+    // the cloud copy as far on as this save (equal play counts, a second device) the backup neither uploads nor downloads,
+    // and sets the sync up.
     [Fact]
     public void The_backup_fails_without_an_account_and_does_nothing_on_equal_play()
     {
@@ -96,31 +98,42 @@ public class BackupTests
         Assert.True(none.Has("UIException.txtMessage = \"No server connection detected.\""), none.Log);
         Assert.Null(Cloud(Path.Combine(none.DataPath, "storage")));
 
-        var dir = HostRun.WithSave(d => d.CountPlay = 2);
-        var twice = HostRun.Run(Boot + Backup + Backup, dir, ("FACEBOOK_ACCOUNT", Account()));
-        var second = twice.Log.Substring(twice.Log.LastIndexOf("> PanelButton.OnBackupBtnTouch"));
-        Assert.Contains("upload result: 0", second);
-        Assert.DoesNotContain("upload from filepath", second);
-        Assert.DoesNotContain("Download save file success END", second);
+        var account = ("FACEBOOK_ACCOUNT", Account());
+        var first = HostRun.WithSave(d => d.CountPlay = 2);
+        var storage = ("FIREBASE_STORAGE_DIR", Path.Combine(first, "storage"));
+        HostRun.Run(Boot + Backup, first, account, storage);
+        var second = HostRun.Run(Boot + Backup, HostRun.WithSave(d => d.CountPlay = 2), account, storage);
+        Assert.Contains("upload result: 0", second.Log);
+        Assert.DoesNotContain("upload from filepath", second.Log);
+        Assert.DoesNotContain("Download save file success END", second.Log);
+        Assert.True(second.Save().IsSetupSyncData);
     }
 
-    // The test scene (nothing in the game loads it; the host starts in it): its buttons log in to Facebook, sign in to
-    // Firebase, upload the save, raise the level and sync it (the higher local level uploads), load the game scene.
+    // The test scene (nothing in the game loads it; the host starts in it), on the player's save: it shows the save's
+    // level, exp and suns; its buttons log in to Facebook, sign in to Firebase, upload the save, sync the two equal copies
+    // (nothing moves), raise the level and sync it (the higher local level uploads), and go to the game (the main menu)
+    // on the same save.
     [Fact]
     public void The_test_scene_signs_in_and_uploads()
     {
         const string Show = "wait 0.4\nTestController.InfoText\n";
-        var run = HostRun.Run("wait 0.1\n" + string.Concat(new[] { "OnBtnLoginFB", "OnBtnAuthentication", "OnBtnUploadSave", "OnIncreaseLevel",
-                              "OnBtnSyncSave", "onGoGameTouch" }.Select(m => "TestController." + m + "\n" + Show)),
-                              null, "TestScene", ("FACEBOOK_ACCOUNT", Account()));
+        var dir = HostRun.WithSave(d => { d.CurrentLevel = 3; d.CurrentExp = 40; d.SunCoin = 70; d.BitCoin = 900; });
+        var run = HostRun.Run("wait 0.1\nTestController.InfoText\n" + string.Concat(new[] { "OnBtnLoginFB", "OnBtnAuthentication", "OnBtnUploadSave",
+                              "OnBtnSyncSave", "OnIncreaseLevel", "OnBtnSyncSave" }.Select(m => "TestController." + m + "\n" + Show)) +
+                              "TestController.onGoGameTouch\nwait 4\nPanelButton.txtLevel\nPanelButton.txtSunCoin\n",
+                              dir, "TestScene", ("FACEBOOK_ACCOUNT", Account()));
         var info = Regex.Matches(run.Log, "TestController.InfoText = \"(.*)\"").Select(m => m.Groups[1].Value).ToArray();
 
-        Assert.Equal("Login FB: True", info[0]);
-        Assert.StartsWith("Authentication: True", info[1]);
-        Assert.Equal("IsSuccess: True", info[2]);
-        int level = int.Parse(info[3].Split(": ")[1]);
-        Assert.EndsWith("Upload Successfull: True", info[4]);
-        Assert.Equal(level, Cloud(Path.Combine(run.DataPath, "storage")).CurrentLevel);
-        Assert.StartsWith("Created new Save file", info[5]);        // MainGame loaded: a new TestController starts over
+        Assert.Equal("Level: 3 Exp: 40 Sun: 70", info[0]);
+        Assert.Equal("Login FB: True", info[1]);
+        Assert.StartsWith("Authentication: True", info[2]);
+        Assert.Equal("IsSuccess: True", info[3]);
+        Assert.Equal("Synced Level: 3 Synced Exp 40 Synced Sun: 70 /  / Level: 3 Exp: 40 Sun: 70", info[4]);
+        Assert.Equal("_SaveGameData.CurrentLevel: 4", info[5]);
+        Assert.EndsWith("Upload Successfull: True", info[6]);
+        Assert.Equal(4, Cloud(Path.Combine(run.DataPath, "storage")).CurrentLevel);
+        Assert.True(run.Has("PanelButton.txtLevel = \"5\"") && run.Has("PanelButton.txtSunCoin = \"70\""), run.Log); // the menu, on this save
+        Assert.Equal((4, 40, 70, 900), (run.Save().CurrentLevel, run.Save().CurrentExp, run.Save().SunCoin, run.Save().BitCoin));
+        Assert.DoesNotContain("] Exception:", run.Log);
     }
 }

@@ -143,7 +143,7 @@ namespace Weldenex {
 
             int syncedLevel = 0;
 		    int syncedXp    = 0;
-		    int syncedBitCoin = 0;
+		    int syncedSunCoin = 0;
             int synCountPlay = 0;
 
 
@@ -173,7 +173,7 @@ namespace Weldenex {
             if (successfulId > -1 && checkData != null) {
 				syncedLevel = checkData.CurrentLevel;
 				syncedXp    = checkData.CurrentExp;
-				syncedBitCoin = checkData.BitCoin;
+				syncedSunCoin = checkData.SunCoin;
                 
                 try
                 {
@@ -189,7 +189,7 @@ namespace Weldenex {
             object[] parameters = new object[4];
             parameters[0] = syncedLevel;
             parameters[1] = syncedXp;
-            parameters[2] = syncedBitCoin;
+            parameters[2] = syncedSunCoin;
             parameters[3] = synCountPlay;
 
             callback(parameters);

@@ -1,9 +1,11 @@
-// Stand-in for Firebase Authentication (Firebase.Auth): a sign-in service kept in memory for the run.
-// Anonymous sign-in makes a user with a fresh id; a Facebook credential signs in the user whose id is derived
+// Stand-in for Firebase Authentication (Firebase.Auth): a sign-in service kept in memory for the run, but for the
+// signed-in user, whom the device keeps (the file FirebaseAuthUser in the persistent data folder) as CurrentUser at the
+// next start. Anonymous sign-in makes a user with a fresh id; a Facebook credential signs in the user whose id is derived
 // from the token, so that later runs find the same user; email accounts last for the run; Google is refused.
 // Sign-ins complete at once; StateChanged is raised on the frame loop when the current user changes.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Security.Cryptography;
 using System.Text;
 using System.Threading.Tasks;
@@ -28,7 +30,12 @@ namespace Firebase.Auth
         readonly Dictionary<string, (string password, FirebaseUser user)> emailAccounts =
             new Dictionary<string, (string, FirebaseUser)>();
 
-        FirebaseAuth() { }
+        static string UserFile => Path.Combine(Application.persistentDataPath, "FirebaseAuthUser");
+
+        FirebaseAuth()
+        {
+            if (File.Exists(UserFile)) CurrentUser = new FirebaseUser(this, File.ReadAllText(UserFile));
+        }
 
         public event EventHandler StateChanged;
 
@@ -86,6 +93,7 @@ namespace Firebase.Auth
             if (CurrentUser != user)
             {
                 CurrentUser = user;
+                File.WriteAllText(UserFile, user.UserId);
                 EngineLoop.Post(() => StateChanged?.Invoke(this, EventArgs.Empty));
             }
             return Task.FromResult(user);
