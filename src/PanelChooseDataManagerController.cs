@@ -65,9 +65,8 @@ public class PanelChooseDataManagerController : MonoBehaviour{
             // The overlay stays up until the sync callback runs; the sync flag is saved only on
             // success, but the screen closes either way.
             SyncingDataController.Instance.DownloadData((bool isSuccessful) => {
-                if(isSuccessful && !SaveGameManager.SaveDataGame.IsSetupSyncData){
-                    SaveGameManager.SaveDataGame.IsSetupSyncData = true;
-                    SaveGameManager.SaveGame();
+                if(isSuccessful){
+                    SyncingDataController.Instance.SetUpSyncData();
                 }
                 HidePausePanel(true);
                 PanelButton.Instance.RefreshGUI();
@@ -77,9 +76,8 @@ public class PanelChooseDataManagerController : MonoBehaviour{
         else if(_SelectedPanelIndex == 1){
             ShowPausePanel(true);
             SyncingDataController.Instance.UploadData((bool isSuccessful) => {
-                if(isSuccessful && !SaveGameManager.SaveDataGame.IsSetupSyncData){
-                    SaveGameManager.SaveDataGame.IsSetupSyncData = true;
-                    SaveGameManager.SaveGame();
+                if(isSuccessful){
+                    SyncingDataController.Instance.SetUpSyncData();
                 }
                 HidePausePanel(true);
                 PanelButton.Instance.RefreshGUI();

@@ -156,9 +156,8 @@ public class SyncingDataController : MonoBehaviour
 		} else if ( resultCode == 1 ) // Upload
 		  {
 			UploadData ( ( isSuccessful ) => {
-				if ( isSuccessful && !SaveGameManager.SaveDataGame.IsSetupSyncData ) {
-					SaveGameManager.SaveDataGame.IsSetupSyncData = true;
-					SaveGameManager.SaveGame ();
+				if ( isSuccessful ) {
+					SetUpSyncData ();
 				}
 				PanelChooseDataManagerController.Instance.HidePausePanel ( true );
 				PanelButton.Instance.ShowAvatarWithoutBackUpData();
@@ -166,10 +165,7 @@ public class SyncingDataController : MonoBehaviour
 			} );
 		} else if ( resultCode == 0 ) // No action
 		  {
-			if ( !SaveGameManager.SaveDataGame.IsSetupSyncData ) {
-				SaveGameManager.SaveDataGame.IsSetupSyncData = true;
-				SaveGameManager.SaveGame ();
-			}
+			SetUpSyncData ();
 			PanelChooseDataManagerController.Instance.HidePausePanel ( true );
 			PanelButton.Instance.ShowAvatarWithoutBackUpData();
 			Debug.Log ( $"<>===#### No Action for syncing (Equality data)" );
@@ -182,6 +178,18 @@ public class SyncingDataController : MonoBehaviour
 
 		// Reset on every result so the next sync starts without the backup flag.
 		_IsInBackupDataProgress = false;
+	}
+
+	/// <summary>
+	/// Sets up the sync once the two copies agree: from then on every match is uploaded
+	/// (UploadNewDataProgress). Saved at once.
+	/// </summary>
+	public void SetUpSyncData ()
+	{
+		if ( !SaveGameManager.SaveDataGame.IsSetupSyncData ) {
+			SaveGameManager.SaveDataGame.IsSetupSyncData = true;
+			SaveGameManager.SaveGame ();
+		}
 	}
 
 	/// <summary>

@@ -2,8 +2,9 @@
 // as the Google Play store: UnityPurchasing.Initialize calls back OnInitialized next frame with the
 // products the ConfigurationBuilder was given (no price: the store keeps its prices, and there is none
 // here; description from the id); every purchase ends next frame in OnPurchaseFailed(product,
-// PaymentDeclined); an Apple restore restores nothing and reports true. Only a test's call to UnityPurchasing.ApproveNextPurchaseForTest() makes
-// the next purchase succeed (ProcessPurchase), as a store would.
+// PaymentDeclined); an Apple restore restores nothing and reports true. Only a test's call to
+// UnityPurchasing.ApproveNextPurchaseForTest() makes the next purchase succeed (ProcessPurchase), as a
+// store would.
 using System;
 using System.Collections;
 using System.Collections.Generic;
