@@ -27,6 +27,14 @@ static class HostRun
         return dir;
     }
 
+    // Remote config published to the run (FIREBASE_REMOTE_CONFIG): a JSON file of key to value, kept in the data dir.
+    public static (string, string) RemoteConfig(string dir, string json)
+    {
+        var file = Path.Combine(dir, "remote.json");
+        File.WriteAllText(file, json);
+        return ("FIREBASE_REMOTE_CONFIG", file);
+    }
+
     public static Result Run(string input, string dataPath = null, params (string, string)[] env) => Run(input, dataPath, null, env);
 
     // As Run, the host starting in the scene named (the first of the build where null).

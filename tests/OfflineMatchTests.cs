@@ -16,13 +16,12 @@ public class OfflineMatchTests
     public void An_offline_match_is_played_to_its_end_and_back_to_the_menu()
     {
         var dir = HostRun.WithSave(d => d._isDoneTutorial = true);  // a fresh start goes through the tutorial into an online round
-        File.WriteAllText(Path.Combine(dir, "remote.json"), "{\"Limmit_Top\": 0}");
         var run = HostRun.Run(string.Join("\n",
             "wait 5", "type StartGameManager.inputName Bob", "StartGameManager.ButtonOffLine", "wait 6", "MainCharacterController.txtMainName",
             "MainCharacterController.C_Transform", "touch 200 300", "drag 250 300", "wait 3",
             "MainCharacterController.C_Transform", "CameraControl.transform", "release",
             "wait 30", "ScoreManager._listScore", "TextKillManager._listTextKill",
-            "wait 40", "MultiplayerGame.TimeEndRoom", "wait 25", "StartGameManager.stateInit", ""), dir, ("FIREBASE_REMOTE_CONFIG", Path.Combine(dir, "remote.json")));
+            "wait 40", "MultiplayerGame.TimeEndRoom", "wait 25", "StartGameManager.stateInit", ""), dir, HostRun.RemoteConfig(dir, "{\"Limmit_Top\": 0}"));
         Assert.DoesNotContain("] Exception:", run.Log);
         Assert.True(run.Has("Init Game"), run.Log);
         float dx = X(run, "MainCharacterController.C_Transform", 1) - X(run, "MainCharacterController.C_Transform", 0);

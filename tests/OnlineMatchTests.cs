@@ -8,15 +8,14 @@ using Xunit;
 public class OnlineMatchTests
 {
     // A player (tutorial done) presses Play online; runs given the same database file meet on one server.
-    static HostRun.Result Online(string db, string config, string then) =>
+    static HostRun.Result Online(string db, (string, string) config, string then) =>
         HostRun.Run("wait 4\nStartGameManager.ButtonOnLine\n" + then, HostRun.WithSave(d => d._isDoneTutorial = true),
-                    ("FIREBASE_REMOTE_CONFIG", config), ("FIREBASE_DATABASE", db));
+                    config, ("FIREBASE_DATABASE", db));
 
-    static (string db, string config) Server(string remote)
+    static (string db, (string, string) config) Server(string remote)
     {
         var dir = HostRun.NewDataPath();
-        File.WriteAllText(Path.Combine(dir, "remote.json"), remote);
-        return (Path.Combine(dir, "database.json"), Path.Combine(dir, "remote.json"));
+        return (Path.Combine(dir, "database.json"), HostRun.RemoteConfig(dir, remote));
     }
 
     static JsonElement Rooms(string db) => JsonDocument.Parse(File.ReadAllText(db)).RootElement.GetProperty("Release").GetProperty("IOS_Global");
@@ -29,12 +28,10 @@ public class OnlineMatchTests
     public void Simulated_then_real_online_matches_create_finish_and_reuse_a_room()
     {
         var dir = HostRun.NewDataPath();
-        var config = Path.Combine(dir, "remote.json");
-        File.WriteAllText(config, "{\"OnlineMode_Active\": 1, \"Match_Seconds\": 20}");
         var next = string.Concat(System.Linq.Enumerable.Repeat("wait 1\nUITutorial.ButtonNext\n", 6));
         var run = HostRun.Run("wait 4\nStartGameManager.ButtonOnLine\n" + next + "wait 30\n" +
                               "StartGameManager.ButtonOnLine\nwait 40\nStartGameManager.ButtonOnLine\nStartGameManager.ButtonOnLine\nwait 6\n",
-                              dir, ("FIREBASE_REMOTE_CONFIG", config));
+                              dir, HostRun.RemoteConfig(dir, "{\"OnlineMode_Active\": 1, \"Match_Seconds\": 20}"));
 
         // Simulated first (the tutorial was not done), then the real online match.
         int fake = run.Log.IndexOf("value: Event_Fake_Online"), online = run.Log.IndexOf("value: Event_Online");

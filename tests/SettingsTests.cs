@@ -46,10 +46,10 @@ public class SettingsTests
     public void A_low_rating_takes_the_feedback_path_and_puts_the_prompt_off()
     {
         var dir = Returning(s => s.RatingTopCount = 1);
-        File.WriteAllText(Path.Combine(dir, "remote.json"), "{\"Match_Seconds\": 20, \"Limmit_Top\": 100}");
         var r = HostRun.Run("wait 4\nStartGameManager.ButtonOffLine\nwait 40\n" +
                             "UIRating.IsActive\nUIRating.onClickStar 1\nwait 1.5\nUIRating.MoveInThank\nUIRating.txtBody\nwait 1\n" +
-                            "key Escape\nwait 1\nUIRating.IsActive\n", dir, ("FIREBASE_REMOTE_CONFIG", Path.Combine(dir, "remote.json")));
+                            "key Escape\nwait 1\nUIRating.IsActive\n", dir,
+                            HostRun.RemoteConfig(dir, "{\"Match_Seconds\": 20, \"Limmit_Top\": 100}"));
         Assert.True(r.Has("UIRating.IsActive = True") && r.Has("Thank for your feedback!") && r.Has("UIRating.IsActive = False"), r.Log);
         Assert.False(r.Has("OpenURL"), r.Log);
         var save = r.Save();

@@ -47,10 +47,9 @@ public class ShopTests
     public void After_a_play_the_free_gift_video_gives_its_coins()
     {
         var dir = HostRun.WithSave(d => d._isDoneTutorial = true);
-        File.WriteAllText(Path.Combine(dir, "remote.json"), "{\"Match_Seconds\": 20}");
         var run = HostRun.Run(Menu + "StartGameManager.ButtonOffLine\nwait 42\nDataMenuToPlay.NumGetFreeGift\n" +
                               "PanelButton.GetCurrentC\nStartGameManager.ShowRewardVideo 0\nwait 5\nPanelButton.GetCurrentC\n",
-                              dir, ("FIREBASE_REMOTE_CONFIG", Path.Combine(dir, "remote.json")));
+                              dir, HostRun.RemoteConfig(dir, "{\"Match_Seconds\": 20}"));
         Assert.True(run.Has("<^_^> ShowFreeGiftIcon"), run.Log);
         Assert.True(run.Has("DataMenuToPlay.NumGetFreeGift = 1"), run.Log);
         Assert.True(run.Has("AdMob: rewarded video"), run.Log);
