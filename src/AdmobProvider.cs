@@ -15,6 +15,8 @@ public class AdmobProvider : MonoBehaviour, AdsProvider
     private string REWARD_VIDEO_PLACEMENT_TAG = "YOUR_REWARD_VIDEO_AD_UNIT_ID";
     private string VIDEO_PLACEMENT_TAG = "YOUR_VIDEO_AD_UNIT_ID";
 
+    private bool rewardEarned = false;
+
     private float interstitialShowPercent = 100;
     private float rewardShowPercent = 100;
     private float videoShowPercent = 100;
@@ -150,6 +152,7 @@ public class AdmobProvider : MonoBehaviour, AdsProvider
     {
         if (rewardBasedVideo.IsLoaded())
         {
+            rewardEarned = false;
             rewardBasedVideo.Show();
         }
     }
@@ -337,12 +340,18 @@ public class AdmobProvider : MonoBehaviour, AdsProvider
 
     public void HandleRewardBasedVideoClosed(object sender, EventArgs args)
     {
+        if (!rewardEarned && OnRewardShowComplete != null)
+        {
+            OnRewardShowComplete(RewardProvider, false);
+        }
+        rewardEarned = false;
     }
 
     public void HandleRewardBasedVideoRewarded(object sender, Reward args)
     {
         string type = args.Type;
         double amount = args.Amount;
+        rewardEarned = true;
 
         if( OnRewardShowComplete != null)
         {
