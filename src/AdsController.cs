@@ -365,10 +365,10 @@ public class AdsController : MonoBehaviour
         if (interstitalIsReady == true)
         {
             {
-                AdsManager.instance.ShowInterstitial();
                 // The callback replaces, not adds to, any earlier one, so only the latest caller
-                // is notified.
+                // is notified. It is set first, as a show that finds no ad reports at once.
                 onAdsPopUpValidated = showAdsPopUpCompleted;
+                AdsManager.instance.ShowInterstitial();
 
             }
         }
@@ -386,8 +386,8 @@ public class AdsController : MonoBehaviour
         if (rewardIsReady == true)
         {
             {
-                AdsManager.instance.ShowReward();
                 onRewardShowValidated = showAdsVideoComplete;
+                AdsManager.instance.ShowReward();
             }
         }
         else
@@ -402,8 +402,8 @@ public class AdsController : MonoBehaviour
         if (videoIsReady == true)
         {
             {
-                AdsManager.instance.ShowVideo();
                 onVideoShowValidated = showAdsVideoInterstitialComplete;
+                AdsManager.instance.ShowVideo();
             }
         }
         else
@@ -425,6 +425,7 @@ public class AdsController : MonoBehaviour
         GameDefineConstant.enumAdsRewardType rwType = (GameDefineConstant.enumAdsRewardType)index;
         LoadingWaiting.Instance.StartWaiting();
         bool _isInAds = false;
+        bool _isRewarded = false;
         Timing.CallDelayed(1, () =>
         {
             try
@@ -442,7 +443,7 @@ public class AdsController : MonoBehaviour
                         LoadingWaiting.Instance.EndWaiting();
                         
 
-                        AdsRewardGetReward(rwType);
+                        if (!_isRewarded) AdsRewardGetReward(rwType);
                     }
                     else // Skip by close // NO Callback from SDK
                     {
@@ -450,7 +451,7 @@ public class AdsController : MonoBehaviour
                         StartGameManager.Instance.HideFreeGiftIcon();
                         AdsController.Instance.ReloadRewardAds();
 
-                        AdsRewardGetReward(rwType);
+                        if (!_isRewarded) AdsRewardGetReward(rwType);
                     }
                 });
 
@@ -469,6 +470,7 @@ public class AdsController : MonoBehaviour
                         {
                             StartGameManager.Instance.HideFreeGiftIcon();
                             AdsController.Instance.ReloadRewardAds();
+                            _isRewarded = true;
                             AdsRewardGetReward(rwType);
                         }
                     }
