@@ -228,6 +228,7 @@ public class AdsManagement : MonoBehaviour
             }
             else
             {
+                NoAds();
             }
         }
 
