@@ -15,7 +15,10 @@ public class AdsManager : MonoBehaviour
     //Fields
     private AdsProvider _CurrentRewardProvider;
     private AdsProvider _CurrentInterstitialProvider;
+    private AdsProvider _LoadingRewardProvider;
+    private AdsProvider _LoadingInterstitialProvider;
     private AdsProvider _CurrentVideoInterstitialProvider;
+    private AdsProvider _LoadingVideoProvider;
 
     /// <summary>
     /// Seconds to wait for a provider's load callback before the load is treated as failed and the
@@ -166,6 +169,8 @@ public class AdsManager : MonoBehaviour
         if (_CurrentInterstitialProvider == null)
             return;
 
+        _LoadingInterstitialProvider = _CurrentInterstitialProvider;
+
         // A provider with no interstitial type, or one already holding a loaded ad, is reported as
         // loaded at once. That report synchronously advances to the next provider, so a chain of
         // ready providers runs through the list in one call.
@@ -215,14 +220,14 @@ public class AdsManager : MonoBehaviour
                         _CurrentInterstitialProvider = provider;
                         _CurrentInterstitialProvider.OnInterstitialShowComplete += HandleOnInterstitialFinished;
                         _CurrentInterstitialProvider.ShowInterstitial();
+                        break;
                     }
                 }
 
-                // No provider was ready; the fail handler reports false to the game only when the
-                // current provider next raises its show-complete event.
+                // No provider was ready; false is reported to the game at once.
                 if (IsFailed == true)
                 {
-                    _CurrentInterstitialProvider.OnInterstitialShowComplete += HandleOnInterstitialShowFail;
+                    OnInterstitialShowFinished(_CurrentInterstitialProvider.InterstitialProvider, false);
                 }
             }
         }
@@ -248,7 +253,7 @@ public class AdsManager : MonoBehaviour
     {
         if (_interstitialLoadState == ADS_LOAD_STATE.InProgress)
         {
-            HandleOnInterstitialLoadComplete(_CurrentInterstitialProvider.InterstitialProvider, false);
+            HandleOnInterstitialLoadComplete(_LoadingInterstitialProvider.InterstitialProvider, false);
         }
     }
 
@@ -262,12 +267,12 @@ public class AdsManager : MonoBehaviour
 
         // Unsubscribe before advancing so a late callback from this provider does not advance the
         // chain a second time.
-        _CurrentInterstitialProvider.OnInterstitialLoadComplete -= HandleOnInterstitialLoadComplete;
+        _LoadingInterstitialProvider.OnInterstitialLoadComplete -= HandleOnInterstitialLoadComplete;
         OnInterstitialLoadComplete(type, IsLoaded);
 
         // The next provider is the one after the current one, so a chain started by
         // LoadInterstitial(type) covers that provider and every one after it, not those before.
-        int index = listProvider.IndexOf(_CurrentInterstitialProvider);
+        int index = listProvider.IndexOf(_LoadingInterstitialProvider);
         index++;
 
         if (listProvider.Count > index)
@@ -379,12 +384,13 @@ public class AdsManager : MonoBehaviour
                         _CurrentRewardProvider = provider;
                         _CurrentRewardProvider.OnRewardShowComplete += HandleOnRewardShowFinished;
                         _CurrentRewardProvider.ShowRewardVideo();
+                        break;
                     }
                 }
 
                 if (IsFailed == true)
                 {
-                    _CurrentRewardProvider.OnRewardShowComplete += HandleOnRewardShowFail;
+                    OnRewardShowFinished(_CurrentRewardProvider.RewardProvider, false);
                 }
             }
         }
@@ -408,6 +414,8 @@ public class AdsManager : MonoBehaviour
 
         if (_CurrentRewardProvider == null)
             return;
+
+        _LoadingRewardProvider = _CurrentRewardProvider;
 
         // Same rule as for interstitials: no reward type or an ad already loaded counts as an
         // immediate successful load.
@@ -442,7 +450,7 @@ public class AdsManager : MonoBehaviour
     {
         if (_rewardLoadState == ADS_LOAD_STATE.InProgress)
         {
-            HandleOnRewardLoadComplete(_CurrentRewardProvider.RewardProvider, false);
+            HandleOnRewardLoadComplete(_LoadingRewardProvider.RewardProvider, false);
         }
     }
 
@@ -453,10 +461,10 @@ public class AdsManager : MonoBehaviour
 
         // Unsubscribe before advancing so a late callback from this provider cannot advance the
         // chain twice.
-        _CurrentRewardProvider.OnRewardLoadComplete -= HandleOnRewardLoadComplete;
+        _LoadingRewardProvider.OnRewardLoadComplete -= HandleOnRewardLoadComplete;
         OnRewardLoadComplete(type, IsLoaded);
 
-        int index = listProvider.IndexOf(_CurrentRewardProvider);
+        int index = listProvider.IndexOf(_LoadingRewardProvider);
         index++;
 
         if (listProvider.Count > index)
@@ -552,12 +560,13 @@ public class AdsManager : MonoBehaviour
                         _CurrentVideoInterstitialProvider = provider;
                         _CurrentVideoInterstitialProvider.OnVideoShowComplete += HandleOnVideoShowFinished;
                         _CurrentVideoInterstitialProvider.ShowVideoInterstitial();
+                        break;
                     }
                 }
 
                 if (IsFailed == true)
                 {
-                    _CurrentVideoInterstitialProvider.OnVideoShowComplete += HandleOnVideoShowFail;
+                    OnVideoShowFinished(_CurrentVideoInterstitialProvider.VideoProvider, false);
                 }
             }
         }
@@ -581,6 +590,8 @@ public class AdsManager : MonoBehaviour
 
         if (_CurrentVideoInterstitialProvider == null)
             return;
+
+        _LoadingVideoProvider = _CurrentVideoInterstitialProvider;
 
         // No video type or an ad already loaded counts as an immediate successful load and moves
         // straight on.
@@ -614,7 +625,7 @@ public class AdsManager : MonoBehaviour
     {
         if (_videoLoadState == ADS_LOAD_STATE.InProgress)
         {
-            HandleOnVideoLoadComplete(_CurrentVideoInterstitialProvider.VideoProvider, false);
+            HandleOnVideoLoadComplete(_LoadingVideoProvider.VideoProvider, false);
         }
     }
 
@@ -625,10 +636,10 @@ public class AdsManager : MonoBehaviour
 
         // Unsubscribe before advancing so a late callback from this provider cannot advance the
         // chain twice.
-        _CurrentVideoInterstitialProvider.OnVideoLoadComplete -= HandleOnVideoLoadComplete;
+        _LoadingVideoProvider.OnVideoLoadComplete -= HandleOnVideoLoadComplete;
         OnVideoLoadComplete(type, IsLoaded);
 
-        int index = listProvider.IndexOf(_CurrentVideoInterstitialProvider);
+        int index = listProvider.IndexOf(_LoadingVideoProvider);
         index++;
 
         if (listProvider.Count > index)
