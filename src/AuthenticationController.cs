@@ -281,8 +281,8 @@ public class AuthenticationController : MonoBehaviour
 	#region HELPER
 
 	/// <summary>
-	/// Success is cleared on fault only when a FirebaseException is among the inner exceptions;
-	/// other exception types are logged but leave it true.
+	/// Success is cleared on any cancellation or fault; a FirebaseException among the inner
+	/// exceptions is logged with its auth error code.
 	/// </summary>
 	private bool CheckLogTaskCompletion ( Task task )
 	{
@@ -292,6 +292,7 @@ public class AuthenticationController : MonoBehaviour
 			Debug.Log ( "<>===### canceled." );
 			isSuccess = false;
 		} else if ( task.IsFaulted ) {
+			isSuccess = false;
 			// Flatten unwraps nested AggregateExceptions so every underlying error is logged.
 			foreach ( System.Exception exception in task.Exception.Flatten().InnerExceptions ) {
 
