@@ -60,7 +60,7 @@ public class BOTEatFood : Character
         for (int i = 1; i < angleNumber; i++)
         {
             v3 = _listCircle[i];
-            var newAngle = Vector3.Angle(_listCircle[i], MainChar.character.vectorMoveJump);
+            var newAngle = Vector3.Angle(_listCircle[i], origin);
             if (newAngle < angle)
             {
                 angle = newAngle;

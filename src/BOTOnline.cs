@@ -544,14 +544,12 @@ public class BOTOnline : Character
         int pos = 0;
         Vector3 newrun = this.transform.localPosition - this.MainChar.character.vectorMoveJump;
         newrun.Normalize();
-        // The start angle is measured against newrun, but the loop compares with the threat's
-        // vectorMoveJump, so slot 0 is weighted differently.
         float angle = Vector3.Angle(_listCircle[pos], newrun);
         Vector3 V3 = new Vector3();
         for (int i = 1; i < angleNumber; i++)
         {
             V3 = _listCircle[i];
-            float newAngle = Vector3.Angle(_listCircle[i], this.MainChar.character.vectorMoveJump);
+            float newAngle = Vector3.Angle(_listCircle[i], newrun);
             if (newAngle < angle)
             {
                 angle = newAngle;

@@ -503,8 +503,8 @@ public class PlayerCharacter : Character
     public void GetNewRunWay()
     {
         int angleMain = 0;
-        // Direction from the threat's jump vector to this bug, used as the starting angle for the
-        // nearest-slot search below.
+        // Direction from the threat's jump vector to this bug; the nearest slot to it is searched
+        // below.
         Vector3 vectorA = this.transform.localPosition - MainChar.character.vectorMoveJump;
         vectorA.Normalize();
 
@@ -513,9 +513,7 @@ public class PlayerCharacter : Character
         for (int i = 1; i < angleNumber; i++)
         {
             vectorB = _listCircle[i];
-            // The loop compares slots against the threat's jump vector itself, not vectorA, so the
-            // chosen slot is the one closest to the jump direction.
-            float testAngle = Vector3.Angle(_listCircle[i], MainChar.character.vectorMoveJump);
+            float testAngle = Vector3.Angle(_listCircle[i], vectorA);
             if (testAngle < angle)
             {
                 angle = testAngle;
