@@ -543,8 +543,9 @@ public class BOTKiller : Character
 
 
     /// <summary>
-    /// Chooses a circle direction near the pursuer's jump vector, then a random index close to it
-    /// as the escape heading. The wrap math keeps the index within 0..35 for the 36-entry circle.
+    /// Chooses a circle direction near the direction from the pursuer's jump vector to this bot,
+    /// then a random index close to it as the escape heading. The wrap math keeps the index within
+    /// 0..35 for the 36-entry circle.
     /// </summary>
     public void GetNewRunWay()
     {
@@ -557,7 +558,7 @@ public class BOTKiller : Character
         for (int pos = 1; pos < angleNumber; pos++)
         {
             tempPostion = _listCircle[pos];
-            float dis = Vector3.Angle(_listCircle[pos], MainChar.character.vectorMoveJump);
+            float dis = Vector3.Angle(_listCircle[pos], pos0);
             if (dis < min)
             {
                 min = dis;
