@@ -104,7 +104,7 @@ public class BOTOnline : Character
     /// </summary>
     public override void Init(int bugType, int bugOnlineId = -1)
     {
-        base.Init(bugType);
+        base.Init(bugType, bugOnlineId);
         SearchArea = UnityEngine.Random.Range(4f, 8f);
         NomalFoodArea = 8;
         BugArea = UnityEngine.Random.Range(6f, 8f);

@@ -37,7 +37,7 @@ public class BotCharacter : MonoBehaviour
         else
         {
             botOnline = GetComponent<BOTOnline>();
-            botOnline.Init(BugType, -1);
+            botOnline.Init(BugType, bugOnlineId);
             BugUserID = botOnline.bugPositonModel.bugID;
         }
     }
