@@ -64,7 +64,7 @@ public class CameraControl : MonoBehaviour
             count++;
             var ShakePos = Random.insideUnitCircle * shakePwr;
             transform.position = new Vector3(transform.position.x + ShakePos.x, transform.position.y + ShakePos.y, transform.position.z);
-            if (count == shakeDur * 10 - 1)
+            if (count >= shakeDur * 10)
             {
                 UpdateCamare();
 
