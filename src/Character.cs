@@ -222,9 +222,8 @@ public class Character : MonoBehaviour
             }
             else//bug normal
             {
-                // The result is discarded, so normal bots keep whatever BugExp they already held,
-                // clamped to at least 10 by GetScale.
-                UnityEngine.Random.Range(BOTManager.Instance.MinRandomExp, BOTManager.Instance.MaxRandomExp);
+                // Normal bots start with a random exp, clamped to at least 10 by GetScale.
+                BugExp = UnityEngine.Random.Range(BOTManager.Instance.MinRandomExp, BOTManager.Instance.MaxRandomExp);
             }
         }
 
@@ -746,7 +745,7 @@ public class Character : MonoBehaviour
         List<BugPositonModel> listPosition = PlayerController.Instance.listPosition;
         foreach (var item in listPosition)
         {
-            if (item.bugID == this.bugPositonModel.bugID)
+            if (item.bugID == this.bugPositonModel.bugID || item.character == this)
             {
                 continue;
             }
@@ -971,6 +970,10 @@ public class Character : MonoBehaviour
             else
             {
                 this.C_Render.sortingOrder = 0;
+            }
+            if (this.BugSkinType != 4 || this.BugSkinId == 3)
+            {
+                BugDisAppear();
             }
         }));
 
