@@ -146,9 +146,9 @@ public class FirebaseRemoteController : MonoBehaviour
         _isFetchDataDone = false;
         System.Threading.Tasks.Task fetchTask =
         FirebaseRemoteConfig.FetchAsync(System.TimeSpan.Zero);
-        // FetchComplete runs as a continuation of the task and receives it whether the task
-        // completed, faulted or was cancelled.
-        fetchTask.ContinueWith(FetchComplete);
+        // FetchComplete runs as a continuation of the task, on the main thread, and receives it
+        // whether the task completed, faulted or was cancelled.
+        fetchTask.ContinueWith(FetchComplete, TaskScheduler.FromCurrentSynchronizationContext());
     }
     /// <summary>
     /// The task-state checks only log. What happens next is decided by Info.LastFetchStatus.
@@ -555,7 +555,7 @@ public class FirebaseRemoteController : MonoBehaviour
             path = Room_DefaultTest;
             Debug.Log(string.Format("<====### Error when GetROOM_TEST_PATH : {0}", ex));
         }
-        return "Release/Android_Global";
+        return path;
     }
 
     public string GetROOM_REAL_PATH()

@@ -6,6 +6,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using System.Threading.Tasks;
 
 namespace UnityEngine
@@ -141,6 +142,7 @@ namespace UnityEngine
         // Runs work as script code on the loop's thread: task continuations that it hangs on a task run on the loop.
         static void OnLoop(Action work)
         {
+            SynchronizationContext.SetSynchronizationContext(EngineLoop.Context);
             var task = new Task(work);
             task.RunSynchronously(EngineLoop.Scheduler);
             if (task.Exception != null) Debug.LogException(task.Exception.InnerException);

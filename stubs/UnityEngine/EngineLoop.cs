@@ -14,6 +14,7 @@ namespace UnityEngine
 
         static readonly List<Action> posted = new List<Action>();
         public static readonly LoopScheduler Scheduler = new LoopScheduler();
+        public static readonly LoopContext Context = new LoopContext();
         public static bool QuitRequested;
 
         // Runs the action on the loop's thread as part of the next frame's work.
@@ -48,6 +49,12 @@ namespace UnityEngine
             protected override void QueueTask(Task task) { Post(() => TryExecuteTask(task)); }
             protected override bool TryExecuteTaskInline(Task task, bool taskWasPreviouslyQueued) => TryExecuteTask(task);
             protected override IEnumerable<Task> GetScheduledTasks() => Array.Empty<Task>();
+        }
+
+        // Unity's main thread holds a synchronization context that posts work to the player loop; this is the loop's.
+        public sealed class LoopContext : SynchronizationContext
+        {
+            public override void Post(SendOrPostCallback d, object state) { EngineLoop.Post(() => d(state)); }
         }
     }
 }
