@@ -74,10 +74,11 @@ public class FirebaseStorageController: MonoBehaviour
 				Debug.Log ( "<>===### Error Upload: " + task.Exception.ToString () );
 				callback ( false, string.Empty );
 			} else {
-				// The callback fires only when the URL request completes; a faulted URL request
-				// also counts as completed here and Result would then throw.
+				// A faulted or canceled URL request reports failure; otherwise the URL is passed on.
 				storageRef.GetDownloadUrlAsync ().ContinueWith ( ( Task<Uri> taskUri ) => {
-					if ( taskUri.IsCompleted ) {
+					if ( taskUri.IsFaulted || taskUri.IsCanceled ) {
+						callback ( false, string.Empty );
+					} else if ( taskUri.IsCompleted ) {
 						string downloadUrl = taskUri.Result.ToString ();
 						Debug.Log ( "<>===### Finished upload file name " + fileName );
 						Debug.Log ( "<>===### download url = " + downloadUrl );
@@ -108,9 +109,12 @@ public class FirebaseStorageController: MonoBehaviour
 				resultCode = -1;
 				int messageCount = task.Exception.InnerExceptions.Count;
 				for ( int i = 0; i < messageCount; ++i ) {
-					// A non-StorageException inner exception makes this cast null and the next
-					// line throw.
+					// A non-StorageException inner exception makes this cast null; such entries
+					// are skipped.
 					StorageException storageException = task.Exception.InnerExceptions[i] as StorageException;
+					if ( storageException == null ) {
+						continue;
+					}
 					Debug.LogError ( "<>==### Storage Exception: " + storageException.ToString () + " code: " + storageException.ErrorCode.ToString () );
 					if ( storageException.ErrorCode == -13011 ||
 						storageException.ErrorCode == -13010 ) {
