@@ -94,9 +94,9 @@ public class FoodManager : MonoBehaviour
             // that tag.
             int typeFoodTemp = r.Next(0,10);
             FoodTemp = listFoodTemp[typeFoodTemp];
-            // Vector3.one times a single random value puts x and y equal. The food starts on the
-            // diagonal and keeps that position after the Z reset.
-            GameObject temp = Instantiate(FoodTemp, Vector3.one * r.Next(-1000, 1000), FoodTemp.transform.rotation);
+            // x and y are drawn separately, so the food is spread over the map. It keeps that
+            // position after the Z reset.
+            GameObject temp = Instantiate(FoodTemp, new Vector3(r.Next(-1000, 1000), r.Next(-1000, 1000), 0f), FoodTemp.transform.rotation);
             temp.transform.SetParent(transform);
 
             temp.name = "FoodNomal " + i;
