@@ -144,7 +144,7 @@ public class GameObjectHelper : MonoBehaviour
             // This fraction moves about jumpSpeed*deltaTime units per frame. With a distance of 10
             // and deltaTime of 0.02, the fraction is 0.01, so it moves 0.1 units.
             float jumpTimepercent = Time.deltaTime / (Mathf.Abs(HightJump - objBug.transform.position.z) / jumpSpeed);
-            transform.SetPositionZ(Mathf.Lerp(transform.position.z, HightJump, jumpTimepercent));
+            objBug.transform.SetPositionZ(Mathf.Lerp(objBug.transform.position.z, HightJump, jumpTimepercent));
             // It ends after timeJumpUp seconds whether or not the height was reached. The callback
             // always gets true.
             if (timeTick > timeJumpUp)
@@ -226,7 +226,7 @@ public class GameObjectHelper : MonoBehaviour
         float smoothSpeed = 25f;
         while (true)
         {
-            if (Vector3.Distance(from.transform.position, to.transform.position) < caculation)
+            if (Vector2.Distance(from.transform.position, to.transform.position) < caculation)
             {
                 callBackFunction(true);
                 break;
@@ -234,9 +234,9 @@ public class GameObjectHelper : MonoBehaviour
             float currentSpeedScale = smoothSpeed * 1.085f;
             // The speed is 25*1.085 = 27.125 units/s along x. If both x values are equal, the
             // fraction is infinite and Lerp clamps it to 1, so the object snaps to the target.
-            float scaleTimepercent = Time.deltaTime / (Mathf.Abs(to.transform.localPosition.x - from.transform.localPosition.x) / currentSpeedScale);
-            from.transform.SetLocalPositionX(Mathf.Lerp(from.transform.localPosition.x, to.transform.localPosition.x, scaleTimepercent));
-            from.transform.SetLocalPositionY(Mathf.Lerp(from.transform.localPosition.y, to.transform.localPosition.y, scaleTimepercent));
+            float scaleTimepercent = Time.deltaTime / (Mathf.Abs(to.transform.position.x - from.transform.position.x) / currentSpeedScale);
+            from.transform.position = new Vector3(Mathf.Lerp(from.transform.position.x, to.transform.position.x, scaleTimepercent), from.transform.position.y, from.transform.position.z);
+            from.transform.position = new Vector3(from.transform.position.x, Mathf.Lerp(from.transform.position.y, to.transform.position.y, scaleTimepercent), from.transform.position.z);
             yield return null;
         }
     }
