@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -310,9 +311,9 @@ public class MainCharacterController : Character
                 var bugExp = _player.BugExp;
                 var bugYouDie = _player.YouDie;
                 res += _player.BugUserID + spChar +
-                       poX.ToString(X_Y_Exp) + spChar +
-                       poY.ToString(X_Y_Exp) + spChar +
-                       bugExp.ToString(X_Y_Exp) + spChar +
+                       poX.ToString(X_Y_Exp, CultureInfo.InvariantCulture) + spChar +
+                       poY.ToString(X_Y_Exp, CultureInfo.InvariantCulture) + spChar +
+                       bugExp.ToString(X_Y_Exp, CultureInfo.InvariantCulture) + spChar +
                        bugYouDie + spChar;
             }
         }
@@ -346,19 +347,19 @@ public class MainCharacterController : Character
 
                 #region Case 1
                 case 1:
-                    _refBot.PoX = float.Parse(Info[inDex]);
+                    _refBot.PoX = float.Parse(Info[inDex], CultureInfo.InvariantCulture);
                     break;
                 #endregion
 
                 #region Case 2
                 case 2:
-                    _refBot.PoY = float.Parse(Info[inDex]);
+                    _refBot.PoY = float.Parse(Info[inDex], CultureInfo.InvariantCulture);
                     break;
                 #endregion
 
                 #region Case 3
                 case 3:
-                    _refBot.BugExp = float.Parse(Info[inDex]);
+                    _refBot.BugExp = float.Parse(Info[inDex], CultureInfo.InvariantCulture);
                     break;
                 #endregion
 
