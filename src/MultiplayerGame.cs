@@ -825,7 +825,7 @@ public class MultiplayerGame : MonoBehaviour {
 			// act at different times.
 			if (userLocalId == PlayerManager.Instance.GetTotalBot()) {
 				Debug.Log("Delete : " + userid + " local : " + userLocalId);
-				float delay = mCurrentUser.GetLocalUserId() - userid;
+				float delay = mCurrentUser.GetLocalUserId() - userLocalId;
 
 				MEC.Timing.RunCoroutine(GameObjectHelper.Instance.DelayMethodCoro_Float(delay, () => {
 					Debug.Log("userLocalId : " + userLocalId);
