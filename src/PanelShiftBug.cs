@@ -262,6 +262,7 @@ public class PanelShiftBug : MonoBehaviour
         }
 
         Debug.Log("<===# _listShiftBugModelLeft.Count : " + _listShiftBugModelLeft.Count);
+        _NoActiveMode = false;
         // When no bug is selectable, no-active mode skips the selection and design checks, which
         // would otherwise index an empty list.
         if (_listShiftBugModelLeft.Count < 1)
@@ -722,8 +723,8 @@ public class PanelShiftBug : MonoBehaviour
         LeanTween.moveLocalY(PanelButtonBreed, 0f, PanelButton.Instance.timeHome).setEase(LeanTweenType.easeOutQuart);
 
         // CheckShiftDesign runs here and again after the fade, so successShift is rolled twice and
-        // the second roll stands. It throws if no-active mode left the lists empty.
-        if (PanelButton.Instance.GetCurrentC() < int.Parse(txtPrice.text) || CheckShiftDesign() == false)
+        // the second roll stands. It is skipped when no-active mode left the lists empty.
+        if (PanelButton.Instance.GetCurrentC() < int.Parse(txtPrice.text) || _NoActiveMode || CheckShiftDesign() == false)
         {
             btnBreedActive.SetActive(false);
         }
