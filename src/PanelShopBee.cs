@@ -522,7 +522,7 @@ public class PanelShopBee : MonoBehaviour
             if (numbber == 0)
             {
                 BlockBug(newContent);
-                _listBlock.Add((_listImage.Count - 2));
+                _listBlock.Add((_listImage.Count - 1));
             }
             //added to list
             _listBugSkinModel.Add(new BugSkinModel(i, bugRare, numbber));
@@ -556,7 +556,7 @@ public class PanelShopBee : MonoBehaviour
             if (numbber == 0)
             {
                 BlockBug(newContent);
-                _listBlock.Add((_listImage.Count - 2));
+                _listBlock.Add((_listImage.Count - 1));
             }
             //added to list
             _listBugSkinModel.Add(new BugSkinModel(i, bugRare, numbber));
@@ -590,7 +590,7 @@ public class PanelShopBee : MonoBehaviour
             if (numbber == 0)
             {
                 BlockBug(newContent);
-                _listBlock.Add((_listImage.Count - 2));
+                _listBlock.Add((_listImage.Count - 1));
             }
             //added to list
             _listBugSkinModel.Add(new BugSkinModel(i, bugRare, numbber));
@@ -623,7 +623,7 @@ public class PanelShopBee : MonoBehaviour
             if (numbber == 0)
             {
                 BlockBug(newContent);
-                _listBlock.Add((_listImage.Count - 2));
+                _listBlock.Add((_listImage.Count - 1));
             }
             //added to list
             _listBugSkinModel.Add(new BugSkinModel(i, bugRare, numbber));
@@ -656,7 +656,7 @@ public class PanelShopBee : MonoBehaviour
             if (numbber == 0)
             {
                 BlockBug(newContent);
-                _listBlock.Add((_listImage.Count - 2));
+                _listBlock.Add((_listImage.Count - 1));
             }
             //added to list
             _listBugSkinModel.Add(new BugSkinModel(i, bugRare, numbber));
