@@ -109,7 +109,7 @@ public class PanelSpeedUp : MonoBehaviour
     public void MoveOut()
     {
         _isActive = false;
-        canvasGroup.blocksRaycasts = true;
+        canvasGroup.blocksRaycasts = false;
         LeanTween.scale(PanelBuy, Vector3.zero, 0.2f).setEaseOutQuad();
         LeanTween.value(1f, 0f, 0.2f).setEaseLinear().setOnUpdate((float value) =>
         {
@@ -124,7 +124,7 @@ public class PanelSpeedUp : MonoBehaviour
         if(PanelButton.Instance.GetCurrentC() >= int.Parse(txtSun.text))
         {
             _isActive = false;
-            canvasGroup.blocksRaycasts = true;
+            canvasGroup.blocksRaycasts = false;
             // Timer is finished before the cost is deducted; both happen only when the balance
             // covers the price.
             PanelTree.Instance.ChageFlowerToCanOpen();
