@@ -461,8 +461,8 @@ public class PanelTree : MonoBehaviour
 
     /// <summary>
     /// Advances every ripening bud (FStay 1) by one frame. There are four blocks, one per fixed
-    /// slot, so _listFlowerModel must hold at least four entries. FTimeCount and FTime are both
-    /// moved back by deltaTime so the saved end time stays in step with the countdown.
+    /// slot, so _listFlowerModel must hold at least four entries. FTimeCount counts down by
+    /// deltaTime; the saved end time FTime stays fixed.
     /// </summary>
     private void UpdateTime(float scaleSpeed)
     {
@@ -474,7 +474,6 @@ public class PanelTree : MonoBehaviour
             if (_listFlowerModel[0].FTimeCount > 0f)
             {
                 _listFlowerModel[indexFlower].FTimeCount -= Time.deltaTime;
-                _listFlowerModel[indexFlower].FTime -= TimeSpan.FromSeconds(Time.deltaTime);
                 SaveGameManager.SaveDataGame.ListFlower[indexFlower] = _listFlowerModel[indexFlower];
                 TimeCountFlower(indexFlower, _listFlowerModel[indexFlower].FTimeCount);
                 // Fill fraction of the bar. With a design time of 600 s and 150 s left, it is 1 -
@@ -518,7 +517,6 @@ public class PanelTree : MonoBehaviour
             if (_listFlowerModel[1].FTimeCount > 0f)
             {
                 _listFlowerModel[indexFlower].FTimeCount -= Time.deltaTime;
-                _listFlowerModel[indexFlower].FTime -= TimeSpan.FromSeconds(Time.deltaTime);
                 SaveGameManager.SaveDataGame.ListFlower[indexFlower] = _listFlowerModel[indexFlower];
                 TimeCountFlower(indexFlower, _listFlowerModel[indexFlower].FTimeCount);
                 var pecen = 1f - _listFlowerModel[indexFlower].FTimeCount
@@ -554,7 +552,6 @@ public class PanelTree : MonoBehaviour
             if (_listFlowerModel[2].FTimeCount > 0f)
             {
                 _listFlowerModel[indexFlower].FTimeCount -= Time.deltaTime;
-                _listFlowerModel[indexFlower].FTime -= TimeSpan.FromSeconds(Time.deltaTime);
                 SaveGameManager.SaveDataGame.ListFlower[indexFlower] = _listFlowerModel[indexFlower];
                 TimeCountFlower(indexFlower, _listFlowerModel[indexFlower].FTimeCount);
                 var pecen = 1f - _listFlowerModel[indexFlower].FTimeCount
@@ -590,7 +587,6 @@ public class PanelTree : MonoBehaviour
             if (_listFlowerModel[3].FTimeCount > 0f)
             {
                 _listFlowerModel[indexFlower].FTimeCount -= Time.deltaTime;
-                _listFlowerModel[indexFlower].FTime -= TimeSpan.FromSeconds(Time.deltaTime);
                 SaveGameManager.SaveDataGame.ListFlower[indexFlower] = _listFlowerModel[indexFlower];
                 TimeCountFlower(indexFlower, _listFlowerModel[indexFlower].FTimeCount);
                 var pecen = 1f - _listFlowerModel[indexFlower].FTimeCount

@@ -89,11 +89,14 @@ public class MenuTests
     [Fact]
     public void Speed_up_without_enough_suns_opens_no_coins_and_the_bud_keeps_ripening()
     {
+        var dir = Seeded(Ripening(1));
+        var end = ((SaveGameData)Weldenex.SaveGameHelper.LoadGame(Path.Combine(dir, "SaveGameData"))).ListFlower[0].FTime;
         var r = HostRun.Run("wait 4\nPanelButton.onClickButton 2\nwait 1\nPanelTree.clickFlower 0\nwait 1\n" +
-                            "PanelSpeedUp.ButtonBuy\nwait 1\nUINoCoins._isActive\n", Seeded(Ripening(1)));
+                            "PanelSpeedUp.ButtonBuy\nwait 1\nUINoCoins._isActive\n", dir);
         Assert.True(r.Has("UINoCoins._isActive = True"), r.Log);
         var save = r.Save();
         Assert.Equal((1, 1), (save.SunCoin, save.ListFlower[0].FStay));
+        Assert.Equal(end, save.ListFlower[0].FTime);  // the end time that the next start reads stays where it was
     }
 
     // In the background no frame runs while the clock goes on: back on the tree after 3 s away, the game measures the
