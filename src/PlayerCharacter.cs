@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using System.Linq;
+using System.Globalization;
 using MEC;
 
 public class PlayerCharacter : Character
@@ -144,16 +145,16 @@ public class PlayerCharacter : Character
         else
         {
             bugAIDesign = PlayerManager.Instance.GetBugAIItemList().itemList[bugType - 1];
-            SearchArea = float.Parse(bugAIDesign.SearchArea);
+            SearchArea = float.Parse(bugAIDesign.SearchArea, CultureInfo.InvariantCulture);
             NomalFoodArea = DesignHelper.ExcelToInt(bugAIDesign.NomalFoodArea);
-            BugArea = float.Parse(bugAIDesign.BugArea);
-            numberFoodBug = float.Parse(bugAIDesign.numberFoodBug);
-            Accuracy = float.Parse(bugAIDesign.Accuracy);
+            BugArea = float.Parse(bugAIDesign.BugArea, CultureInfo.InvariantCulture);
+            numberFoodBug = float.Parse(bugAIDesign.numberFoodBug, CultureInfo.InvariantCulture);
+            Accuracy = float.Parse(bugAIDesign.Accuracy, CultureInfo.InvariantCulture);
             DodgePersent = DesignHelper.ExcelToInt(bugAIDesign.DodgePersent);
-            DodgeArea = float.Parse(bugAIDesign.DodgeArea);
-            AvoidArea = float.Parse(bugAIDesign.AvoidArea);
-            FoodMultiply = float.Parse(bugAIDesign.FoodMultiply);
-            ExpDefault = float.Parse(bugAIDesign.ExpDefault);
+            DodgeArea = float.Parse(bugAIDesign.DodgeArea, CultureInfo.InvariantCulture);
+            AvoidArea = float.Parse(bugAIDesign.AvoidArea, CultureInfo.InvariantCulture);
+            FoodMultiply = float.Parse(bugAIDesign.FoodMultiply, CultureInfo.InvariantCulture);
+            ExpDefault = float.Parse(bugAIDesign.ExpDefault, CultureInfo.InvariantCulture);
         }
 
         TagetKillBug = null;
