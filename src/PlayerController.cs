@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Globalization;
 using MEC;
 using UnityEngine;
 using Firebase.Auth;
@@ -515,6 +516,7 @@ public class PlayerController : MonoBehaviour
         {
             if (item != null)
             {
+                Timing.KillCoroutines(item.coroOnlive);
                 Destroy(item.gameObject);
             }
         }
@@ -620,6 +622,7 @@ public class PlayerController : MonoBehaviour
                 Debug.Log(string.Format("<===### Check BALANCE : {0}/{1}", CONTROL_BALANCEs[StartGameManager.Instance.countOnlinePlay], StartValue));
                 if (StartValue < CONTROL_BALANCEs[StartGameManager.Instance.countOnlinePlay] + 1)
                 {
+                    _isFakeOnline = false;
                     MultiplayerGame.Instance.InitReset();
                     _isOverGame = false;
                 }
@@ -819,7 +822,7 @@ public class PlayerController : MonoBehaviour
     }
 
     /// <summary>
-    /// Turns the first design row's text fields into numbers. float.Parse follows the current
+    /// Turns the first design row's text fields into numbers. float.Parse uses the invariant
     /// culture, and text that does not parse throws.
     /// </summary>
     private void InitDesign()
@@ -827,17 +830,17 @@ public class PlayerController : MonoBehaviour
         bugDefaultModel = new BugDefaultModel();
 
         BugDefault bugDefault = getBugDefault();
-        bugDefaultModel.Scale = float.Parse(bugDefault.Scale);
-        bugDefaultModel.Speed = float.Parse(bugDefault.Speed);
-        bugDefaultModel.Camera = float.Parse(bugDefault.Camera);
-        bugDefaultModel.JumpSpeedMultiply = float.Parse(bugDefault.JumpSpeedMultiply);
-        bugDefaultModel.JumpSpeed = float.Parse(bugDefault.JumpSpeed);
-        bugDefaultModel.BuffSpeed = float.Parse(bugDefault.BuffSpeed);
-        bugDefaultModel.TimeStartBuff = float.Parse(bugDefault.TimeStartBuff);
-        bugDefaultModel.TimeEndBuff = float.Parse(bugDefault.TimeEndBuff);
+        bugDefaultModel.Scale = float.Parse(bugDefault.Scale, CultureInfo.InvariantCulture);
+        bugDefaultModel.Speed = float.Parse(bugDefault.Speed, CultureInfo.InvariantCulture);
+        bugDefaultModel.Camera = float.Parse(bugDefault.Camera, CultureInfo.InvariantCulture);
+        bugDefaultModel.JumpSpeedMultiply = float.Parse(bugDefault.JumpSpeedMultiply, CultureInfo.InvariantCulture);
+        bugDefaultModel.JumpSpeed = float.Parse(bugDefault.JumpSpeed, CultureInfo.InvariantCulture);
+        bugDefaultModel.BuffSpeed = float.Parse(bugDefault.BuffSpeed, CultureInfo.InvariantCulture);
+        bugDefaultModel.TimeStartBuff = float.Parse(bugDefault.TimeStartBuff, CultureInfo.InvariantCulture);
+        bugDefaultModel.TimeEndBuff = float.Parse(bugDefault.TimeEndBuff, CultureInfo.InvariantCulture);
         bugDefaultModel.DieFood = DesignHelper.ExcelToInt(bugDefault.DieFood);
-        bugDefaultModel.TimeJumpUp = float.Parse(bugDefault.TimeJumpUp);
-        bugDefaultModel.TimeJumpDown = float.Parse(bugDefault.TimeJumpDown);
-        bugDefaultModel.JumpHight = float.Parse(bugDefault.JumpHight);
+        bugDefaultModel.TimeJumpUp = float.Parse(bugDefault.TimeJumpUp, CultureInfo.InvariantCulture);
+        bugDefaultModel.TimeJumpDown = float.Parse(bugDefault.TimeJumpDown, CultureInfo.InvariantCulture);
+        bugDefaultModel.JumpHight = float.Parse(bugDefault.JumpHight, CultureInfo.InvariantCulture);
     }
 }
