@@ -123,8 +123,8 @@ public class QualityManager : MonoBehaviour
 
     public void AutoDetectAndChangeQuality() {
         
-        if (currentQualityLevel == 1)
-            currentQualityLevel--;
+        if (currentQualityLevel == -1)
+            currentQualityLevel = DetectBySys();
 
         AdaptQualityLevel(currentQualityLevel);
     }
