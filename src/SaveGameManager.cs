@@ -120,9 +120,9 @@ public class SaveGameManager : MonoBehaviour
         if (saveData._versionCode >= Weldenex.GameDataHelper.CURRENT_VERSION_CODE)
             return false;
         Debug.Log("<Q>==## version code: " + saveData._versionCode);
-        // Starts at the saved version itself and includes the current version, so the step
-        // matching the old version code is also applied.
-        for (int i = saveData._versionCode; i <= Weldenex.GameDataHelper.CURRENT_VERSION_CODE; i++)
+        // Starts after the saved version and includes the current version, so only steps newer
+        // than the old version code are applied.
+        for (int i = saveData._versionCode + 1; i <= Weldenex.GameDataHelper.CURRENT_VERSION_CODE; i++)
         {
             switch (i)
             {

@@ -20,11 +20,11 @@ public class BackupTests
     static string Account() => "player-" + Guid.NewGuid().ToString("N");
 
     // Save game: a save from version code 1 (before the ad settings and the not-owned skin list) is brought to the current
-    // one at start and written back.
+    // one at start and written back; the steps after its own run, its own step 1 does not run again.
     [Fact]
     public void A_save_from_an_older_version_code_is_migrated_at_start()
     {
-        var dir = HostRun.WithSave(d => { d._versionCode = 1; d.adsFlatform = null; d.ListBugNotHave = null; d.RatingTopCount = 3; d.BitCoin = 1234; });
+        var dir = HostRun.WithSave(d => { d._versionCode = 1; d.adsFlatform = null; d.ListBugNotHave = null; d.RatingTopCount = 3; d.BitCoin = 1234; d.CountOpenedBud = 4; });
         var run = HostRun.Run(Boot, dir);
         Assert.True(run.Has("<Q>==## version code: 1"), run.Log);
         var save = run.Save();
@@ -33,6 +33,7 @@ public class BackupTests
         Assert.NotEmpty(save.ListBugNotHave); // steps 3, 18
         Assert.Equal(0, save.RatingTopCount);  // step 19
         Assert.Equal(1234, save.BitCoin);      // progress kept
+        Assert.Equal(4, save.CountOpenedBud);  // step 1 is the save's own
     }
 
     // Backup: a player who has played signs in (Facebook, then Firebase) and, with no copy in storage yet, uploads this save.
