@@ -143,9 +143,10 @@ public class StartGameManager : MonoBehaviour
 
         if (!_isInGame)
         {
-            if(isWaitingForActiveFreeGift)
+            if(isWaitingForActiveFreeGift && AdsController.Instance.HasRewardAds())
             {
-                ShowFreeGiftIcon();
+                isWaitingForActiveFreeGift = false;
+                HasActiveFreeGift();
             }
 
             // A positive value counts down to a reload check. When it reaches zero it becomes -1,
@@ -299,6 +300,7 @@ public class StartGameManager : MonoBehaviour
 
     private int numCoinEffCollected = 0;
     private int numCoininCoinOb = 0;
+    private int numCoinEffTotal = 0;
     private List<System.Int32> _listLeanTween = new List<System.Int32>();
     private List<CoroutineHandle> _listCoroutine = new List<CoroutineHandle>();
 
@@ -1501,6 +1503,7 @@ public class StartGameManager : MonoBehaviour
             numCoininCoinOb = 1;
             numEffCoinSpawn = SaveGameManager.SaveDataGame.designNumCoinAGift;
         }
+        numCoinEffTotal = numEffCoinSpawn;
 
         for (int i = 0; i < numEffCoinSpawn; i++)
         {
@@ -1579,7 +1582,7 @@ public class StartGameManager : MonoBehaviour
             // The payout happens once, when the last coin that was spawned lands. The running text
             // total is only for display, and the full designNumCoinAGift is added here, so any
             // rounding from the integer split does not change the amount actually paid.
-            if (numCoinEffCollected >= listCoinCollected.Count)
+            if (numCoinEffCollected >= numCoinEffTotal && numCoinEffCollected >= listCoinCollected.Count)
             {
                 // Indexes from numCoinEffCollected - 1 down to 0. This matches the list because
                 // the two counts are equal at this point, and walking backwards keeps each
@@ -1665,8 +1668,8 @@ public class StartGameManager : MonoBehaviour
             return;
         }
 
-        // When no reward ad is loaded, the icon is hidden and Update keeps calling
-        // ShowFreeGiftIcon each frame while on the menu, because of isWaitingForActiveFreeGift.
+        // When no reward ad is loaded, the icon is hidden and, because of isWaitingForActiveFreeGift,
+        // Update checks again once one is.
         if (!AdsController.Instance.HasRewardAds())
         {
             HideFreeGiftIcon();
