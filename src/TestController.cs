@@ -129,18 +129,18 @@ public class TestController : MonoBehaviour
 
                 int comparePlayerDataWithSynced = -1;
 
-                // Local counts as newer as soon as one field is higher, checked level, then exp,
-                // then sun. Example: local 5/10/20 against synced 5/10/15 uploads. All three equal
-                // means no transfer, and any other case downloads.
+                // Local counts as newer when the first field that differs is higher, checked level,
+                // then exp, then sun. Example: local 5/10/20 against synced 5/10/15 uploads. All
+                // three equal means no transfer, and any other case downloads.
                 if (_SaveGameData.CurrentLevel > level)
                 {
                     comparePlayerDataWithSynced = 1;
                 }
-                else if (_SaveGameData.CurrentExp > exp)
+                else if (_SaveGameData.CurrentLevel == level && _SaveGameData.CurrentExp > exp)
                 {
                     comparePlayerDataWithSynced = 1;
                 }
-                else if (_SaveGameData.SunCoin > sun)
+                else if (_SaveGameData.CurrentLevel == level && _SaveGameData.CurrentExp == exp && _SaveGameData.SunCoin > sun)
                 {
                     comparePlayerDataWithSynced = 1;
                 } else if (_SaveGameData.CurrentLevel == level && _SaveGameData.CurrentExp == exp && _SaveGameData.SunCoin == sun)
