@@ -75,22 +75,29 @@ namespace Weldenex {
         {
 
             string url = CopyDataToTemp();
+            if (url == null)
+            {
+                if (callback != null) callback(false);
+                yield break;
+            }
             yield return null;
 
             string userID = FirebaseModuleManagerController.Instance.Authentication_GC.User.UserId;
 
             bool isUploadDataSaveFile = false;
+            bool isUploadSuccessful = false;
             string tempFolderPath = GameDataHelper.GetDataTempDirectoryPath();
 
             FirebaseModuleManagerController.Instance.Storage_GC.UploadSaveFile(userID, DATA_PLAYER_SAVE_GAME, DIRECTORY_TEMP, (bool isSuccessful, string downloadUrl) => {
 
                 Debug.Log("<>==### upload player save game: " + isSuccessful + " Url: " + downloadUrl);
+                isUploadSuccessful = isSuccessful;
                 isUploadDataSaveFile = true;
             });
 
             while (!isUploadDataSaveFile) yield return null;
 
-            if (callback != null) callback(true);
+            if (callback != null) callback(isUploadSuccessful);
 
             yield return null;
         }
@@ -213,6 +220,7 @@ namespace Weldenex {
 			catch(System.Exception err) {
 
 				Debug.LogError("<>===### CopyDataToTemp Error: " + err);
+				return null;
 			}
 
 			return Path.Combine(directorySavePath, DATA_PLAYER_SAVE_GAME);
