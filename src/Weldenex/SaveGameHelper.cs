@@ -30,6 +30,7 @@ namespace Weldenex {
                 }
             } catch (Exception ex) {
                 Debug.LogError("<>==### Save ERROR ==> FileStream error: " + fullName + " Error: " + ex);
+                return false;
             }
 
             return true;
