@@ -5,6 +5,7 @@ using Firebase.Database;
 using Firebase.Storage;
 using Firebase.Auth;
 using UnityEngine.UI;
+using System.Globalization;
 
 /// <summary>
 /// Bot opponent driven by MoveAction each frame. Priority order: dodge a bigger bug that is
@@ -113,14 +114,14 @@ public class BOTKiller : Character
         {
             // Table values are strings, so a malformed cell throws at float.Parse here.
             bugAIDesign = (BOTManager.Instance.BugAIDesign.itemList[bugType - 1]);
-            SearchArea = float.Parse(bugAIDesign.SearchArea);
+            SearchArea = float.Parse(bugAIDesign.SearchArea, CultureInfo.InvariantCulture);
             NomalFoodArea = DesignHelper.ExcelToInt(bugAIDesign.NomalFoodArea);
-            BugArea = float.Parse(bugAIDesign.BugArea);
-            numberFoodBug = float.Parse(bugAIDesign.numberFoodBug);
-            Accuracy = float.Parse(bugAIDesign.Accuracy);
+            BugArea = float.Parse(bugAIDesign.BugArea, CultureInfo.InvariantCulture);
+            numberFoodBug = float.Parse(bugAIDesign.numberFoodBug, CultureInfo.InvariantCulture);
+            Accuracy = float.Parse(bugAIDesign.Accuracy, CultureInfo.InvariantCulture);
             DodgePersent = DesignHelper.ExcelToInt(bugAIDesign.DodgePersent);
-            DodgeArea = float.Parse(bugAIDesign.DodgeArea);
-            AvoidArea = float.Parse(bugAIDesign.AvoidArea);
+            DodgeArea = float.Parse(bugAIDesign.DodgeArea, CultureInfo.InvariantCulture);
+            AvoidArea = float.Parse(bugAIDesign.AvoidArea, CultureInfo.InvariantCulture);
         }
 
         TagetKillBug = null;

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using MEC;
+using System.Globalization;
 
 /// <summary>
 /// Builds the rival bug roster for a match from the design tables, then spawns, updates and removes
@@ -385,70 +386,70 @@ public class BOTManager : MonoBehaviour
         for (int i = 0; i < BugAIDesign.itemList.Count; i++)
         {
             var c = BugAIDesign.itemList[i];
-            if (float.Parse(bugAIMax.SearchArea) < float.Parse(c.SearchArea))
+            if (float.Parse(bugAIMax.SearchArea, CultureInfo.InvariantCulture) < float.Parse(c.SearchArea, CultureInfo.InvariantCulture))
             {
                 bugAIMax.SearchArea = c.SearchArea;
             }
 
-            if (float.Parse(bugAIMax.NomalFoodArea) < float.Parse(c.NomalFoodArea))
+            if (float.Parse(bugAIMax.NomalFoodArea, CultureInfo.InvariantCulture) < float.Parse(c.NomalFoodArea, CultureInfo.InvariantCulture))
             {
                 bugAIMax.NomalFoodArea = c.NomalFoodArea;
             }
 
-            if (float.Parse(bugAIMax.BugArea) < float.Parse(c.BugArea))
+            if (float.Parse(bugAIMax.BugArea, CultureInfo.InvariantCulture) < float.Parse(c.BugArea, CultureInfo.InvariantCulture))
             {
                 bugAIMax.BugArea = c.BugArea;
             }
 
-            if (float.Parse(bugAIMax.numberFoodBug) < float.Parse(c.numberFoodBug))
+            if (float.Parse(bugAIMax.numberFoodBug, CultureInfo.InvariantCulture) < float.Parse(c.numberFoodBug, CultureInfo.InvariantCulture))
             {
                 bugAIMax.numberFoodBug = c.numberFoodBug;
             }
 
-            if (float.Parse(bugAIMax.Accuracy) < float.Parse(c.Accuracy))
+            if (float.Parse(bugAIMax.Accuracy, CultureInfo.InvariantCulture) < float.Parse(c.Accuracy, CultureInfo.InvariantCulture))
             {
                 bugAIMax.Accuracy = c.Accuracy;
             }
 
-            if (float.Parse(bugAIMax.DodgePersent) < float.Parse(c.DodgePersent))
+            if (float.Parse(bugAIMax.DodgePersent, CultureInfo.InvariantCulture) < float.Parse(c.DodgePersent, CultureInfo.InvariantCulture))
             {
                 bugAIMax.DodgePersent = c.DodgePersent;
             }
 
-            if (float.Parse(bugAIMax.DodgeArea) < float.Parse(c.DodgeArea))
+            if (float.Parse(bugAIMax.DodgeArea, CultureInfo.InvariantCulture) < float.Parse(c.DodgeArea, CultureInfo.InvariantCulture))
             {
                 bugAIMax.DodgeArea = c.DodgeArea;
             }
 
-            if (float.Parse(bugAIMax.AvoidArea) < float.Parse(c.AvoidArea))
+            if (float.Parse(bugAIMax.AvoidArea, CultureInfo.InvariantCulture) < float.Parse(c.AvoidArea, CultureInfo.InvariantCulture))
             {
                 bugAIMax.AvoidArea = c.AvoidArea;
             }
 
-            if (float.Parse(bugAIMax.FoodMultiply) < float.Parse(c.FoodMultiply))
+            if (float.Parse(bugAIMax.FoodMultiply, CultureInfo.InvariantCulture) < float.Parse(c.FoodMultiply, CultureInfo.InvariantCulture))
             {
                 bugAIMax.FoodMultiply = c.FoodMultiply;
             }
 
-            if (float.Parse(bugAIMax.ExpDefault) < float.Parse(c.ExpDefault))
+            if (float.Parse(bugAIMax.ExpDefault, CultureInfo.InvariantCulture) < float.Parse(c.ExpDefault, CultureInfo.InvariantCulture))
             {
                 bugAIMax.ExpDefault = c.ExpDefault;
             }
         }
 
         bugMaxModel = new BugAIModel();
-        bugMaxModel.SearchArea = float.Parse(bugAIMax.SearchArea);
+        bugMaxModel.SearchArea = float.Parse(bugAIMax.SearchArea, CultureInfo.InvariantCulture);
         // NomalFoodArea and DodgePersent go through ExcelToInt while the other fields go through
         // float.Parse, matching the field types of BugAIModel.
         bugMaxModel.NomalFoodArea = DesignHelper.ExcelToInt(bugAIMax.NomalFoodArea);
-        bugMaxModel.BugArea = float.Parse(bugAIMax.BugArea);
-        bugMaxModel.numberFoodBug = float.Parse(bugAIMax.numberFoodBug);
-        bugMaxModel.Accuracy = float.Parse(bugAIMax.Accuracy);
+        bugMaxModel.BugArea = float.Parse(bugAIMax.BugArea, CultureInfo.InvariantCulture);
+        bugMaxModel.numberFoodBug = float.Parse(bugAIMax.numberFoodBug, CultureInfo.InvariantCulture);
+        bugMaxModel.Accuracy = float.Parse(bugAIMax.Accuracy, CultureInfo.InvariantCulture);
         bugMaxModel.DodgePersent = DesignHelper.ExcelToInt(bugAIMax.DodgePersent);
-        bugMaxModel.DodgeArea = float.Parse(bugAIMax.DodgeArea);
-        bugMaxModel.AvoidArea = float.Parse(bugAIMax.AvoidArea);
-        bugMaxModel.FoodMultiply = float.Parse(bugAIMax.FoodMultiply);
-        bugMaxModel.ExpDefault = float.Parse(bugAIMax.ExpDefault);
+        bugMaxModel.DodgeArea = float.Parse(bugAIMax.DodgeArea, CultureInfo.InvariantCulture);
+        bugMaxModel.AvoidArea = float.Parse(bugAIMax.AvoidArea, CultureInfo.InvariantCulture);
+        bugMaxModel.FoodMultiply = float.Parse(bugAIMax.FoodMultiply, CultureInfo.InvariantCulture);
+        bugMaxModel.ExpDefault = float.Parse(bugAIMax.ExpDefault, CultureInfo.InvariantCulture);
     }
 
     /// <summary>
@@ -467,68 +468,68 @@ public class BOTManager : MonoBehaviour
                 continue;
             }
             var c = BugAIDesign.itemList[i];
-            if (float.Parse(bugAIMax.SearchArea) > float.Parse(c.SearchArea))
+            if (float.Parse(bugAIMax.SearchArea, CultureInfo.InvariantCulture) > float.Parse(c.SearchArea, CultureInfo.InvariantCulture))
             {
                 bugAIMax.SearchArea = c.SearchArea;
             }
 
-            if (float.Parse(bugAIMax.NomalFoodArea) > float.Parse(c.NomalFoodArea))
+            if (float.Parse(bugAIMax.NomalFoodArea, CultureInfo.InvariantCulture) > float.Parse(c.NomalFoodArea, CultureInfo.InvariantCulture))
             {
                 bugAIMax.NomalFoodArea = c.NomalFoodArea;
             }
 
-            if (float.Parse(bugAIMax.BugArea) > float.Parse(c.BugArea))
+            if (float.Parse(bugAIMax.BugArea, CultureInfo.InvariantCulture) > float.Parse(c.BugArea, CultureInfo.InvariantCulture))
             {
                 bugAIMax.BugArea = c.BugArea;
             }
 
-            if (float.Parse(bugAIMax.numberFoodBug) > float.Parse(c.numberFoodBug))
+            if (float.Parse(bugAIMax.numberFoodBug, CultureInfo.InvariantCulture) > float.Parse(c.numberFoodBug, CultureInfo.InvariantCulture))
             {
                 bugAIMax.numberFoodBug = c.numberFoodBug;
             }
 
-            if (float.Parse(bugAIMax.Accuracy) > float.Parse(c.Accuracy))
+            if (float.Parse(bugAIMax.Accuracy, CultureInfo.InvariantCulture) > float.Parse(c.Accuracy, CultureInfo.InvariantCulture))
             {
                 bugAIMax.Accuracy = c.Accuracy;
             }
 
-            if (float.Parse(bugAIMax.DodgePersent) > float.Parse(c.DodgePersent))
+            if (float.Parse(bugAIMax.DodgePersent, CultureInfo.InvariantCulture) > float.Parse(c.DodgePersent, CultureInfo.InvariantCulture))
             {
                 bugAIMax.DodgePersent = c.DodgePersent;
             }
 
-            if (float.Parse(bugAIMax.DodgeArea) > float.Parse(c.DodgeArea))
+            if (float.Parse(bugAIMax.DodgeArea, CultureInfo.InvariantCulture) > float.Parse(c.DodgeArea, CultureInfo.InvariantCulture))
             {
                 bugAIMax.DodgeArea = c.DodgeArea;
             }
 
-            if (float.Parse(bugAIMax.AvoidArea) > float.Parse(c.AvoidArea))
+            if (float.Parse(bugAIMax.AvoidArea, CultureInfo.InvariantCulture) > float.Parse(c.AvoidArea, CultureInfo.InvariantCulture))
             {
                 bugAIMax.AvoidArea = c.AvoidArea;
             }
 
-            if (float.Parse(bugAIMax.FoodMultiply) > float.Parse(c.FoodMultiply))
+            if (float.Parse(bugAIMax.FoodMultiply, CultureInfo.InvariantCulture) > float.Parse(c.FoodMultiply, CultureInfo.InvariantCulture))
             {
                 bugAIMax.FoodMultiply = c.FoodMultiply;
             }
 
-            if (float.Parse(bugAIMax.ExpDefault) > float.Parse(c.ExpDefault))
+            if (float.Parse(bugAIMax.ExpDefault, CultureInfo.InvariantCulture) > float.Parse(c.ExpDefault, CultureInfo.InvariantCulture))
             {
                 bugAIMax.ExpDefault = c.ExpDefault;
             }
         }
 
         bugMinModel = new BugAIModel();
-        bugMinModel.SearchArea = float.Parse(bugAIMax.SearchArea);
+        bugMinModel.SearchArea = float.Parse(bugAIMax.SearchArea, CultureInfo.InvariantCulture);
         bugMinModel.NomalFoodArea = DesignHelper.ExcelToInt(bugAIMax.NomalFoodArea);
-        bugMinModel.BugArea = float.Parse(bugAIMax.BugArea);
-        bugMinModel.numberFoodBug = float.Parse(bugAIMax.numberFoodBug);
-        bugMinModel.Accuracy = float.Parse(bugAIMax.Accuracy);
+        bugMinModel.BugArea = float.Parse(bugAIMax.BugArea, CultureInfo.InvariantCulture);
+        bugMinModel.numberFoodBug = float.Parse(bugAIMax.numberFoodBug, CultureInfo.InvariantCulture);
+        bugMinModel.Accuracy = float.Parse(bugAIMax.Accuracy, CultureInfo.InvariantCulture);
         bugMinModel.DodgePersent = DesignHelper.ExcelToInt(bugAIMax.DodgePersent);
-        bugMinModel.DodgeArea = float.Parse(bugAIMax.DodgeArea);
-        bugMinModel.AvoidArea = float.Parse(bugAIMax.AvoidArea);
-        bugMinModel.FoodMultiply = float.Parse(bugAIMax.FoodMultiply);
-        bugMinModel.ExpDefault = float.Parse(bugAIMax.ExpDefault);
+        bugMinModel.DodgeArea = float.Parse(bugAIMax.DodgeArea, CultureInfo.InvariantCulture);
+        bugMinModel.AvoidArea = float.Parse(bugAIMax.AvoidArea, CultureInfo.InvariantCulture);
+        bugMinModel.FoodMultiply = float.Parse(bugAIMax.FoodMultiply, CultureInfo.InvariantCulture);
+        bugMinModel.ExpDefault = float.Parse(bugAIMax.ExpDefault, CultureInfo.InvariantCulture);
     }
 
     /// <summary>

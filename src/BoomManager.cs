@@ -1,6 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
+using System.Globalization;
 
 /// <summary>
 /// Holds every mine spawned this round. Ids handed out by getBoomId are indices into _listBoom, so
@@ -76,7 +77,7 @@ public class BoomManager : MonoBehaviour
     /// <summary>
     /// Parses "x;y;x;y;...;" into points. The last split element is skipped, so the text is
     /// expected to end with a ';'. "1;2;3;4;" gives (1,2) and (3,4). An odd trailing value without
-    /// its partner is dropped. float.Parse uses the current culture and throws on text it cannot
+    /// its partner is dropped. float.Parse uses the invariant culture and throws on text it cannot
     /// read.
     /// </summary>
     public List<Vector2> splitInfoBoom(string InfoBoom)
@@ -100,10 +101,10 @@ public class BoomManager : MonoBehaviour
             switch (coordIndex)
             {
                 case 0:
-                    vector.x = float.Parse(x_y_vector[i]);
+                    vector.x = float.Parse(x_y_vector[i], CultureInfo.InvariantCulture);
                     break;
                 case 1:
-                    vector.y = float.Parse(x_y_vector[i]);
+                    vector.y = float.Parse(x_y_vector[i], CultureInfo.InvariantCulture);
                     break;
                 default:
                     break;

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using System.Globalization;
 
 /// <summary>
 /// Room data. The constructor fills random bomb and bot strings, which reads BoomManager,
@@ -142,7 +143,7 @@ public class DtoGameRoom
 
     /// <summary>
     /// Semicolon-separated x;y pairs, one pair per bomb, with two decimals each. Example:
-    /// "1.25;-3.40;". The number format follows the current culture.
+    /// "1.25;-3.40;". The number format is the invariant culture's, whatever the device's.
     /// </summary>
     public string ListInfoBoom()
     {
@@ -156,7 +157,7 @@ public class DtoGameRoom
             Vector2 rPos = new Vector2(numberRandomSine, numberRandomCosine);
             float x = rPos.x;
             float y = rPos.y;
-            Infoboom += x.ToString(decimalOnly) + sub + y.ToString(decimalOnly) + sub;
+            Infoboom += x.ToString(decimalOnly, CultureInfo.InvariantCulture) + sub + y.ToString(decimalOnly, CultureInfo.InvariantCulture) + sub;
         }
         return Infoboom;
     }

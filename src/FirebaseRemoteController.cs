@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using Weldenex;
 using UnityEngine;
+using System.Globalization;
 
 /// <summary>
 /// Persistent singleton that registers Remote Config defaults, runs the fetch, copies ad and
@@ -745,7 +746,7 @@ public class FirebaseRemoteController : MonoBehaviour
         float x = 0.5f;
         try
         {
-            x = float.Parse(FirebaseRemoteConfig.GetValue(FirebaseRemoteConstant.TIMESYNPOT_SERVER).StringValue);
+            x = float.Parse(FirebaseRemoteConfig.GetValue(FirebaseRemoteConstant.TIMESYNPOT_SERVER).StringValue, CultureInfo.InvariantCulture);
         }
         catch (System.Exception ex)
         {
@@ -781,7 +782,7 @@ public class FirebaseRemoteController : MonoBehaviour
         float x = 3f;
         try
         {
-            x = float.Parse(FirebaseRemoteConfig.GetValue(FirebaseRemoteConstant.TIME_LIMIT_JOIN_ROOM).StringValue);
+            x = float.Parse(FirebaseRemoteConfig.GetValue(FirebaseRemoteConstant.TIME_LIMIT_JOIN_ROOM).StringValue, CultureInfo.InvariantCulture);
         }
         catch (System.Exception ex)
         {

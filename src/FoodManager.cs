@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using MEC;
+using System.Globalization;
 
 /// <summary>
 /// Owns all food. _listFood indices are food ids (getFoodId returns the next one), so food is only
@@ -33,10 +34,10 @@ public class FoodManager : MonoBehaviour
         foodValueItemList = new FoodValueItemList();
         foodValue = foodValueItemList.itemList[0];
         foodValueModel = new FoodValueModel();
-        foodValueModel.Scale = float.Parse(foodValue.Scale);
-        foodValueModel.Speed = float.Parse(foodValue.Speed);
-        foodValueModel.Camera = float.Parse(foodValue.Camera);
-        foodValueModel.FoodSize = float.Parse(foodValue.FoodSize);
+        foodValueModel.Scale = float.Parse(foodValue.Scale, CultureInfo.InvariantCulture);
+        foodValueModel.Speed = float.Parse(foodValue.Speed, CultureInfo.InvariantCulture);
+        foodValueModel.Camera = float.Parse(foodValue.Camera, CultureInfo.InvariantCulture);
+        foodValueModel.FoodSize = float.Parse(foodValue.FoodSize, CultureInfo.InvariantCulture);
 
         _listFood = new List<FoodModel>();
         _listFoodAni = new List<FoodModel>();

@@ -233,15 +233,14 @@ public class MainCharacterController : Character
             {
                 #region Case 0
                 case 0:
-                    // float.Parse follows the current culture, so the text must use the same
-                    // decimal format as the writer.
-                    _infoBvector2.x = float.Parse(Info[inDex]);
+                    // The writer formats with the invariant culture, so the text always uses '.'.
+                    _infoBvector2.x = float.Parse(Info[inDex], CultureInfo.InvariantCulture);
                 break;
                 #endregion
 
                 #region Case 1
                 case 1:
-                    _infoBvector2.y = float.Parse(Info[inDex]);
+                    _infoBvector2.y = float.Parse(Info[inDex], CultureInfo.InvariantCulture);
                 break;
                 #endregion
             }

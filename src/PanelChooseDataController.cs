@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using UnityEngine.UI;
+using System.Globalization;
 
 /// <summary>
 /// One side of the save-selection screen, showing a single SaveGameData; assign Data through
@@ -44,7 +45,7 @@ public class PanelChooseDataController : MonoBehaviour{
         LevelValueTxt.text = (Data.CurrentLevel + 1).ToString();
         // The fill is the current exp over the level's exp threshold, parsed from text. For
         // example, 150 of 600 gives 0.25.
-        ExpCoreImg.fillAmount = ((float) Data.CurrentExp) / float.Parse(PanelButton.Instance.levelItemList.itemList[Data.CurrentLevel].exp);
+        ExpCoreImg.fillAmount = ((float) Data.CurrentExp) / float.Parse(PanelButton.Instance.levelItemList.itemList[Data.CurrentLevel].exp, CultureInfo.InvariantCulture);
         CoinTxt.text = Data.BitCoin.ToString("n0");
         SunTxt.text = Data.SunCoin.ToString("n0");
         TimeSpan interval = TimeSpan.FromSeconds(Data.TimePlay);

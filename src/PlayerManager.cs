@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using System.Globalization;
 
 public class PlayerManager : MonoBehaviour
 {
@@ -444,50 +445,50 @@ public class PlayerManager : MonoBehaviour
         for (int i = 0; i < BugAIDesign.itemList.Count; i++)
         {
             BugAI item = BugAIDesign.itemList[i];
-            if (float.Parse(bugAIMax.SearchArea) < float.Parse(item.SearchArea))
+            if (float.Parse(bugAIMax.SearchArea, CultureInfo.InvariantCulture) < float.Parse(item.SearchArea, CultureInfo.InvariantCulture))
                 bugAIMax.SearchArea = item.SearchArea;
 
-            if (float.Parse(bugAIMax.NomalFoodArea) < float.Parse(item.NomalFoodArea))
+            if (float.Parse(bugAIMax.NomalFoodArea, CultureInfo.InvariantCulture) < float.Parse(item.NomalFoodArea, CultureInfo.InvariantCulture))
                 bugAIMax.NomalFoodArea = item.NomalFoodArea;
 
-            if (float.Parse(bugAIMax.BugArea) < float.Parse(item.BugArea))
+            if (float.Parse(bugAIMax.BugArea, CultureInfo.InvariantCulture) < float.Parse(item.BugArea, CultureInfo.InvariantCulture))
                 bugAIMax.BugArea = item.BugArea;
 
-            if (float.Parse(bugAIMax.numberFoodBug) < float.Parse(item.numberFoodBug))
+            if (float.Parse(bugAIMax.numberFoodBug, CultureInfo.InvariantCulture) < float.Parse(item.numberFoodBug, CultureInfo.InvariantCulture))
                 bugAIMax.numberFoodBug = item.numberFoodBug;
 
-            if (float.Parse(bugAIMax.Accuracy) < float.Parse(item.Accuracy))
+            if (float.Parse(bugAIMax.Accuracy, CultureInfo.InvariantCulture) < float.Parse(item.Accuracy, CultureInfo.InvariantCulture))
                 bugAIMax.Accuracy = item.Accuracy;
 
-            if (float.Parse(bugAIMax.DodgePersent) < float.Parse(item.DodgePersent))
+            if (float.Parse(bugAIMax.DodgePersent, CultureInfo.InvariantCulture) < float.Parse(item.DodgePersent, CultureInfo.InvariantCulture))
                 bugAIMax.DodgePersent = item.DodgePersent;
 
-            if (float.Parse(bugAIMax.DodgeArea) < float.Parse(item.DodgeArea))
+            if (float.Parse(bugAIMax.DodgeArea, CultureInfo.InvariantCulture) < float.Parse(item.DodgeArea, CultureInfo.InvariantCulture))
                 bugAIMax.DodgeArea = item.DodgeArea;
 
-            if (float.Parse(bugAIMax.AvoidArea) < float.Parse(item.AvoidArea))
+            if (float.Parse(bugAIMax.AvoidArea, CultureInfo.InvariantCulture) < float.Parse(item.AvoidArea, CultureInfo.InvariantCulture))
                 bugAIMax.AvoidArea = item.AvoidArea;
             
-            if (float.Parse(bugAIMax.FoodMultiply) < float.Parse(item.FoodMultiply))
+            if (float.Parse(bugAIMax.FoodMultiply, CultureInfo.InvariantCulture) < float.Parse(item.FoodMultiply, CultureInfo.InvariantCulture))
                 bugAIMax.FoodMultiply = item.FoodMultiply;
 
-            if (float.Parse(bugAIMax.ExpDefault) < float.Parse(item.ExpDefault))
+            if (float.Parse(bugAIMax.ExpDefault, CultureInfo.InvariantCulture) < float.Parse(item.ExpDefault, CultureInfo.InvariantCulture))
                 bugAIMax.ExpDefault = item.ExpDefault;
         }
         
         bugMaxModel = new BugAIModel();
-        bugMaxModel.SearchArea = float.Parse(bugAIMax.SearchArea);
+        bugMaxModel.SearchArea = float.Parse(bugAIMax.SearchArea, CultureInfo.InvariantCulture);
         // NomalFoodArea and DodgePersent go through DesignHelper.ExcelToInt; the other fields are
         // parsed as floats.
         bugMaxModel.NomalFoodArea = DesignHelper.ExcelToInt(bugAIMax.NomalFoodArea);
-        bugMaxModel.BugArea = float.Parse(bugAIMax.BugArea);
-        bugMaxModel.numberFoodBug = float.Parse(bugAIMax.numberFoodBug);
-        bugMaxModel.Accuracy = float.Parse(bugAIMax.Accuracy);
+        bugMaxModel.BugArea = float.Parse(bugAIMax.BugArea, CultureInfo.InvariantCulture);
+        bugMaxModel.numberFoodBug = float.Parse(bugAIMax.numberFoodBug, CultureInfo.InvariantCulture);
+        bugMaxModel.Accuracy = float.Parse(bugAIMax.Accuracy, CultureInfo.InvariantCulture);
         bugMaxModel.DodgePersent = DesignHelper.ExcelToInt(bugAIMax.DodgePersent);
-        bugMaxModel.DodgeArea = float.Parse(bugAIMax.DodgeArea);
-        bugMaxModel.AvoidArea = float.Parse(bugAIMax.AvoidArea);
-        bugMaxModel.FoodMultiply = float.Parse(bugAIMax.FoodMultiply);
-        bugMaxModel.ExpDefault = float.Parse(bugAIMax.ExpDefault);
+        bugMaxModel.DodgeArea = float.Parse(bugAIMax.DodgeArea, CultureInfo.InvariantCulture);
+        bugMaxModel.AvoidArea = float.Parse(bugAIMax.AvoidArea, CultureInfo.InvariantCulture);
+        bugMaxModel.FoodMultiply = float.Parse(bugAIMax.FoodMultiply, CultureInfo.InvariantCulture);
+        bugMaxModel.ExpDefault = float.Parse(bugAIMax.ExpDefault, CultureInfo.InvariantCulture);
     }
 
     /// <summary>
@@ -503,48 +504,48 @@ public class PlayerManager : MonoBehaviour
             if(i == 5)
                 continue;
             BugAI item = BugAIDesign.itemList[i];
-            if (float.Parse(bugAIMax.SearchArea) > float.Parse(item.SearchArea))
+            if (float.Parse(bugAIMax.SearchArea, CultureInfo.InvariantCulture) > float.Parse(item.SearchArea, CultureInfo.InvariantCulture))
                 bugAIMax.SearchArea = item.SearchArea;
 
-            if (float.Parse(bugAIMax.NomalFoodArea) > float.Parse(item.NomalFoodArea))
+            if (float.Parse(bugAIMax.NomalFoodArea, CultureInfo.InvariantCulture) > float.Parse(item.NomalFoodArea, CultureInfo.InvariantCulture))
                 bugAIMax.NomalFoodArea = item.NomalFoodArea;
 
-            if (float.Parse(bugAIMax.BugArea) > float.Parse(item.BugArea))
+            if (float.Parse(bugAIMax.BugArea, CultureInfo.InvariantCulture) > float.Parse(item.BugArea, CultureInfo.InvariantCulture))
                 bugAIMax.BugArea = item.BugArea;
 
-            if (float.Parse(bugAIMax.numberFoodBug) > float.Parse(item.numberFoodBug))
+            if (float.Parse(bugAIMax.numberFoodBug, CultureInfo.InvariantCulture) > float.Parse(item.numberFoodBug, CultureInfo.InvariantCulture))
                 bugAIMax.numberFoodBug = item.numberFoodBug;
 
-            if (float.Parse(bugAIMax.Accuracy) > float.Parse(item.Accuracy))
+            if (float.Parse(bugAIMax.Accuracy, CultureInfo.InvariantCulture) > float.Parse(item.Accuracy, CultureInfo.InvariantCulture))
                 bugAIMax.Accuracy = item.Accuracy;
 
-            if (float.Parse(bugAIMax.DodgePersent) > float.Parse(item.DodgePersent))
+            if (float.Parse(bugAIMax.DodgePersent, CultureInfo.InvariantCulture) > float.Parse(item.DodgePersent, CultureInfo.InvariantCulture))
                 bugAIMax.DodgePersent = item.DodgePersent;
 
-            if (float.Parse(bugAIMax.DodgeArea) > float.Parse(item.DodgeArea))
+            if (float.Parse(bugAIMax.DodgeArea, CultureInfo.InvariantCulture) > float.Parse(item.DodgeArea, CultureInfo.InvariantCulture))
                 bugAIMax.DodgeArea = item.DodgeArea;
 
-            if (float.Parse(bugAIMax.AvoidArea) > float.Parse(item.AvoidArea))
+            if (float.Parse(bugAIMax.AvoidArea, CultureInfo.InvariantCulture) > float.Parse(item.AvoidArea, CultureInfo.InvariantCulture))
                 bugAIMax.AvoidArea = item.AvoidArea;
             
-            if (float.Parse(bugAIMax.FoodMultiply) > float.Parse(item.FoodMultiply))
+            if (float.Parse(bugAIMax.FoodMultiply, CultureInfo.InvariantCulture) > float.Parse(item.FoodMultiply, CultureInfo.InvariantCulture))
                 bugAIMax.FoodMultiply = item.FoodMultiply;
 
-            if (float.Parse(bugAIMax.ExpDefault) > float.Parse(item.ExpDefault))
+            if (float.Parse(bugAIMax.ExpDefault, CultureInfo.InvariantCulture) > float.Parse(item.ExpDefault, CultureInfo.InvariantCulture))
                 bugAIMax.ExpDefault = item.ExpDefault;
         }
         
         bugMinModel = new BugAIModel();
-        bugMinModel.SearchArea = float.Parse(bugAIMax.SearchArea);
+        bugMinModel.SearchArea = float.Parse(bugAIMax.SearchArea, CultureInfo.InvariantCulture);
         bugMinModel.NomalFoodArea = DesignHelper.ExcelToInt(bugAIMax.NomalFoodArea);
-        bugMinModel.BugArea = float.Parse(bugAIMax.BugArea);
-        bugMinModel.numberFoodBug = float.Parse(bugAIMax.numberFoodBug);
-        bugMinModel.Accuracy = float.Parse(bugAIMax.Accuracy);
+        bugMinModel.BugArea = float.Parse(bugAIMax.BugArea, CultureInfo.InvariantCulture);
+        bugMinModel.numberFoodBug = float.Parse(bugAIMax.numberFoodBug, CultureInfo.InvariantCulture);
+        bugMinModel.Accuracy = float.Parse(bugAIMax.Accuracy, CultureInfo.InvariantCulture);
         bugMinModel.DodgePersent = DesignHelper.ExcelToInt(bugAIMax.DodgePersent);
-        bugMinModel.DodgeArea = float.Parse(bugAIMax.DodgeArea);
-        bugMinModel.AvoidArea = float.Parse(bugAIMax.AvoidArea);
-        bugMinModel.FoodMultiply = float.Parse(bugAIMax.FoodMultiply);
-        bugMinModel.ExpDefault = float.Parse(bugAIMax.ExpDefault);
+        bugMinModel.DodgeArea = float.Parse(bugAIMax.DodgeArea, CultureInfo.InvariantCulture);
+        bugMinModel.AvoidArea = float.Parse(bugAIMax.AvoidArea, CultureInfo.InvariantCulture);
+        bugMinModel.FoodMultiply = float.Parse(bugAIMax.FoodMultiply, CultureInfo.InvariantCulture);
+        bugMinModel.ExpDefault = float.Parse(bugAIMax.ExpDefault, CultureInfo.InvariantCulture);
     }
     /// <summary>
     /// Spawns a remote player at a random spot. It is appended after all bots, so its index is
