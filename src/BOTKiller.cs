@@ -5,6 +5,7 @@ using Firebase.Database;
 using Firebase.Storage;
 using Firebase.Auth;
 using UnityEngine.UI;
+using System.Globalization;
 
 /// <summary>
 /// Bot opponent driven by MoveAction each frame. Priority order: dodge a bigger bug that is
@@ -113,14 +114,14 @@ public class BOTKiller : Character
         {
             // Table values are strings, so a malformed cell throws at float.Parse here.
             bugAIDesign = (BOTManager.Instance.BugAIDesign.itemList[bugType - 1]);
-            SearchArea = float.Parse(bugAIDesign.SearchArea);
+            SearchArea = float.Parse(bugAIDesign.SearchArea, CultureInfo.InvariantCulture);
             NomalFoodArea = DesignHelper.ExcelToInt(bugAIDesign.NomalFoodArea);
-            BugArea = float.Parse(bugAIDesign.BugArea);
-            numberFoodBug = float.Parse(bugAIDesign.numberFoodBug);
-            Accuracy = float.Parse(bugAIDesign.Accuracy);
+            BugArea = float.Parse(bugAIDesign.BugArea, CultureInfo.InvariantCulture);
+            numberFoodBug = float.Parse(bugAIDesign.numberFoodBug, CultureInfo.InvariantCulture);
+            Accuracy = float.Parse(bugAIDesign.Accuracy, CultureInfo.InvariantCulture);
             DodgePersent = DesignHelper.ExcelToInt(bugAIDesign.DodgePersent);
-            DodgeArea = float.Parse(bugAIDesign.DodgeArea);
-            AvoidArea = float.Parse(bugAIDesign.AvoidArea);
+            DodgeArea = float.Parse(bugAIDesign.DodgeArea, CultureInfo.InvariantCulture);
+            AvoidArea = float.Parse(bugAIDesign.AvoidArea, CultureInfo.InvariantCulture);
         }
 
         TagetKillBug = null;
@@ -543,8 +544,9 @@ public class BOTKiller : Character
 
 
     /// <summary>
-    /// Chooses a circle direction near the pursuer's jump vector, then a random index close to it
-    /// as the escape heading. The wrap math keeps the index within 0..35 for the 36-entry circle.
+    /// Chooses a circle direction near the direction from the pursuer's jump vector to this bot,
+    /// then a random index close to it as the escape heading. The wrap math keeps the index within
+    /// 0..35 for the 36-entry circle.
     /// </summary>
     public void GetNewRunWay()
     {
@@ -557,7 +559,7 @@ public class BOTKiller : Character
         for (int pos = 1; pos < angleNumber; pos++)
         {
             tempPostion = _listCircle[pos];
-            float dis = Vector3.Angle(_listCircle[pos], MainChar.character.vectorMoveJump);
+            float dis = Vector3.Angle(_listCircle[pos], pos0);
             if (dis < min)
             {
                 min = dis;

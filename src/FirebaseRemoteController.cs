@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using Weldenex;
 using UnityEngine;
+using System.Globalization;
 
 /// <summary>
 /// Persistent singleton that registers Remote Config defaults, runs the fetch, copies ad and
@@ -146,9 +147,9 @@ public class FirebaseRemoteController : MonoBehaviour
         _isFetchDataDone = false;
         System.Threading.Tasks.Task fetchTask =
         FirebaseRemoteConfig.FetchAsync(System.TimeSpan.Zero);
-        // FetchComplete runs as a continuation of the task and receives it whether the task
-        // completed, faulted or was cancelled.
-        fetchTask.ContinueWith(FetchComplete);
+        // FetchComplete runs as a continuation of the task, on the main thread, and receives it
+        // whether the task completed, faulted or was cancelled.
+        fetchTask.ContinueWith(FetchComplete, TaskScheduler.FromCurrentSynchronizationContext());
     }
     /// <summary>
     /// The task-state checks only log. What happens next is decided by Info.LastFetchStatus.
@@ -555,7 +556,7 @@ public class FirebaseRemoteController : MonoBehaviour
             path = Room_DefaultTest;
             Debug.Log(string.Format("<====### Error when GetROOM_TEST_PATH : {0}", ex));
         }
-        return "Release/Android_Global";
+        return path;
     }
 
     public string GetROOM_REAL_PATH()
@@ -745,7 +746,7 @@ public class FirebaseRemoteController : MonoBehaviour
         float x = 0.5f;
         try
         {
-            x = float.Parse(FirebaseRemoteConfig.GetValue(FirebaseRemoteConstant.TIMESYNPOT_SERVER).StringValue);
+            x = float.Parse(FirebaseRemoteConfig.GetValue(FirebaseRemoteConstant.TIMESYNPOT_SERVER).StringValue, CultureInfo.InvariantCulture);
         }
         catch (System.Exception ex)
         {
@@ -781,7 +782,7 @@ public class FirebaseRemoteController : MonoBehaviour
         float x = 3f;
         try
         {
-            x = float.Parse(FirebaseRemoteConfig.GetValue(FirebaseRemoteConstant.TIME_LIMIT_JOIN_ROOM).StringValue);
+            x = float.Parse(FirebaseRemoteConfig.GetValue(FirebaseRemoteConstant.TIME_LIMIT_JOIN_ROOM).StringValue, CultureInfo.InvariantCulture);
         }
         catch (System.Exception ex)
         {

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using MEC;
+using System.Globalization;
 
 /// <summary>
 /// Owns all food. _listFood indices are food ids (getFoodId returns the next one), so food is only
@@ -33,10 +34,10 @@ public class FoodManager : MonoBehaviour
         foodValueItemList = new FoodValueItemList();
         foodValue = foodValueItemList.itemList[0];
         foodValueModel = new FoodValueModel();
-        foodValueModel.Scale = float.Parse(foodValue.Scale);
-        foodValueModel.Speed = float.Parse(foodValue.Speed);
-        foodValueModel.Camera = float.Parse(foodValue.Camera);
-        foodValueModel.FoodSize = float.Parse(foodValue.FoodSize);
+        foodValueModel.Scale = float.Parse(foodValue.Scale, CultureInfo.InvariantCulture);
+        foodValueModel.Speed = float.Parse(foodValue.Speed, CultureInfo.InvariantCulture);
+        foodValueModel.Camera = float.Parse(foodValue.Camera, CultureInfo.InvariantCulture);
+        foodValueModel.FoodSize = float.Parse(foodValue.FoodSize, CultureInfo.InvariantCulture);
 
         _listFood = new List<FoodModel>();
         _listFoodAni = new List<FoodModel>();
@@ -94,9 +95,9 @@ public class FoodManager : MonoBehaviour
             // that tag.
             int typeFoodTemp = r.Next(0,10);
             FoodTemp = listFoodTemp[typeFoodTemp];
-            // Vector3.one times a single random value puts x and y equal. The food starts on the
-            // diagonal and keeps that position after the Z reset.
-            GameObject temp = Instantiate(FoodTemp, Vector3.one * r.Next(-1000, 1000), FoodTemp.transform.rotation);
+            // x and y are drawn separately, so the food is spread over the map. It keeps that
+            // position after the Z reset.
+            GameObject temp = Instantiate(FoodTemp, new Vector3(r.Next(-1000, 1000), r.Next(-1000, 1000), 0f), FoodTemp.transform.rotation);
             temp.transform.SetParent(transform);
 
             temp.name = "FoodNomal " + i;
