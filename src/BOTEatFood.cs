@@ -55,11 +55,8 @@ public class BOTEatFood : Character
         Vector3 origin = this.transform.localPosition - MainChar.character.vectorMoveJump;
         origin.Normalize();
         float angle = Vector3.Angle(_listCircle[mySelect], origin);
-        Vector3 v3;
-        v3 = new Vector3();
         for (int i = 1; i < angleNumber; i++)
         {
-            v3 = _listCircle[i];
             var newAngle = Vector3.Angle(_listCircle[i], origin);
             if (newAngle < angle)
             {
@@ -169,11 +166,11 @@ public class BOTEatFood : Character
                     }
                     // Eases 20% per frame toward the flee direction. Only x and y are copied, so
                     // _forceMove.z is kept.
-                    float u = 0.2f;
-                    Vector3 r = vectorRunAway;
-                    Vector3 i = Vector3.Lerp(this._forceMove, r, u);
-                    this._forceMove.x = i.x;
-                    this._forceMove.y = i.y;
+                    float timeChange = 0.2f;
+                    Vector3 taget = vectorRunAway;
+                    Vector3 newForceModeX = Vector3.Lerp(this._forceMove, taget, timeChange);
+                    this._forceMove.x = newForceModeX.x;
+                    this._forceMove.y = newForceModeX.y;
                     //run action bug
                     MainMove(_forceMove);
                 }
@@ -200,11 +197,11 @@ public class BOTEatFood : Character
 				{
 					//jump 
 					_timeDelayJumpFoodAni -= Time.deltaTime;
-					float y = 0.5f;
-					Vector3 Q = vectorTo;
-					Vector3 W = Vector3.Lerp(this.vectorToUnreal, Q, y);
-					this.vectorToUnreal.x = W.x;
-					this.vectorToUnreal.y = W.y;
+					float timeChange = 0.5f;
+					Vector3 taget = vectorTo;
+					Vector3 newForceModeX = Vector3.Lerp(this.vectorToUnreal, taget, timeChange);
+					this.vectorToUnreal.x = newForceModeX.x;
+					this.vectorToUnreal.y = newForceModeX.y;
 					// Jumps once within 2.5 radii. With GetR() 200, R is 2, so the distance is 5
 					// units.
 					float disForJumpHover = 2.5f * (this.GetR() / 100);
@@ -230,11 +227,11 @@ public class BOTEatFood : Character
                     }
                     // The pull toward the real target grows as the bot nears: dis 10 gives 0.1 and
                     // dis 2 gives 0.5. Lerp clamps anything above 1.
-                    float z = 1 / dis;
-                    Vector3 U = vectorTo;
-                    Vector3 I = Vector3.Lerp(this.vectorToUnreal, U, z);
-                    this.vectorToUnreal.x = I.x;
-                    this.vectorToUnreal.y = I.y;
+                    float timeChange = 1 / dis;
+                    Vector3 taget = vectorTo;
+                    Vector3 newForceModeX = Vector3.Lerp(this.vectorToUnreal, taget, timeChange);
+                    this.vectorToUnreal.x = newForceModeX.x;
+                    this.vectorToUnreal.y = newForceModeX.y;
                 }
 
                 MoveToSomeWhere(vectorFrom, vectorToUnreal);
@@ -259,12 +256,12 @@ public class BOTEatFood : Character
 
     public void UpdateVectorMove()
     {
-        float T = 0.1f;
-        Vector3 e = _forceMoveTaget;
+        float timeChange = 0.1f;
+        Vector3 taget = _forceMoveTaget;
         // Turns 10% of the way toward the target direction each frame.
-        Vector3 n = Vector3.Lerp(this._forceMove, e, T);
-        this._forceMove.x = n.x;
-        this._forceMove.y = n.y;
+        Vector3 newForceModeX = Vector3.Lerp(this._forceMove, taget, timeChange);
+        this._forceMove.x = newForceModeX.x;
+        this._forceMove.y = newForceModeX.y;
     }
 
     public bool CheckFoodAni()
@@ -311,9 +308,9 @@ public class BOTEatFood : Character
         {
             MatrixSearchFood = SearchFoodManager.Instance.MatrixSearchFood;
             setSearchSight();
-            int YY = 0;
-            int XX = 0;
-            float fi = -1;
+            int bestRow = 0;
+            int bestColumn = 0;
+            float bestSumExp = -1;
             for (int i = 0; i < listSearchSight.Count; i++)
             {
                 var list = listSearchSight[i];
@@ -324,17 +321,17 @@ public class BOTEatFood : Character
                 {
                     continue;
                 }
-                // fi starts at -1, so any non-negative sumExp can win. Ties keep the earlier cell,
-                // and if every cell is skipped, [0,0] is used.
-                if (MatrixSearchFood[x, y].sumExp > fi)
+                // bestSumExp starts at -1, so any non-negative sumExp can win. Ties keep the earlier
+                // cell, and if every cell is skipped, [0,0] is used.
+                if (MatrixSearchFood[x, y].sumExp > bestSumExp)
                 {
-                    YY = x;
-                    XX = y;
-                    fi = MatrixSearchFood[YY, XX].sumExp;
+                    bestRow = x;
+                    bestColumn = y;
+                    bestSumExp = MatrixSearchFood[bestRow, bestColumn].sumExp;
                 }
             }
             // -1 means the cell has no food, so the bot wanders to a random point within ±50.
-            int r = MatrixSearchFood[YY, XX].RandomIdFoodInListSearch();
+            int r = MatrixSearchFood[bestRow, bestColumn].RandomIdFoodInListSearch();
             if (r > -1)
             {
                 var p = FoodManager.Instance._listFood[r].transform.localPosition;

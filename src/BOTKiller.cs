@@ -555,10 +555,8 @@ public class BOTKiller : Character
         pos0.Normalize();
 
         float min = Vector3.Angle(_listCircle[0], pos0);
-        Vector3 tempPostion = new Vector3();
         for (int pos = 1; pos < angleNumber; pos++)
         {
-            tempPostion = _listCircle[pos];
             float dis = Vector3.Angle(_listCircle[pos], pos0);
             if (dis < min)
             {

@@ -545,10 +545,8 @@ public class BOTOnline : Character
         Vector3 newrun = this.transform.localPosition - this.MainChar.character.vectorMoveJump;
         newrun.Normalize();
         float angle = Vector3.Angle(_listCircle[pos], newrun);
-        Vector3 V3 = new Vector3();
         for (int i = 1; i < angleNumber; i++)
         {
-            V3 = _listCircle[i];
             float newAngle = Vector3.Angle(_listCircle[i], newrun);
             if (newAngle < angle)
             {

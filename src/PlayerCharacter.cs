@@ -510,10 +510,8 @@ public class PlayerCharacter : Character
         vectorA.Normalize();
 
         float angle = Vector3.Angle(_listCircle[0], vectorA);
-        Vector3 vectorB = new Vector3();
         for (int i = 1; i < angleNumber; i++)
         {
-            vectorB = _listCircle[i];
             float testAngle = Vector3.Angle(_listCircle[i], vectorA);
             if (testAngle < angle)
             {
