@@ -421,7 +421,7 @@ public class BOTKiller : Character
         }
         var _listFoodAni = FoodManager.Instance._listFoodAni;
         var listfoodModels = new List<FoodModel>();
-        float a = 0;
+        float nearbyFoodExp = 0;
 
         const float roofMasSearch = 100;
 
@@ -436,11 +436,11 @@ public class BOTKiller : Character
             float percent = GetR() / roofMasSearch;
             if (distance < percent * SearchArea)
             {
-                a += fdModel.foodExp;
+                nearbyFoodExp += fdModel.foodExp;
             }
         }
 
-        if (a * numberFoodBug > TagetKillBug.character.BugExp)
+        if (nearbyFoodExp * numberFoodBug > TagetKillBug.character.BugExp)
         {
             _isKillModeActive = false;
             return;
@@ -565,34 +565,34 @@ public class BOTKiller : Character
             }
         }
 
-        int aa = index;
-        int b = 5;
+        int runIndex = index;
+        int spread = 5;
         // Near index 0, picks from index..index+9 and shifts by -5, wrapping values below 0 to the
         // top of the circle.
-        if (index < b)
+        if (index < spread)
         {
-            aa = Random.Range(index, index + 10);
-            if (aa < b)
-                aa = 31 + aa;
+            runIndex = Random.Range(index, index + 10);
+            if (runIndex < spread)
+                runIndex = 31 + runIndex;
             else
-                aa -= b;
+                runIndex -= spread;
         }
         else
         {
-            if (index >= 36 - b)
+            if (index >= 36 - spread)
             {
-                aa = Random.Range(index - (31), 10 + (index - (31)));
-                if (aa < 10)
-                    aa = 26 + aa;
+                runIndex = Random.Range(index - (31), 10 + (index - (31)));
+                if (runIndex < 10)
+                    runIndex = 26 + runIndex;
                 else
-                    aa -= 10;
+                    runIndex -= 10;
             }
             else
             {
-                aa = Random.Range(index - b, index + b);
+                runIndex = Random.Range(index - spread, index + spread);
             }
         }
-        vectorRunAway = _listCircle[aa];
+        vectorRunAway = _listCircle[runIndex];
     }
 
     public void MoveRunAway()
@@ -730,18 +730,18 @@ public class BOTKiller : Character
         for (int pos1 = 0; pos1 < NomalFoodArea; pos1++)
         {
 
-            int a = listSearchSight[pos1].row;
-            int b = listSearchSight[pos1].column;
+            int cellRow = listSearchSight[pos1].row;
+            int cellColumn = listSearchSight[pos1].column;
 
             // The grid is treated as 40x40. Indices outside 0..39 near the map edge are skipped.
-            if (a < 0 || b < 0 || a > 39 || b > 39)
+            if (cellRow < 0 || cellColumn < 0 || cellRow > 39 || cellColumn > 39)
             {
                 continue;
             }
-            if (MatrixSearchFood[a, b].sumExp > rawSightMaxvalue)
+            if (MatrixSearchFood[cellRow, cellColumn].sumExp > rawSightMaxvalue)
             {
-                row = a;
-                column = b;
+                row = cellRow;
+                column = cellColumn;
                 rawSightMaxvalue = MatrixSearchFood[row, column].sumExp;
             }
         }
@@ -749,12 +749,12 @@ public class BOTKiller : Character
         const float roof = 100;
         // If every cell was skipped, row and column stay 0 and cell [0,0] is used. -1 or less
         // means the cell has no food.
-        float valueBigger = MatrixSearchFood[row, column].RandomIdFoodInListSearch();
+        int foodIndex = MatrixSearchFood[row, column].RandomIdFoodInListSearch();
 
 
-        if (valueBigger > -1)
+        if (foodIndex > -1)
         {
-            var foodTarget = FoodManager.Instance._listFood[(int)valueBigger].transform.localPosition;
+            var foodTarget = FoodManager.Instance._listFood[foodIndex].transform.localPosition;
             if (!PlayerController.Instance.isOnlineModeActive)
             {
                 vectorTo = foodTarget;
@@ -928,9 +928,9 @@ public class BOTKiller : Character
         }
         else
         {
-            float v5 = GetR() / roofMas;
+            float radius = GetR() / roofMas;
             // The online offset lies between 0 and +GetR()/100, applied equally to x and y.
-            float randomFoodPos = v5 - (v5 * Random.Range(0f, 1f));
+            float randomFoodPos = radius - (radius * Random.Range(0f, 1f));
             vectorTo = new Vector3(foodPos.x + randomFoodPos, foodPos.y + randomFoodPos);
         }
         _isStop = false;

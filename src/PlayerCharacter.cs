@@ -679,11 +679,11 @@ public class PlayerCharacter : Character
             _isStop = false;
             return;
         };
-        int R = 0;
-        int CI = 0;
+        int bestRow = 0;
+        int bestColumn = 0;
         // -1 lets a cell with zero exp still win, so with any cell in range the richest one, or
         // the first when all are equal, is chosen.
-        float R_Exp = -1;
+        float bestExp = -1;
         for (int i = 0; i < NomalFoodArea; i++) //Do range
         {
             int r = (int)listSearchSight[i].row;
@@ -694,15 +694,15 @@ public class PlayerCharacter : Character
             {
                 continue;
             }
-            if (MatrixSearchFood[r, c].sumExp > R_Exp) //Search max
+            if (MatrixSearchFood[r, c].sumExp > bestExp) //Search max
             {
-                R = r;
-                CI = c;
-                R_Exp = MatrixSearchFood[R, CI].sumExp;
+                bestRow = r;
+                bestColumn = c;
+                bestExp = MatrixSearchFood[bestRow, bestColumn].sumExp;
             }
         }
-        // If no cell was in range R and CI stay at 0,0 and that corner cell is used.
-        int indexFood = MatrixSearchFood[R, CI].RandomIdFoodInListSearch();
+        // If no cell was in range bestRow and bestColumn stay at 0,0 and that corner cell is used.
+        int indexFood = MatrixSearchFood[bestRow, bestColumn].RandomIdFoodInListSearch();
         if (indexFood > -1)
         {
             Vector3 vectorEat = FoodManager.Instance._listFood[indexFood].transform.localPosition;
@@ -807,26 +807,26 @@ public class PlayerCharacter : Character
     #region Setup search sight eat mode
     public void setSearchSight()
     {
-        float a = SearchFoodManager.Instance.roofPlaceX;
-        float b = SearchFoodManager.Instance.roofPlaceY;
-        float c = SearchFoodManager.Instance.number;
+        float roofPlaceX = SearchFoodManager.Instance.roofPlaceX;
+        float roofPlaceY = SearchFoodManager.Instance.roofPlaceY;
+        float number = SearchFoodManager.Instance.number;
         // Grid cell of this bug: offset from the grid origin divided by cell size, cut toward
-        // zero. d is used as the row and f as the column.
-        int d = (int)((a - this.C_Transform.localPosition.x) / c);
-        int f = (int)((b - this.C_Transform.localPosition.y) / c);
+        // zero. point_x is used as the row and point_y as the column.
+        int point_x = (int)((roofPlaceX - this.C_Transform.localPosition.x) / number);
+        int point_y = (int)((roofPlaceY - this.C_Transform.localPosition.y) / number);
 
         listSearchSight = new List<MatrixModel>();
 
         // 3x3 block around the bug's cell; the bug's own cell is last in the list.
-        MatrixModel matrix0 = new MatrixModel(d - 1, f - 1);
-        MatrixModel matrix1 = new MatrixModel(d - 1, f);
-        MatrixModel matrix2 = new MatrixModel(d - 1, f + 1);
-        MatrixModel matrix3 = new MatrixModel(d, f - 1);
-        MatrixModel matrix4 = new MatrixModel(d, f + 1);
-        MatrixModel matrix5 = new MatrixModel(d + 1, f - 1);
-        MatrixModel matrix6 = new MatrixModel(d + 1, f);
-        MatrixModel matrix7 = new MatrixModel(d + 1, f + 1);
-        MatrixModel matrix8 = new MatrixModel(d, f);
+        MatrixModel matrix0 = new MatrixModel(point_x - 1, point_y - 1);
+        MatrixModel matrix1 = new MatrixModel(point_x - 1, point_y);
+        MatrixModel matrix2 = new MatrixModel(point_x - 1, point_y + 1);
+        MatrixModel matrix3 = new MatrixModel(point_x, point_y - 1);
+        MatrixModel matrix4 = new MatrixModel(point_x, point_y + 1);
+        MatrixModel matrix5 = new MatrixModel(point_x + 1, point_y - 1);
+        MatrixModel matrix6 = new MatrixModel(point_x + 1, point_y);
+        MatrixModel matrix7 = new MatrixModel(point_x + 1, point_y + 1);
+        MatrixModel matrix8 = new MatrixModel(point_x, point_y);
 
         listSearchSight.Add(matrix0);
         listSearchSight.Add(matrix1);
@@ -841,22 +841,22 @@ public class PlayerCharacter : Character
         // Bugs larger than scale 3 add the outer ring, giving a 5x5 search.
         if (GetScale() > 3f && BugType != 5)
         {
-            MatrixModel matrix9 = new MatrixModel(d - 2, f - 2);
-            MatrixModel matrix10 = new MatrixModel(d - 2, f - 1);
-            MatrixModel matrix11 = new MatrixModel(d - 2, f);
-            MatrixModel matrix12 = new MatrixModel(d - 2, f + 1);
-            MatrixModel matrix13 = new MatrixModel(d - 2, f + 2);
-            MatrixModel matrix14 = new MatrixModel(d - 1, f - 2);
-            MatrixModel matrix15 = new MatrixModel(d - 1, f + 2);
-            MatrixModel matrix16 = new MatrixModel(d, f - 2);
-            MatrixModel matrix17 = new MatrixModel(d, f + 2);
-            MatrixModel matrix18 = new MatrixModel(d + 1, f - 2);
-            MatrixModel matrix19 = new MatrixModel(d + 1, f + 2);
-            MatrixModel matrix20 = new MatrixModel(d + 2, f - 2);
-            MatrixModel matrix21 = new MatrixModel(d + 2, f - 1);
-            MatrixModel matrix22 = new MatrixModel(d + 2, f);
-            MatrixModel matrix23 = new MatrixModel(d + 2, f + 1);
-            MatrixModel matrix24 = new MatrixModel(d + 2, f + 2);
+            MatrixModel matrix9 = new MatrixModel(point_x - 2, point_y - 2);
+            MatrixModel matrix10 = new MatrixModel(point_x - 2, point_y - 1);
+            MatrixModel matrix11 = new MatrixModel(point_x - 2, point_y);
+            MatrixModel matrix12 = new MatrixModel(point_x - 2, point_y + 1);
+            MatrixModel matrix13 = new MatrixModel(point_x - 2, point_y + 2);
+            MatrixModel matrix14 = new MatrixModel(point_x - 1, point_y - 2);
+            MatrixModel matrix15 = new MatrixModel(point_x - 1, point_y + 2);
+            MatrixModel matrix16 = new MatrixModel(point_x, point_y - 2);
+            MatrixModel matrix17 = new MatrixModel(point_x, point_y + 2);
+            MatrixModel matrix18 = new MatrixModel(point_x + 1, point_y - 2);
+            MatrixModel matrix19 = new MatrixModel(point_x + 1, point_y + 2);
+            MatrixModel matrix20 = new MatrixModel(point_x + 2, point_y - 2);
+            MatrixModel matrix21 = new MatrixModel(point_x + 2, point_y - 1);
+            MatrixModel matrix22 = new MatrixModel(point_x + 2, point_y);
+            MatrixModel matrix23 = new MatrixModel(point_x + 2, point_y + 1);
+            MatrixModel matrix24 = new MatrixModel(point_x + 2, point_y + 2);
 
             listSearchSight.Add(matrix9);
             listSearchSight.Add(matrix10);
