@@ -770,7 +770,7 @@ public class MultiplayerGame : MonoBehaviour {
     /// <summary>
     /// Returns true when the area is absent, so callers add only areas not already held.
     /// </summary>
-    bool checkExistBotArea(int numberCheck) {
+    bool checkNotExistBotArea(int numberCheck) {
         foreach (var area in MainCharacterController.Instance.botRefArea) {
             if (area == numberCheck) {
                 return false;
@@ -803,7 +803,7 @@ public class MultiplayerGame : MonoBehaviour {
         if (mCurrentUser.GetImHost()) {
 			List<int> listInfoOfBotArea = splitInfoBotArea(InfoRefArea);
 			foreach(var botArea in listInfoOfBotArea) {
-				if(checkExistBotArea(botArea)) {
+				if(checkNotExistBotArea(botArea)) {
 					{
 						MainCharacterController.Instance.botRefArea.Add(botArea);
 					}
@@ -840,7 +840,7 @@ public class MultiplayerGame : MonoBehaviour {
 								Debug.Log("GetListBotRefArea : " + InfoRefArea);
 								List<int> listInfoOfBotArea = splitInfoBotArea(InfoRefArea);
 								foreach(var BotArea in listInfoOfBotArea) {
-									if(checkExistBotArea(BotArea)) {
+									if(checkNotExistBotArea(BotArea)) {
 										{
 											MainCharacterController.Instance.botRefArea.Add(BotArea);
 										}
