@@ -6,6 +6,7 @@ using Firebase.Storage;
 using Firebase.Auth;
 using UnityEngine.UI;
 using System.Globalization;
+using Assets.scripts.Main;
 
 /// <summary>
 /// Bot opponent driven by MoveAction each frame. Priority order: dodge a bigger bug that is
@@ -181,7 +182,7 @@ public class BOTKiller : Character
         if (C_Transform.localPosition.x > x || C_Transform.localPosition.y > x || C_Transform.localPosition.x < x * -1 || C_Transform.localPosition.y < x * -1)
         {
             if (!YouDie)
-                OnDie(1);
+                OnDie((int)ObdaRio.OnDie.WorldOut);
         }
     }
 

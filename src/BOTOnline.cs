@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using Assets.scripts.Main;
 
 /**
  * #Đây là bot áp dụng cho chế độ multi
@@ -193,7 +194,7 @@ public class BOTOnline : Character
         // is no return after OnDie.
         if (transform.localPosition.x > MapSizeDie || transform.localPosition.y > MapSizeDie || transform.localPosition.x < MapSizeDie * -1 || transform.localPosition.y < MapSizeDie * -1)
         {
-            this.OnDie(1);
+            this.OnDie((int)ObdaRio.OnDie.WorldOut);
         }
 
         _timeDelayAfterJump -= Time.deltaTime;
@@ -716,7 +717,7 @@ public class BOTOnline : Character
         float sizeMapSearch = 190;
         if (transform.localPosition.x > sizeMapSearch || transform.localPosition.y > sizeMapSearch || transform.localPosition.x < sizeMapSearch * -1 || transform.localPosition.y < sizeMapSearch * -1)
         {
-            this.OnDie(1);
+            this.OnDie((int)ObdaRio.OnDie.WorldOut);
         }
         else
         {
@@ -724,14 +725,14 @@ public class BOTOnline : Character
             this.setSearchSight();
             // BugType 5 keeps the NomalFoodArea value, which may not match the list length of 9 or
             // 25.
-            if (BugType != 5)
+            if (BugType != (int)global::BugType.PurpleAlocasia)
             {
                 this.NomalFoodArea = listSearchSight.Count;
             }
 
             if (NomalFoodArea < 1)
             {
-                if (BugType == 5)
+                if (BugType == (int)global::BugType.PurpleAlocasia)
                 {
                     vectorTo = transform.position;
                 }
@@ -787,7 +788,7 @@ public class BOTOnline : Character
             }
             else
             {
-                if (BugType == 5)
+                if (BugType == (int)global::BugType.PurpleAlocasia)
                 {
                     vectorTo = transform.position;
                 }
@@ -918,7 +919,7 @@ public class BOTOnline : Character
         listSearchSight.Add(model8);
         listSearchSight.Add(model9);
 
-        if (this.GetScale() > 3 && BugType != 5)
+        if (this.GetScale() > 3 && BugType != (int)global::BugType.PurpleAlocasia)
         {
             MatrixModel model01 = new MatrixModel(x - 2, y - 2);
             MatrixModel model02 = new MatrixModel(x - 2, y - 1);

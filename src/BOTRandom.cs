@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using Assets.scripts.Main;
 
 /**
 * #đây là bot áp dụng cho chế độ 1vs1 bot
@@ -102,7 +103,7 @@ public class BOTRandom : Character
                 float sizeMap = 200;
                 if (transform.localPosition.x > sizeMap || transform.localPosition.y > sizeMap || transform.localPosition.x < sizeMap * -1 || transform.localPosition.y < sizeMap * -1)
                 {
-                    this.OnDie(1);
+                    this.OnDie((int)ObdaRio.OnDie.WorldOut);
                 }
                 else
                 {

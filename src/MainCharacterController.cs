@@ -4,6 +4,7 @@ using System.Linq;
 using System.Globalization;
 using UnityEngine;
 using UnityEngine.UI;
+using Assets.scripts.Main;
 
 /// <summary>
 /// The local player's character, reached through the static Instance set in Awake.
@@ -130,7 +131,7 @@ public class MainCharacterController : Character
             if (!YouDie)
             {
                 _isDieByWall = true;
-                OnDie(1);
+                OnDie((int)ObdaRio.OnDie.WorldOut);
 
             }
         }

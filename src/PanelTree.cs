@@ -720,7 +720,7 @@ public class PanelTree : MonoBehaviour
             if (_listWaitOpen[i] == tagetNumber)
             {
                 flowerIndex = tagetNumber;
-                if ((int) GameDefineConstant.Instance.bugBreed == 0)
+                if (GameDefineConstant.Instance.bugBreed == GameDefineConstant.enumFeatureType.FEATURE_TYPE_ENABLE)
                 {
                     PanelSpeedUp.Instance.MoveIn(_listFlowerModel[tagetNumber].FRare, _listFlowerModel[tagetNumber].FTimeCount);
                 }
@@ -739,7 +739,7 @@ public class PanelTree : MonoBehaviour
                 {
                     flowerIndex = tagetNumber;
                     Debug.Log("flowerIndex : " + flowerIndex);
-                    if ((int) GameDefineConstant.Instance.bugBreed == 0)
+                    if (GameDefineConstant.Instance.bugBreed == GameDefineConstant.enumFeatureType.FEATURE_TYPE_ENABLE)
                     {
                         PanelShiftBug.Instance.PanelShiftMoveIn();
                     }

@@ -3,6 +3,7 @@ using UnityEngine;
 using System.Linq;
 using System.Globalization;
 using MEC;
+using Assets.scripts.Main;
 
 public class PlayerCharacter : Character
 {
@@ -126,7 +127,7 @@ public class PlayerCharacter : Character
     {
         // Type 6 rolls each setting between the min and max models; other types read design rows
         // by bugType - 1, so types start at 1.
-        if (bugType == 6)
+        if (bugType == (int)global::BugType.BugBot)
         {
             BugAIModel MaxPoint = PlayerManager.Instance.bugMaxModel;
             BugAIModel MinPoint = PlayerManager.Instance.bugMinModel;
@@ -181,7 +182,7 @@ public class PlayerCharacter : Character
         {
             if (!YouDie)
             {
-                OnDie(1);
+                OnDie((int)ObdaRio.OnDie.WorldOut);
             }
         }
     }
@@ -661,13 +662,13 @@ public class PlayerCharacter : Character
 
         // Every bug type but 5 searches the whole sight list, 9 cells or 25 when large; type 5
         // keeps its configured count, which may stop partway into the list.
-        if (BugType != 5)
+        if (BugType != (int)global::BugType.PurpleAlocasia)
         {
             NomalFoodArea = listSearchSight.Count;
         }
         if (NomalFoodArea < 1)
         {
-            if (BugType == 5)
+            if (BugType == (int)global::BugType.PurpleAlocasia)
             {
                 vectorTo = C_Transform.position;
             }
@@ -722,7 +723,7 @@ public class PlayerCharacter : Character
         else
         {
             // No food found: type 5 stays where it is, other bots head toward the local player.
-            if (BugType == 5)
+            if (BugType == (int)global::BugType.PurpleAlocasia)
             {
                 vectorTo = C_Transform.position;
             }
@@ -839,7 +840,7 @@ public class PlayerCharacter : Character
         listSearchSight.Add(matrix8);
 
         // Bugs larger than scale 3 add the outer ring, giving a 5x5 search.
-        if (GetScale() > 3f && BugType != 5)
+        if (GetScale() > 3f && BugType != (int)global::BugType.PurpleAlocasia)
         {
             MatrixModel matrix9 = new MatrixModel(point_x - 2, point_y - 2);
             MatrixModel matrix10 = new MatrixModel(point_x - 2, point_y - 1);

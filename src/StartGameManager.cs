@@ -329,10 +329,9 @@ public class StartGameManager : MonoBehaviour
                         SaveGameManager.SaveDataGame.designtimingInteruptForAGift = int.Parse(_giftDesign.itemList[0].RespawnSeconds);
                         SaveGameManager.SaveDataGame.designMaxGiftADay = int.Parse(_giftDesign.itemList[0].MaxonDay);
 
-                        // dayCurrent holds the tick time of the last daily reset: once a day
-                        // (864000000000 ticks) has passed, the gift counters are reset and the
-                        // time is stamped again.
-                        if (DateTime.Now.Ticks - SaveGameManager.SaveDataGame.dayCurrent >= 864000000000L)
+                        // dayCurrent holds the tick time of the last daily reset: once a day has
+                        // passed, the gift counters are reset and the time is stamped again.
+                        if (DateTime.Now.Ticks - SaveGameManager.SaveDataGame.dayCurrent >= TimeSpan.TicksPerDay)
                         {
                             ResetInfoFreeGift();
                             SaveGameManager.SaveDataGame.numFreeGiftCollectADay = 0;

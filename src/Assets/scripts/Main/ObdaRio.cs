@@ -8,7 +8,7 @@ namespace Assets.scripts.Main
         public enum OnDie
         {
             /// <summary>
-            /// Left the map; the bots pass 1 for this.
+            /// Left the map.
             /// </summary>
             WorldOut = 1
         }
