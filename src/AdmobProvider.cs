@@ -132,8 +132,7 @@ public class AdmobProvider : MonoBehaviour, AdsProvider
         {
             if (this.interstitial != null)
             {
-                bool bLoad = interstitial.IsLoaded();
-                return bLoad;
+                return interstitial.IsLoaded();
             }
 
             return false;
@@ -161,9 +160,7 @@ public class AdmobProvider : MonoBehaviour, AdsProvider
     {
         get
         {
-            bool bLoad = rewardBasedVideo.IsLoaded();
-
-            return bLoad;
+            return rewardBasedVideo.IsLoaded();
         }
     }
 
@@ -202,8 +199,7 @@ public class AdmobProvider : MonoBehaviour, AdsProvider
         {
             if (videoInterstitial != null)
             {
-                bool bLoad = videoInterstitial.IsLoaded();
-                return bLoad;
+                return videoInterstitial.IsLoaded();
             }
 
             return false;

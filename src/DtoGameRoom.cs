@@ -31,8 +31,8 @@ public class DtoGameRoom
         _listBoomInfo = ListInfoBoom();
         _listBotNameInfo = ListInfoBotName();
         _room_status = 0;
-        _users = (string)String.Empty;
-        _bots = (string)String.Empty;
+        _users = String.Empty;
+        _bots = String.Empty;
     }
 
     public string Bots
@@ -173,10 +173,10 @@ public class DtoGameRoom
         {
             // The int Range has an exclusive top, so the type is 0-3, the score 1-199 and the flag
             // 0-194.
-            int baseType = (int)UnityEngine.Random.Range(0, 4);
-            int baseColor = (int)UnityEngine.Random.Range(1, 20);
-            int baseScore = (int)UnityEngine.Random.Range(1, 200);
-            int baseFlagId = (int)UnityEngine.Random.Range(0, 195);
+            int baseType = UnityEngine.Random.Range(0, 4);
+            int baseColor = UnityEngine.Random.Range(1, 20);
+            int baseScore = UnityEngine.Random.Range(1, 200);
+            int baseFlagId = UnityEngine.Random.Range(0, 195);
             // Every tenth bot (i = 0, 10, 20, ...) gets type 4, and i = 9, 27, 36, ... get type 3.
             // i = 18 and 90 fall to %10 or type 3 only if they are not multiples of 10.
             if (i % 10 == 0)
@@ -188,19 +188,19 @@ public class DtoGameRoom
                 case 0:
                     // The color index starts at 1 and stays below that rarity's item count, so
                     // index 0 is never picked.
-                    baseColor = (int)UnityEngine.Random.Range(1, SkinManager.Instance.GetBug_CommonItemList().itemList.Count);
+                    baseColor = UnityEngine.Random.Range(1, SkinManager.Instance.GetBug_CommonItemList().itemList.Count);
                     break;
                 case 1:
-                    baseColor = (int)UnityEngine.Random.Range(1, SkinManager.Instance.GetBug_UncommonItemList().itemList.Count);
+                    baseColor = UnityEngine.Random.Range(1, SkinManager.Instance.GetBug_UncommonItemList().itemList.Count);
                     break;
                 case 2:
-                    baseColor = (int)UnityEngine.Random.Range(1, SkinManager.Instance.GetBug_RareItemList().itemList.Count);
+                    baseColor = UnityEngine.Random.Range(1, SkinManager.Instance.GetBug_RareItemList().itemList.Count);
                     break;
                 case 3:
-                    baseColor = (int)UnityEngine.Random.Range(1, SkinManager.Instance.GetBug_EpicItemList().itemList.Count);
+                    baseColor = UnityEngine.Random.Range(1, SkinManager.Instance.GetBug_EpicItemList().itemList.Count);
                     break;
                 case 4:
-                    baseColor = (int)UnityEngine.Random.Range(1, SkinManager.Instance.GetBug_LegendaryItemList().itemList.Count);
+                    baseColor = UnityEngine.Random.Range(1, SkinManager.Instance.GetBug_LegendaryItemList().itemList.Count);
                     break;
             }
             InfoNameBot += baseType.ToString() + sub + baseColor.ToString() + sub + baseScore.ToString() + sub + baseFlagId.ToString() + sub;

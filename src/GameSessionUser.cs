@@ -100,9 +100,9 @@ public class GameSessionUser
     {
         var posx = (int)(position.x * 100f);
         // Float division can leave a tiny binary error, so 1.23 may be stored as 1.2299999.
-        var floatPosX = (float)(posx / 100f);
+        var floatPosX = posx / 100f;
         var posy = (int)(position.y * 100f);
-        var floatPosY = (float)(posy / 100f);
+        var floatPosY = posy / 100f;
         mGameSessionUser.PosX = floatPosX;
         mGameSessionUser.PosY = floatPosY;
     }
@@ -129,9 +129,9 @@ public class GameSessionUser
     public void SetJumpPosition(Vector3 position)
     {
         var posx = (int)(position.x * 100f);
-        var floatPosX = (float)(posx / 100f);
+        var floatPosX = posx / 100f;
         var posy = (int)(position.y * 100f);
-        var floatPosY = (float)(posy / 100f);
+        var floatPosY = posy / 100f;
         mGameSessionUser.PosJumpX = floatPosX;
         mGameSessionUser.PosJumpY = floatPosY;
     }

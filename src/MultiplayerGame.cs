@@ -549,7 +549,7 @@ public class MultiplayerGame : MonoBehaviour {
 				Debug.Log("<====###### Main UserId : " + MainCharacterController.Instance.BugUserID);
 			}));
         }
-		if((int)GameDefineConstant.Instance.blockDebug == (int) GameDefineConstant.enumFeatureType.FEATURE_TYPE_ENABLE)
+		if(GameDefineConstant.Instance.blockDebug == GameDefineConstant.enumFeatureType.FEATURE_TYPE_ENABLE)
 			txtBoom.text = mCurrentRoom.GetRoomId().ToString();
 	}
 
@@ -920,8 +920,8 @@ public class MultiplayerGame : MonoBehaviour {
 		if(time_end <=0) {
 			time_end = 0;
 		}
-		int minutes = (int)(time_end / 60);
-		int second = (int)(time_end % 60);
+		int minutes = time_end / 60;
+		int second = time_end % 60;
 
 		if(time_end > 0) {
 			string hour_end = minutes.ToString();

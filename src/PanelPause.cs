@@ -82,11 +82,10 @@ public class PanelPause : MonoBehaviour {
             canvasGroup.alpha = value;
         })
         .setOnComplete(() => {
-            bool check = true;
             // Reached only when the fade-out finishes, so game over or the death screen appears
             // after the overlay has gone. Game over is shown only if play is still halted at this
             // point.
-            if(PlayerController.Instance._isOverGame == true && PlayerController.Instance._isStopGame == check) {
+            if(PlayerController.Instance._isOverGame == true && PlayerController.Instance._isStopGame == true) {
                 PanelInGame.Instance.GameOver();
             }
             else if(MainCharacterController.Instance.YouDie) {

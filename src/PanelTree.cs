@@ -480,10 +480,9 @@ public class PanelTree : MonoBehaviour
                 // 150/600 = 0.75.
                 var pecen = 1f - _listFlowerModel[indexFlower].FTimeCount
                     / GetTimeDesign(_listFlowerModel[indexFlower].FRare);
-                var scaleVector = pecen;
                 // When scaleSpeed is below 1 the bar moves only part of the way toward the target
                 // each frame, which smooths the jumps caused by coin speed-ups.
-                var value = Mathf.Lerp(imgCountTime.transform.localScale.x, scaleVector, scaleSpeed);
+                var value = Mathf.Lerp(imgCountTime.transform.localScale.x, pecen, scaleSpeed);
                 // Values under 0.04 are forced to 0 so that a nearly empty bar shows as empty.
                 if (value < 0.04f)
                 {
@@ -521,8 +520,7 @@ public class PanelTree : MonoBehaviour
                 TimeCountFlower(indexFlower, _listFlowerModel[indexFlower].FTimeCount);
                 var pecen = 1f - _listFlowerModel[indexFlower].FTimeCount
                     / GetTimeDesign(_listFlowerModel[indexFlower].FRare);
-                var scaleVector = pecen;
-                var value = Mathf.Lerp(imgCountTime1.transform.localScale.x, scaleVector, scaleSpeed);
+                var value = Mathf.Lerp(imgCountTime1.transform.localScale.x, pecen, scaleSpeed);
                 if (value < 0.04f)
                 {
                     imgCountTime1.transform.SetLocalScaleX(0f);
@@ -556,8 +554,7 @@ public class PanelTree : MonoBehaviour
                 TimeCountFlower(indexFlower, _listFlowerModel[indexFlower].FTimeCount);
                 var pecen = 1f - _listFlowerModel[indexFlower].FTimeCount
                     / GetTimeDesign(_listFlowerModel[indexFlower].FRare);
-                var scaleVector = pecen;
-                var value = Mathf.Lerp(imgCountTime2.transform.localScale.x, scaleVector, scaleSpeed);
+                var value = Mathf.Lerp(imgCountTime2.transform.localScale.x, pecen, scaleSpeed);
                 if (value < 0.04f)
                 {
                     imgCountTime2.transform.SetLocalScaleX(0f);
@@ -591,8 +588,7 @@ public class PanelTree : MonoBehaviour
                 TimeCountFlower(indexFlower, _listFlowerModel[indexFlower].FTimeCount);
                 var pecen = 1f - _listFlowerModel[indexFlower].FTimeCount
                     / GetTimeDesign(_listFlowerModel[indexFlower].FRare);
-                var scaleVector = pecen;
-                var value = Mathf.Lerp(imgCountTime3.transform.localScale.x, scaleVector, scaleSpeed);
+                var value = Mathf.Lerp(imgCountTime3.transform.localScale.x, pecen, scaleSpeed);
                 if (value < 0.04f)
                 {
                     imgCountTime3.transform.SetLocalScaleX(0f);

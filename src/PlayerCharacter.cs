@@ -687,8 +687,8 @@ public class PlayerCharacter : Character
         float bestExp = -1;
         for (int i = 0; i < NomalFoodArea; i++) //Do range
         {
-            int r = (int)listSearchSight[i].row;
-            int c = (int)listSearchSight[i].column;
+            int r = listSearchSight[i].row;
+            int c = listSearchSight[i].column;
             // Cells outside the 40x40 grid are skipped, so a bug near the edge searches only the
             // cells that are inside.
             if (r < 0 || c < 0 || r > 39 || c > 39)        //Matrix 40x40

@@ -160,8 +160,7 @@ public class ScoreManager : MonoBehaviour
         catch(System.Exception ex)
         {
             Debug.Log("<===### Game Error When Get Flag: " + ex);
-            Sprite sprite = defaultSprite;
-            return sprite;
+            return defaultSprite;
         }
 
     }

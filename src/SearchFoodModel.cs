@@ -41,9 +41,9 @@ public class SearchFoodModel
 		float number = SearchFoodManager.Instance.number;
 		// Cell bounds count down from the roof corner. For example, with roofPlaceX 100, number 10
 		// and row 2, x lies between 70 and 80; y uses column in the same way.
-		float x = roofPlaceX - number * (float)row;
+		float x = roofPlaceX - number * row;
 		float x2 = roofPlaceX - number * (float)(row + 1);
-		float y = roofPlaceY - number * (float)column;
+		float y = roofPlaceY - number * column;
 		float y2 = roofPlaceY - number * (float)(column + 1);
 		foodmodel.foodObj.transform.SetLocalPositionZ(0f);
 		foodmodel.gameObject.transform.SetLocalPositionX(Random.Range(x2, x));
@@ -55,9 +55,9 @@ public class SearchFoodModel
 		float roofPlaceX = SearchFoodManager.Instance.roofPlaceX;
 		float roofPlaceY = SearchFoodManager.Instance.roofPlaceY;
 		float number = SearchFoodManager.Instance.number;
-		float x = roofPlaceX - number * (float)row;
+		float x = roofPlaceX - number * row;
 		float x2 = roofPlaceX - number * (float)(row + 1);
-		float y = roofPlaceY - number * (float)column;
+		float y = roofPlaceY - number * column;
 		float y2 = roofPlaceY - number * (float)(column + 1);
 		return new Vector3(Random.Range(x2, x), Random.Range(y2, y), 0f);
 	}
