@@ -78,7 +78,6 @@ namespace UnityEngine
             }
         }
         public static string temporaryCachePath => persistentDataPath;
-        public static string dataPathValue => persistentDataPath;
         // Reachable unless the setting UNITY_OFFLINE is 1.
         public static NetworkReachability internetReachability =>
             Environment.GetEnvironmentVariable("UNITY_OFFLINE") == "1" ? NetworkReachability.NotReachable : NetworkReachability.ReachableViaLocalAreaNetwork;
