@@ -2,7 +2,7 @@ using Xunit;
 
 public class BootTests
 {
-    // The boot job: the host's scenes loaded and run through the real managers until the main menu waits for the player.
+    // The boot: the host's scenes loaded and run through the real managers until the main menu waits for the player.
     [Fact]
     public void The_start_boots_to_the_main_menu()
     {

@@ -190,19 +190,19 @@ public class BreedTableInProcessTests
         save.SunCoin = 50;
         save.ListFlower[0] = new FlowerModel(0);
         UnityEngine.SceneManagement.SceneManager.LoadScene("MainMenu");
-        ShopGame.Wait(4);
+        InProcessGame.Wait(4);
         var table = (BreedItemList)typeof(PanelShiftBug).GetField("breedItemList", BindingFlags.NonPublic | BindingFlags.Instance)
             .GetValue(PanelShiftBug.Instance);
         table.itemList[1].U005 = "";  // common 2's row at uncommon 5
         table.itemList[64].C002 = ""; // uncommon 5's row at common 2
-        ShopGame.Press("PanelButton", "onClickButton", "2");
-        ShopGame.Wait(1);
-        ShopGame.Press("PanelTree", "clickFlower", "0");
-        ShopGame.Wait(2);
+        InProcessGame.Press("PanelButton", "onClickButton", "2");
+        InProcessGame.Wait(1);
+        InProcessGame.Press("PanelTree", "clickFlower", "0");
+        InProcessGame.Wait(2);
         Assert.Equal("U", PanelShiftBug.Instance.shiftResult); // both uncommon 5: allowed
 
-        ShopGame.Press("PanelShiftBug", "onClickShiftBug", "False", "1"); // main: common 2
-        ShopGame.Wait(1);
+        InProcessGame.Press("PanelShiftBug", "onClickShiftBug", "False", "1"); // main: common 2
+        InProcessGame.Wait(1);
         Assert.Equal("", PanelShiftBug.Instance.shiftResult);
         Assert.False(PanelShiftBug.Instance.btnBreedActive.activeSelf);
     }

@@ -9,7 +9,7 @@ public class OfflineMatchTests
     static float X(HostRun.Result run, string name, int nth, int axis = 0) =>
         float.Parse(Regex.Matches(run.Log, Regex.Escape(name) + @" = [^@\n]*@\((-?[\d.]+), (-?[\d.]+)")[nth].Groups[1 + axis].Value, CultureInfo.InvariantCulture);
 
-    // The offline match job: the player types a name and plays offline, steers with the joystick, the bugs eat and
+    // The offline match: the player types a name and plays offline, steers with the joystick, the bugs eat and
     // stomp, the clock runs out and the menu comes back with the save updated. The music follows the match; a match
     // ended outside the top Limmit_Top (0 here) brings the ad popup back home, not the rating; the name is kept.
     [Fact]

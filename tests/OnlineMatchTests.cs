@@ -20,7 +20,7 @@ public class OnlineMatchTests
 
     static JsonElement Rooms(string db) => JsonDocument.Parse(File.ReadAllText(db)).RootElement.GetProperty("Release").GetProperty("IOS_Global");
 
-    // The online jobs from a new player's start: the online button shows the tutorial; after it the first online round
+    // Online play from a new player's start: the online button shows the tutorial; after it the first online round
     // is simulated (tutorial not done yet), the second is a real one through the database stand-in: a room is created,
     // the player hosts it, the match ends and marks the room finished (roomstatus 2); the third online round reads the
     // rooms back and reuses that finished room.

@@ -4,7 +4,7 @@ using Xunit;
 [Collection("InProcessGame")]
 public class SaveGameTests
 {
-    // The save-game job: the start loads the save (a new SaveGameData where none exists) and writes it under
+    // The save game: the start loads the save (a new SaveGameData where none exists) and writes it under
     // Application.persistentDataPath; a value changed and saved with SaveGameManager.SaveGame is what the next start reads.
     [Fact]
     public void A_changed_value_is_saved_and_read_back_at_the_next_start()

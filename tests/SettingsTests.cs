@@ -120,7 +120,7 @@ public class SettingsTests
         Assert.Equal(save.dayCurrent + 3, save.notifyNextDay);
     }
 
-    // ---- rules the jobs rest on ----
+    // ---- rules the settings and menus rest on ----
 
     // The rating is offered only from the designed play count on; a high rating opens the store and is never asked again.
     [Fact]

@@ -62,14 +62,14 @@ public class ShopTests
 // The game run in this process (the engine is process-wide): a purchase that the test approves, the pacing of the
 // popup ads and the daily gift limit. Run alone, after the parallel tests.
 [CollectionDefinition("InProcessGame", DisableParallelization = true)]
-public class InProcessGameCollection : ICollectionFixture<ShopGame> { }
+public class InProcessGameCollection : ICollectionFixture<InProcessGame> { }
 
-public sealed class ShopGame : IDisposable
+public sealed class InProcessGame : IDisposable
 {
     readonly TextWriter console = Console.Out;
     public readonly StringWriter Log = new StringWriter();
 
-    public ShopGame()
+    public InProcessGame()
     {
         // Other tests may already have fixed the save folder for this process; a new one only if none is set.
         if (Environment.GetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH") == null)
@@ -106,8 +106,8 @@ public sealed class ShopGame : IDisposable
 [Collection("InProcessGame")]
 public class ShopInProcessTests
 {
-    readonly ShopGame game;
-    public ShopInProcessTests(ShopGame game) { this.game = game; }
+    readonly InProcessGame game;
+    public ShopInProcessTests(InProcessGame game) { this.game = game; }
 
     static SaveGameData Save => SaveGameManager.SaveDataGame;
 
@@ -117,22 +117,22 @@ public class ShopInProcessTests
     public void An_approved_purchase_adds_the_pack_and_saves()
     {
         UnityEngine.SceneManagement.SceneManager.LoadScene("MainMenu");
-        ShopGame.Wait(3);
-        ShopGame.Press("PanelButton", "onClickButton", "3");
-        ShopGame.Wait(1);
+        InProcessGame.Wait(3);
+        InProcessGame.Press("PanelButton", "onClickButton", "3");
+        InProcessGame.Wait(1);
         int suns = Save.SunCoin;
         UnityPurchasing.ApproveNextPurchaseForTest();
-        ShopGame.Press("UIShopCoin", "ButtonBuy", "5");
-        ShopGame.Wait(2);
+        InProcessGame.Press("UIShopCoin", "ButtonBuy", "5");
+        InProcessGame.Wait(2);
         Assert.Equal(suns + 500, Save.SunCoin);
-        Assert.Equal(suns + 500, ShopGame.Saved().SunCoin);
+        Assert.Equal(suns + 500, InProcessGame.Saved().SunCoin);
 
         UnityPurchasing.ApproveNextPurchaseForTest();
-        ShopGame.Press("UIShopCoin", "ButtonBuy", "8");
-        ShopGame.Wait(2);
-        Assert.True(ShopGame.Saved()._IsNoAds);
+        InProcessGame.Press("UIShopCoin", "ButtonBuy", "8");
+        InProcessGame.Wait(2);
+        Assert.True(InProcessGame.Saved()._IsNoAds);
         int shown = game.Count("AdMob: interstitial");
-        ShopGame.Press("StartGameManager", "CallShowAdsPopUp", "True");
+        InProcessGame.Press("StartGameManager", "CallShowAdsPopUp", "True");
         Assert.Equal(shown, game.Count("AdMob: interstitial"));
         Save._IsNoAds = false;
     }
@@ -147,19 +147,19 @@ public class ShopInProcessTests
         Save.adsType = Enumerable.Repeat(FirebaseRemoteConstant.enumAdsType.ADS_TYPE_INTERSTITIAL, FirebaseRemoteConstant.ADS_DEFINE_TOTAL).ToArray();
         Save.numShowAdsPopUp = 0;
         AdsController.Instance.ReloadInterstitial();
-        ShopGame.Wait(1);
+        InProcessGame.Wait(1);
         int shown = game.Count("AdMob: interstitial");
 
-        ShopGame.Press("StartGameManager", "CallShowAdsPopUp", "True");
-        ShopGame.Wait(1);
+        InProcessGame.Press("StartGameManager", "CallShowAdsPopUp", "True");
+        InProcessGame.Wait(1);
         Assert.Equal((shown + 1, 1), (game.Count("AdMob: interstitial"), Save.numShowAdsPopUp));
         AdsController.Instance.ReloadInterstitial(); // the next one loads
-        ShopGame.Wait(10);
-        ShopGame.Press("StartGameManager", "CallShowAdsPopUp", "False");
+        InProcessGame.Wait(10);
+        InProcessGame.Press("StartGameManager", "CallShowAdsPopUp", "False");
         Assert.Equal(shown + 1, game.Count("AdMob: interstitial"));
-        ShopGame.Wait(11);
-        ShopGame.Press("StartGameManager", "CallShowAdsPopUp", "False");
-        ShopGame.Wait(1);
+        InProcessGame.Wait(11);
+        InProcessGame.Press("StartGameManager", "CallShowAdsPopUp", "False");
+        InProcessGame.Wait(1);
         Assert.Equal((shown + 2, 2), (game.Count("AdMob: interstitial"), Save.numShowAdsPopUp));
     }
 
@@ -168,14 +168,14 @@ public class ShopInProcessTests
     [Fact]
     public void The_free_gift_keeps_a_daily_limit()
     {
-        ShopGame.Wait(1);
+        InProcessGame.Wait(1);
         var data = DataMenuToPlay.Instance;
         (data.CountPlayAds, data.NumGetFreeGift) = (1, 0);
         Save.numFreeGiftCollectADay = Save.designMaxGiftADay;
-        ShopGame.Press("StartGameManager", "HasActiveFreeGift");
+        InProcessGame.Press("StartGameManager", "HasActiveFreeGift");
         Assert.Equal(0, data.NumGetFreeGift);
         Save.numFreeGiftCollectADay = Save.designMaxGiftADay - 1;
-        ShopGame.Press("StartGameManager", "HasActiveFreeGift");
+        InProcessGame.Press("StartGameManager", "HasActiveFreeGift");
         Assert.Equal(Save.designViewAdsAGift, data.NumGetFreeGift);
 
         void Reload(long dayCurrent)
@@ -184,7 +184,7 @@ public class ShopInProcessTests
             Save.dayCurrent = dayCurrent;
             SaveGameManager.SaveGame(); // the menu's start reads the save again
             UnityEngine.SceneManagement.SceneManager.LoadScene("MainMenu");
-            ShopGame.Wait(3);
+            InProcessGame.Wait(3);
         }
         Reload(DateTime.Now.Ticks - TimeSpan.TicksPerHour);
         Assert.Equal(Save.designMaxGiftADay, Save.numFreeGiftCollectADay);
