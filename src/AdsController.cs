@@ -171,27 +171,27 @@ public class AdsController : MonoBehaviour
     /// <summary>
     /// The caller's callback runs first, then the ready flag and state are reset.
     /// </summary>
-    private void Instance_OnRewardShowFinished(REWARD_TYPE arg1, bool arg2)
+    private void Instance_OnRewardShowFinished(REWARD_TYPE type, bool IsSucceeded)
     {
         if(onRewardShowValidated != null)
         {
-            onRewardShowValidated.Invoke(arg1, arg2);
+            onRewardShowValidated.Invoke(type, IsSucceeded);
         }
-        ShowAdsVideoComplete(arg1, arg2);
+        ShowAdsVideoComplete(type, IsSucceeded);
     }
 
-    private void Instance_OnRewardLoadComplete(REWARD_TYPE arg1, bool arg2)
+    private void Instance_OnRewardLoadComplete(REWARD_TYPE type, bool IsLoaded)
     {
         if(onRewardLoadValidated != null)
         {
-            onRewardLoadValidated.Invoke(arg1, arg2);
+            onRewardLoadValidated.Invoke(type, IsLoaded);
         }
         {
             // A ready flag that is already true is never cleared by a later failed load; a failure
             // while false triggers another reload immediately.
             if (rewardIsReady == false)
             {
-                rewardIsReady = arg2;
+                rewardIsReady = IsLoaded;
             }
             if (rewardIsReady == false)
             {
@@ -200,16 +200,16 @@ public class AdsController : MonoBehaviour
         }
     }
 
-    private void Instance_OnVideoLoadComplete(VIDEO_TYPE arg1, bool arg2)
+    private void Instance_OnVideoLoadComplete(VIDEO_TYPE type, bool IsLoaded)
     {
         if (onVideoLoadValidated != null)
         {
-            onVideoLoadValidated.Invoke(arg1, arg2);
+            onVideoLoadValidated.Invoke(type, IsLoaded);
         }
         {
             if (videoIsReady == false)
             {
-                videoIsReady = arg2;
+                videoIsReady = IsLoaded;
             }
             if (videoIsReady == false)
             {
@@ -218,34 +218,34 @@ public class AdsController : MonoBehaviour
         }
     }
 
-    private void Instance_OnVideoShowFinished(VIDEO_TYPE arg1, bool arg2)
+    private void Instance_OnVideoShowFinished(VIDEO_TYPE type, bool IsSucceeded)
     {
         if (onVideoShowValidated != null)
         {
-            onVideoShowValidated.Invoke(arg1, arg2);
+            onVideoShowValidated.Invoke(type, IsSucceeded);
         }
-        ShowAdsVideoInterstititalComplete(arg1, arg2);
+        ShowAdsVideoInterstititalComplete(type, IsSucceeded);
     }
 
-    private void Instance_OnInterstitialShowFinished(INTERSTITIAL_TYPE arg1, bool arg2)
+    private void Instance_OnInterstitialShowFinished(INTERSTITIAL_TYPE type, bool IsSucceeded)
     {
         if (onAdsPopUpValidated != null)
         {
             // ShowAdsPopup hands ShowAdsPopupComplete here: it runs once per shown popup.
-            onAdsPopUpValidated.Invoke(arg1, arg2);
+            onAdsPopUpValidated.Invoke(type, IsSucceeded);
         }
     }
 
-    private void Instance_OnInterstitialLoadComplete(INTERSTITIAL_TYPE arg1, bool arg2)
+    private void Instance_OnInterstitialLoadComplete(INTERSTITIAL_TYPE type, bool IsLoaded)
     {
         if (onAdsPopUpLoadValidated != null)
         {
-            onAdsPopUpLoadValidated.Invoke(arg1, arg2);
+            onAdsPopUpLoadValidated.Invoke(type, IsLoaded);
         }
         {
             if (interstitalIsReady == false)
             {
-                interstitalIsReady = arg2;
+                interstitalIsReady = IsLoaded;
             }
             if (interstitalIsReady == false)
             {
@@ -328,10 +328,10 @@ public class AdsController : MonoBehaviour
         AdsManager.instance.LoadAllVideo();
     }
 
-    private void ShowAdsPopupComplete(INTERSTITIAL_TYPE arg1, bool arg2)
+    private void ShowAdsPopupComplete(INTERSTITIAL_TYPE type, bool IsSucceeded)
     {
         stateShowAds = 0;
-        if (arg2 == true)
+        if (IsSucceeded == true)
         {
             timeShowAds = 0;
             SaveGameManager.SaveDataGame.numShowAdsPopUp++;
@@ -348,13 +348,13 @@ public class AdsController : MonoBehaviour
         interstitalIsReady = false;
     }
 
-    private void ShowAdsVideoComplete(REWARD_TYPE arg1, bool arg2)
+    private void ShowAdsVideoComplete(REWARD_TYPE type, bool IsSucceeded)
     {
         stateShowAds = 0;
         rewardIsReady = false;
     }
 
-    private void ShowAdsVideoInterstititalComplete(VIDEO_TYPE arg1, bool arg2)
+    private void ShowAdsVideoInterstititalComplete(VIDEO_TYPE type, bool IsSucceeded)
     {
         stateShowAds = 0;
         videoIsReady = false;
