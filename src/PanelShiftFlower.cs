@@ -78,31 +78,31 @@ public class PanelShiftFlower : MonoBehaviour
                 break;
         }
 
-        string raresli = string.Empty;
+        string rarityName = string.Empty;
         switch (PanelShiftBug.Instance._listShiftBugModelLeft[PanelShiftBug.Instance.curruntLeftId].BugRare)
         {
             case 0:
-                raresli = "Common";
+                rarityName = "Common";
                 break;
             case 1:
-                raresli = "Uncommon";
+                rarityName = "Uncommon";
                 break;
             case 2:
-                raresli = "Rare";
+                rarityName = "Rare";
                 break;
             case 3:
-                raresli = "Epic";
+                rarityName = "Epic";
                 break;
             case 4:
-                raresli = "Legendary";
+                rarityName = "Legendary";
                 break;
             default:
                 break;
         }
-        string tempLeft = string.Format("Bug/{0}/{1}", raresli, PanelShiftBug.Instance._listShiftBugModelLeft[PanelShiftBug.Instance.curruntLeftId].BugSkinId);
+        string tempLeft = string.Format("Bug/{0}/{1}", rarityName, PanelShiftBug.Instance._listShiftBugModelLeft[PanelShiftBug.Instance.curruntLeftId].BugSkinId);
         string tempRight = string.Format("Bug/{0}/{1}", raremain, PanelShiftBug.Instance._listShiftBugModelRight[PanelShiftBug.Instance.curruntRightId].BugSkinId);
 
-        Debug.Log("Left  : " + string.Format("Bug/{0}/{1}", raresli, PanelShiftBug.Instance._listShiftBugModelLeft[PanelShiftBug.Instance.curruntLeftId].BugSkinId));
+        Debug.Log("Left  : " + string.Format("Bug/{0}/{1}", rarityName, PanelShiftBug.Instance._listShiftBugModelLeft[PanelShiftBug.Instance.curruntLeftId].BugSkinId));
 
         // The main particle system takes the left bug's texture and the sacrifice system takes the
         // right one, so the left list feeds particleMain even though the main image comes from
@@ -161,8 +161,8 @@ public class PanelShiftFlower : MonoBehaviour
             }
         });
 
-        var emiSha = particleShift.shape;
-        emiSha.radius = 0.1f;
+        var shape = particleShift.shape;
+        shape.radius = 0.1f;
 
         var main = particleShift.main;
         main.simulationSpeed = 0.1f;
@@ -177,8 +177,8 @@ public class PanelShiftFlower : MonoBehaviour
             // 2.5 while the simulation speeds up from 0.1 to 100x.
             LeanTween.value(0.1f, 2.5f, 3f).setEaseInExpo().setOnUpdate((float value) =>
             {
-                emiSha = particleShift.shape;
-                emiSha.radius = value;
+                shape = particleShift.shape;
+                shape.radius = value;
             });
 
             LeanTween.value(0.1f, 100f, 3f).setEaseInExpo().setOnUpdate((float value) =>
@@ -190,7 +190,7 @@ public class PanelShiftFlower : MonoBehaviour
                 // The shape module is a struct that forwards to its particle system, so writing
                 // the radius through the captured copy still changes particleShift. This pins the
                 // radius at 3 once the ramp ends.
-                emiSha.radius = 3f;
+                shape.radius = 3f;
                 MusicGameController.Instance.PlaySoundOneShort("sfx_breeding", 1f);
                 StartCoroutine(GameObjectHelper.Instance.DelayMethodCore(1.5f, () =>
                 {

@@ -316,7 +316,7 @@ public class PanelTree : MonoBehaviour
     {
         // Seconds left until the stored ripening time. It is negative once that time has passed,
         // for example while the app was closed.
-        var sotime = (FTime - DateTime.Now).TotalSeconds;
+        var secondsLeft = (FTime - DateTime.Now).TotalSeconds;
         // FStay 0 marks an empty slot that has already been opened. It only goes into _listOpened,
         // and none of its visuals are set up here.
         if (FStay == 0)
@@ -329,7 +329,7 @@ public class PanelTree : MonoBehaviour
         {
             // A bud with under 5 seconds left counts as ripe on load. Both the local copy and the
             // model are promoted to 2, so the switch below and the saved data agree.
-            if (sotime < 5)
+            if (secondsLeft < 5)
             {
                 FStay = 2;
                 _listFlowerModel[Findex].FStay = 2;
@@ -338,7 +338,7 @@ public class PanelTree : MonoBehaviour
 
         // Recomputes the remaining time from the wall clock, so time spent away is counted. The
         // cast truncates, so 12.7 s becomes 12 s.
-        _listFlowerModel[Findex].FTimeCount = (int) sotime;
+        _listFlowerModel[Findex].FTimeCount = (int) secondsLeft;
         PanelButton.Instance.UpdateListFlower(_listFlowerModel);
 
         // Children 1 to 5 hold one bud visual per rarity. All of them are hidden first, so exactly

@@ -1619,12 +1619,12 @@ public class StartGameManager : MonoBehaviour
 
         // Before cancelling, each id is checked with LeanTween.descr so that only tweens that
         // still exist are cancelled.
-        foreach (int lynId in _listLeanTween)
+        foreach (int tweenId in _listLeanTween)
         {
-            LTDescr ob = LeanTween.descr(lynId);
+            LTDescr ob = LeanTween.descr(tweenId);
             if (ob != null)
             {
-                LeanTween.cancel(lynId);
+                LeanTween.cancel(tweenId);
             }
         }
 
