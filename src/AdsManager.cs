@@ -296,12 +296,6 @@ public class AdsManager : MonoBehaviour
         OnInterstitialShowFinished(type, IsSucceeded);
     }
 
-    void HandleOnInterstitialShowFail(INTERSTITIAL_TYPE type, bool IsSucceeded)
-    {
-        _CurrentInterstitialProvider.OnInterstitialShowComplete -= HandleOnInterstitialShowFail;
-        OnInterstitialShowFinished(type, false);
-    }
-
     /// <summary>
     /// Same weighted pick as RandInterstitialIndex, using RewardShowPercent.
     /// </summary>
@@ -437,12 +431,6 @@ public class AdsManager : MonoBehaviour
     {
         _CurrentRewardProvider.OnRewardShowComplete -= HandleOnRewardShowFinished;
         OnRewardShowFinished(type, IsSucceeded);
-    }
-
-    void HandleOnRewardShowFail(REWARD_TYPE type, bool IsSucceeded)
-    {
-        _CurrentRewardProvider.OnRewardShowComplete -= HandleOnRewardShowFail;
-        OnRewardShowFinished(type, false);
     }
 
     //This calls timeout
@@ -613,12 +601,6 @@ public class AdsManager : MonoBehaviour
     {
         _CurrentVideoInterstitialProvider.OnVideoShowComplete -= HandleOnVideoShowFinished;
         OnVideoShowFinished(type, IsSucceeded);
-    }
-
-    void HandleOnVideoShowFail(VIDEO_TYPE type, bool IsSucceeded)
-    {
-        _CurrentVideoInterstitialProvider.OnVideoShowComplete -= HandleOnVideoShowFail;
-        OnVideoShowFinished(type, false);
     }
 
     void HandleOnVideoLoadTimeOut()
