@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using UnityEngine;
 
@@ -42,6 +44,7 @@ namespace Weldenex {
             }
             SaveGame saveGame = null;
             BinaryFormatter bf = new BinaryFormatter();
+            bf.Binder = new SaveGameBinder();
             try {
 
                 FileStream fs = new FileStream(fullName, FileMode.Open);
@@ -63,6 +66,24 @@ namespace Weldenex {
             }
 
             return saveGame;
+        }
+
+        // Binds only the types a save holds (the game's own classes, their lists and arrays, and
+        // primitives), so that a save file replaced on disk or in the backup builds no other object.
+        class SaveGameBinder : SerializationBinder {
+            public override Type BindToType(string assemblyName, string typeName) {
+                Type type = Type.GetType(typeName + ", " + assemblyName);
+                if (type == null || !IsSaveType(type)) {
+                    throw new SerializationException("Not a save type: " + typeName);
+                }
+                return type;
+            }
+
+            static bool IsSaveType(Type type) {
+                if (type.IsArray) return IsSaveType(type.GetElementType());
+                if (type.IsGenericType) return type.GetGenericTypeDefinition() == typeof(List<>) && IsSaveType(type.GetGenericArguments()[0]);
+                return type.IsPrimitive || type == typeof(string) || type == typeof(DateTime) || type.Assembly == typeof(SaveGame).Assembly;
+            }
         }
 
         public static bool DeleteSaveGame(string fullName) {
