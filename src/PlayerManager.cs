@@ -743,9 +743,9 @@ public class PlayerManager : MonoBehaviour
     public void UpdatePlayer()
     {
         int activeCount = 0;
-        // The loop end comes from the room's current user count. This assumes _listPlayer holds
-        // one entry per room user after the bots.
-        for(int i = PlayerController.Instance.GetTotalBot();i< PlayerController.Instance.GetTotalBot()+MultiplayerGame.Instance.mCurrentRoom.GetUserList().Count;i++)
+        // Every remote player after the bots: one who left keeps its entry (marked removed) while
+        // the room's user list drops it, so the loop runs to the end of _listPlayer.
+        for(int i = PlayerController.Instance.GetTotalBot();i< _listPlayer.Count;i++)
         {
             var player = _listPlayer[i];
             if (player!= null && player._isRemoved == false)
