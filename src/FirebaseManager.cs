@@ -72,6 +72,7 @@ public class FirebaseManager : MonoBehaviour
 
     private Coroutine FirebaseInitCore;
     private Coroutine FirebaseFindMatchCore;
+    private Query mFindMatchQuery;
 
     private int checkRoomActive = 2;
     public GameRoom roomActive;
@@ -272,11 +273,12 @@ public class FirebaseManager : MonoBehaviour
                         // Subscribes to the first MaxRoom rooms under the room path and week path.
                         // The handler fires once right away with the current data, and again on
                         // every later change.
-                        FirebaseDatabase.DefaultInstance.
+                        // The query is kept, as StopFindMatch detaches the handler from it.
+                        mFindMatchQuery = FirebaseDatabase.DefaultInstance.
                             GetReference(mRoomPath).
                             Child(mWeekPath).
-                            LimitToFirst(mCurrentMultiplayerCheck.MaxRoom).
-                            ValueChanged += OnFindMatchRoomsChanged;
+                            LimitToFirst(mCurrentMultiplayerCheck.MaxRoom);
+                        mFindMatchQuery.ValueChanged += OnFindMatchRoomsChanged;
 
                         mState = FirebaseState.RUNNING;
                     }
@@ -568,11 +570,8 @@ public class FirebaseManager : MonoBehaviour
                 return;
             if (!Instance.IsFirebaseAvailable())
                 return;
-            FirebaseDatabase.DefaultInstance
-           .GetReference(mRoomPath)
-           .Child(mWeekPath)
-           .LimitToFirst(MultiplayerGame.Instance.MaxRoom)
-           .ValueChanged -= OnFindMatchRoomsChanged;
+            if (mFindMatchQuery != null)
+                mFindMatchQuery.ValueChanged -= OnFindMatchRoomsChanged;
 
             mState = FirebaseState.RUNNING;
         }
@@ -615,8 +614,9 @@ public class FirebaseManager : MonoBehaviour
         Debug.Log(String.Format("<^_^> DeleteUnuseRooms -- mRoomPath:{0} -- mWeekPath:{1}",mRoomPath, mWeekPath));
         GameSessionUser lastuser = null;
 
-        // Reads up to 100 rooms ordered by numuser. Every room returned that has child data is
-        // deleted; no age test is applied here.
+        // Reads up to 100 rooms ordered by numuser. A room is deleted when it is unused, by the
+        // test that OnFindMatchRoomsChanged reuses a room by: older than TIME_RESET_ROOM, empty or
+        // finished (status 2).
         FirebaseDatabase.DefaultInstance
           .GetReference(mRoomPath)
           .Child(mWeekPath)
@@ -649,10 +649,14 @@ public class FirebaseManager : MonoBehaviour
                                   room.SetLastTimeChanged(double.Parse((roomSnaphot.Child("lasttimechanged").Value).ToString()));
                                   room.SetNumUser(int.Parse(roomSnaphot.Child("numuser").Value.ToString()));
                                   room.SetLastStartTime(double.Parse((roomSnaphot.Child("laststarttime").Value).ToString()));
-                                  double TimeCheck = double.Parse((roomSnaphot.Child("lasttimechanged").Value).ToString());
+                                  int roomstatus = int.Parse(roomSnaphot.Child("roomstatus").Value.ToString());
+                                  double TimeCheck = mServerTime - room.GetLastStartTime();
 
-                                  Debug.Log(String.Format("<^_^> DeleteRoom: {0}",room.GetRoomId()));
-                                  DeleteRoom(room);
+                                  if (TimeCheck >= TIME_RESET_ROOM || room.GetNumUser() == 0 || roomstatus == 2)
+                                  {
+                                      Debug.Log(String.Format("<^_^> DeleteRoom: {0}",room.GetRoomId()));
+                                      DeleteRoom(room);
+                                  }
                               }
                               catch (Exception e)
                               {
@@ -860,7 +864,7 @@ public class FirebaseManager : MonoBehaviour
             if (childSnaphot != null)
             {
                 GameSessionUser user = new GameSessionUser();
-                string userid = (childSnaphot.Child(USER_ID).Value).ToString();
+                string userid = (childSnaphot.Child(USER_ID).Value)?.ToString();
                 if (userid != null)
                 {
                     user.FromDictionary((Dictionary<string, object>)childSnaphot.GetValue(true));
@@ -984,7 +988,7 @@ public class FirebaseManager : MonoBehaviour
             {
                 if (childSnaphot != null)
                 {
-                    string userid = (childSnaphot.Child(USER_ID).Value).ToString();
+                    string userid = (childSnaphot.Child(USER_ID).Value)?.ToString();
                     if (userid != null)
                     {
                         string posx = (childSnaphot.Child("posx").Value).ToString();
@@ -1267,7 +1271,7 @@ public class FirebaseManager : MonoBehaviour
     {
         Dictionary<string, System.Object> entryValues = bot.ToDictionary();
         Dictionary<string, System.Object> childUpdates = new Dictionary<string, System.Object>();
-        childUpdates[mRoomPath + "/" + bot.GetRoomId() + "/Bots/" + bot.GetUserId()] = entryValues;
+        childUpdates[mRoomPath + "/" + mWeekPath + "/" + bot.GetRoomId() + "/Bots/" + bot.GetUserId()] = entryValues;
         mDataBaseReference.UpdateChildrenAsync(childUpdates);
         UpdateRoomInfo(bot.GetRoomId().ToString(), "lasttimechanged", bot.GetLastTimeChanged().ToString());
     }
@@ -1369,7 +1373,7 @@ public class FirebaseManager : MonoBehaviour
 
     public void DeleteAllUser(string RoomId)
     {
-        mDataBaseReference.Child(mRoomPath).Child(mWeekPath).Child(RoomId).Child(GAME_SCORE).RemoveValueAsync();
+        mDataBaseReference.Child(mRoomPath).Child(mWeekPath).Child(RoomId).Child(GAME_USERS).RemoveValueAsync();
     }
 
     public void DeleteAllFood()

@@ -1,6 +1,7 @@
 using System.IO;
 using System.Linq;
 using System.Text.Json;
+using System.Text.Json.Nodes;
 using System.Text.RegularExpressions;
 using System.Threading;
 using Xunit;
@@ -54,12 +55,16 @@ public class OnlineMatchTests
     // Joining and the host handing over: a first player opens a room and leaves mid-match; nine seconds on (past the
     // 8 s after which a silent user is dropped) a second player finds the room open and joins it, drops the first
     // player's stale entry, takes the host role over, runs the room clock on and finishes the room (roomstatus 2).
+    // A user entry left partial (one key written after the user was deleted, no userid) is skipped, not fatal.
     [Fact]
     public void A_player_joins_an_open_room_and_takes_the_host_over_when_the_host_leaves()
     {
         var (db, config) = Server("{\"OnlineMode_Active\": 1, \"Match_Seconds\": 20, \"Match_Join_Seconds\": 40}");
         var first = Online(db, config, "wait 8\n");
         var room = Regex.Match(first.Log, @"Create Room Success : (\d+)").Groups[1].Value;
+        var tree = JsonNode.Parse(File.ReadAllText(db));
+        tree["Release"]["IOS_Global"][room]["Users"]["0"] = new JsonObject { ["posx"] = 3 };
+        File.WriteAllText(db, tree.ToJsonString());
         Thread.Sleep(9000);
         var second = Online(db, config, "wait 30\n");
 
@@ -69,7 +74,7 @@ public class OnlineMatchTests
         var me = Regex.Match(second.Log, @"Main UserId : (\d+)").Groups[1].Value;
         var saved = Rooms(db).GetProperty(room);
         Assert.Equal(2, saved.GetProperty("roomstatus").GetInt32());
-        Assert.Equal(new[] { me }, saved.GetProperty("Users").EnumerateObject().Select(u => u.Name));
+        Assert.Equal(new[] { "0", me }, saved.GetProperty("Users").EnumerateObject().Select(u => u.Name));
         Assert.True(saved.GetProperty("Users").GetProperty(me).GetProperty("imhost").GetBoolean());
     }
 
